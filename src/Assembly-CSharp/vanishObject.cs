@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class vanishObject : MonoBehaviour {
+    public float _deathTime;
+	
+	void Start () {
+        Destroy(gameObject, _deathTime);
+    }
+}

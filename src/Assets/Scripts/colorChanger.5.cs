@@ -1,0 +1,361 @@
+using UnityEngine;
+using System.Collections;
+
+public partial class colorChanger : MonoBehaviour {
+
+	private IEnumerator repaintColor(){
+		if(_colorcodeLog == this._buildingData._colorCode){
+			this._refreshColorOnce = false;
+			this._status._colorRefreshSw = false;
+			yield break;
+		}
+		for(int hi=0;hi<5;hi++){
+			this._colorCodeR[hi] = float.Parse(this._buildingData._colorCode.Substring(hi*9, 3))/100f;
+			this._colorCodeG[hi] = float.Parse(this._buildingData._colorCode.Substring(hi*9+3, 3))/100f;
+			this._colorCodeB[hi] = float.Parse(this._buildingData._colorCode.Substring(hi*9+6, 3))/100f;
+		}
+		
+		for( int jj=0;jj < this._defaultMaterials.Length;jj++){
+			if (this._defaultMaterials[jj].name.IndexOf("color1") >=0) {
+				this._defaultMaterials[jj].SetFloat("_Metallic", 0.55f);
+				this._defaultMaterials[jj].SetFloat("_Glossiness", 0.98f);
+				this._defaultMaterials[jj].SetFloat("_SpecularHighlights", 1f);					
+				this._defaultMaterials[jj].SetFloat("_GlossyReflections", 1f);					
+				this._defaultMaterials[jj].color = new Color(this._colorCodeR[0],this._colorCodeG[0],this._colorCodeB[0]);
+			}else if (this._defaultMaterials[jj].name.IndexOf("color2") >=0) {
+				this._defaultMaterials[jj].SetFloat("_Metallic", 0.55f);
+				this._defaultMaterials[jj].SetFloat("_Glossiness", 1f);
+				this._defaultMaterials[jj].SetFloat("_SpecularHighlights", 1f);					
+				this._defaultMaterials[jj].SetFloat("_GlossyReflections", 1f);					
+				this._defaultMaterials[jj].color = new Color(this._colorCodeR[1],this._colorCodeG[1],this._colorCodeB[1]);
+			}else if (this._defaultMaterials[jj].name.IndexOf("color3") >=0) {
+				this._defaultMaterials[jj].SetFloat("_Metallic", 0.7f);
+				this._defaultMaterials[jj].SetFloat("_Glossiness", 0.85f);
+				this._defaultMaterials[jj].SetFloat("_SpecularHighlights", 1f);					
+				this._defaultMaterials[jj].SetFloat("_GlossyReflections", 1f);					
+				this._defaultMaterials[jj].color = new Color(this._colorCodeR[2],this._colorCodeG[2],this._colorCodeB[2]);
+			}else if (this._defaultMaterials[jj].name.IndexOf("color4") >=0) {
+				this._defaultMaterials[jj].SetFloat("_Metallic", 0.8f);
+				this._defaultMaterials[jj].SetFloat("_Glossiness", 0.438f);
+				this._defaultMaterials[jj].SetFloat("_SpecularHighlights", 1f);					
+				this._defaultMaterials[jj].SetFloat("_GlossyReflections", 1f);					
+				this._defaultMaterials[jj].color = new Color(this._colorCodeR[3],this._colorCodeG[3],this._colorCodeB[3]);
+			}else if (this._defaultMaterials[jj].name.IndexOf("color5") >=0) {
+				this._defaultMaterials[jj].SetFloat("_Metallic", 0.7f);
+				this._defaultMaterials[jj].SetFloat("_Glossiness", 1f);
+				this._defaultMaterials[jj].SetFloat("_SpecularHighlights", 0f);					
+				this._defaultMaterials[jj].SetFloat("_GlossyReflections", 0f);					
+				this._defaultMaterials[jj].color = new Color(this._colorCodeR[4],this._colorCodeG[4],this._colorCodeB[4]);
+				if(this._brighter){
+					this._defaultMaterials[jj].SetColor("_EmissionColor", new Color (this._colorCodeR[4]*1.8f,this._colorCodeG[4]*1.8f,this._colorCodeB[4]*1.8f));								
+				}else{
+					this._defaultMaterials[jj].SetColor("_EmissionColor", new Color (this._colorCodeR[4]*1.2f,this._colorCodeG[4]*1.2f,this._colorCodeB[4]*1.2f));								
+				}
+			}else if (this._defaultMaterials[jj].name.IndexOf("JKR") >=0) {
+				
+				this._defaultMaterials[jj].color = new Color(1f,0.2f,0.2f);
+				this._defaultMaterials[jj].SetColor("_EmissionColor", new Color (1.3f,0.3f,0.3f));					
+			}else if (this._defaultMaterials[jj].name.IndexOf("TRSP") >=0) {
+				this._defaultMaterials[jj].SetFloat("_Mode",3);
+				this._defaultMaterials[jj].SetInt ("_SrcBlend",(int)UnityEngine.Rendering.BlendMode.One);
+				this._defaultMaterials[jj].SetInt ("_DstBlend",(int)UnityEngine.Rendering.BlendMode.One);
+				this._defaultMaterials[jj].SetInt ("_ZWrite",0);
+				this._defaultMaterials[jj].DisableKeyword("_ALPHATEST_ON");
+				this._defaultMaterials[jj].DisableKeyword("_ALPHABLEND_ON");
+				this._defaultMaterials[jj].EnableKeyword("_ALPHAPREMULTIPLY_ON");
+				this._defaultMaterials[jj].renderQueue=3000;
+				this._defaultMaterials[jj].SetFloat("_Metallic", 0.2f);
+				this._defaultMaterials[jj].SetFloat("_Glossiness", 1f);
+				this._defaultMaterials[jj].SetColor("_Color", new Color(this._colorCodeR[1],this._colorCodeG[1],this._colorCodeB[1],0.5f));
+				this._defaultMaterials[jj].SetFloat("_SpecularHighlights", 1f);					
+				this._defaultMaterials[jj].SetFloat("_GlossyReflections", 1f);
+
+			}
+			yield return null;
+		}
+
+		if(this._skining){
+			this._renderer.materials = this._defaultMaterials;
+		}else{
+			this._renderer2.materials = this._defaultMaterials;
+		}
+
+		if(commonVariables._currentPlace ==1 && this._status._myNumber == 0 && !config._debugRaceMode && commonVariables._cv_raceStatus < 2){
+			this.StartCoroutine("lightEmittion");
+		}
+
+		if(!commonVariables._alwaysRepaintMode){
+			
+			yield return new WaitForSeconds(1.0f);
+			this._status._colorRefreshSw = false;
+			this._refreshColorOnce = false;
+		}
+	}
+
+	private IEnumerator repaintColorRoom(){
+		if(_colorcodeLog == this._buildingData._colorCode){
+			this._refreshColorOnce = false;
+			this._status._colorRefreshSw = false;
+			yield break;
+		}
+		for(int hi=0;hi<5;hi++){
+			this._colorCodeR[hi] = float.Parse(this._buildingData._colorCode.Substring(hi*9, 3))/100f;
+			this._colorCodeG[hi] = float.Parse(this._buildingData._colorCode.Substring(hi*9+3, 3))/100f;
+			this._colorCodeB[hi] = float.Parse(this._buildingData._colorCode.Substring(hi*9+6, 3))/100f;
+		}
+		
+		for( int jj=0;jj < this._defaultMaterials.Length;jj++){
+			if (this._defaultMaterials[jj].name.IndexOf("color1") >=0) {
+				this._defaultMaterials[jj].SetFloat("_Metallic", 0.55f);
+				this._defaultMaterials[jj].SetFloat("_Glossiness", 0.98f);
+				this._defaultMaterials[jj].SetFloat("_SpecularHighlights", 1f);					
+				this._defaultMaterials[jj].SetFloat("_GlossyReflections", 1f);					
+				this._defaultMaterials[jj].color = new Color(this._colorCodeR[0],this._colorCodeG[0],this._colorCodeB[0]);
+			}else if (this._defaultMaterials[jj].name.IndexOf("color2") >=0) {
+				this._defaultMaterials[jj].SetFloat("_Metallic", 0.55f);
+				this._defaultMaterials[jj].SetFloat("_Glossiness", 1f);
+				this._defaultMaterials[jj].SetFloat("_SpecularHighlights", 1f);					
+				this._defaultMaterials[jj].SetFloat("_GlossyReflections", 1f);					
+				this._defaultMaterials[jj].color = new Color(this._colorCodeR[1],this._colorCodeG[1],this._colorCodeB[1]);
+			}else if (this._defaultMaterials[jj].name.IndexOf("color3") >=0) {
+				this._defaultMaterials[jj].SetFloat("_Metallic", 0.7f);
+				this._defaultMaterials[jj].SetFloat("_Glossiness", 0.85f);
+				this._defaultMaterials[jj].SetFloat("_SpecularHighlights", 1f);					
+				this._defaultMaterials[jj].SetFloat("_GlossyReflections", 1f);					
+				this._defaultMaterials[jj].color = new Color(this._colorCodeR[2],this._colorCodeG[2],this._colorCodeB[2]);
+			}else if (this._defaultMaterials[jj].name.IndexOf("color4") >=0) {
+				this._defaultMaterials[jj].SetFloat("_Metallic", 0.8f);
+				this._defaultMaterials[jj].SetFloat("_Glossiness", 0.438f);
+				this._defaultMaterials[jj].SetFloat("_SpecularHighlights", 1f);					
+				this._defaultMaterials[jj].SetFloat("_GlossyReflections", 1f);					
+				this._defaultMaterials[jj].color = new Color(this._colorCodeR[3],this._colorCodeG[3],this._colorCodeB[3]);
+			}else if (this._defaultMaterials[jj].name.IndexOf("color5") >=0) {
+				this._defaultMaterials[jj].SetFloat("_Metallic", 0.7f);
+				this._defaultMaterials[jj].SetFloat("_Glossiness", 1f);
+				this._defaultMaterials[jj].SetFloat("_SpecularHighlights", 0f);					
+				this._defaultMaterials[jj].SetFloat("_GlossyReflections", 0f);					
+				this._defaultMaterials[jj].color = new Color(this._colorCodeR[4],this._colorCodeG[4],this._colorCodeB[4]);
+				if(this._brighter){
+					this._defaultMaterials[jj].SetColor("_EmissionColor", new Color (this._colorCodeR[4]*1.8f,this._colorCodeG[4]*1.8f,this._colorCodeB[4]*1.8f));								
+				}else{
+					this._defaultMaterials[jj].SetColor("_EmissionColor", new Color (this._colorCodeR[4]*1.2f,this._colorCodeG[4]*1.2f,this._colorCodeB[4]*1.2f));								
+				}
+			}else if (this._defaultMaterials[jj].name.IndexOf("JKR") >=0) {
+				
+				this._defaultMaterials[jj].color = new Color(1f,0.2f,0.2f);
+				this._defaultMaterials[jj].SetColor("_EmissionColor", new Color (1.3f,0.3f,0.3f));					
+			}else if (this._defaultMaterials[jj].name.IndexOf("TRSP") >=0) {
+				this._defaultMaterials[jj].SetFloat("_Mode",3);
+				this._defaultMaterials[jj].SetInt ("_SrcBlend",(int)UnityEngine.Rendering.BlendMode.One);
+				this._defaultMaterials[jj].SetInt ("_DstBlend",(int)UnityEngine.Rendering.BlendMode.One);
+				this._defaultMaterials[jj].SetInt ("_ZWrite",0);
+				this._defaultMaterials[jj].DisableKeyword("_ALPHATEST_ON");
+				this._defaultMaterials[jj].DisableKeyword("_ALPHABLEND_ON");
+				this._defaultMaterials[jj].EnableKeyword("_ALPHAPREMULTIPLY_ON");
+				this._defaultMaterials[jj].renderQueue=3000;
+				this._defaultMaterials[jj].SetFloat("_Metallic", 0.55f);
+				this._defaultMaterials[jj].SetFloat("_Glossiness", 0.3f);
+				this._defaultMaterials[jj].SetColor("_Color", new Color(this._colorCodeR[1],this._colorCodeG[1],this._colorCodeB[1],0.5f));
+				this._defaultMaterials[jj].SetFloat("_SpecularHighlights", 1f);					
+				this._defaultMaterials[jj].SetFloat("_GlossyReflections", 1f);
+
+			}
+			yield return null;
+		}
+
+		if(this._skining){
+			this._renderer.materials = this._defaultMaterials;
+		}else{
+			this._renderer2.materials = this._defaultMaterials;
+		}
+
+		if(commonVariables._currentPlace ==1 && this._status._myNumber == 0 && !config._debugRaceMode && commonVariables._cv_raceStatus < 2){
+			this.StartCoroutine("lightEmittion");
+		}
+
+		if(!commonVariables._alwaysRepaintMode){
+			
+			yield return new WaitForSeconds(1.0f);
+			this._status._colorRefreshSw = false;
+			this._refreshColorOnce = false;
+		}
+	}
+
+	private IEnumerator repaintColorFullMetal(){
+		if(_colorcodeLog == this._buildingData._colorCode){
+			this._refreshColorOnce = false;
+			this._status._colorRefreshSw = false;
+			yield break;
+		}
+		for(int hi=0;hi<5;hi++){
+			this._colorCodeR[hi] = float.Parse(this._buildingData._colorCode.Substring(hi*9, 3))/100f;
+			this._colorCodeG[hi] = float.Parse(this._buildingData._colorCode.Substring(hi*9+3, 3))/100f;
+			this._colorCodeB[hi] = float.Parse(this._buildingData._colorCode.Substring(hi*9+6, 3))/100f;
+		}
+		
+		for( int jj=0;jj < this._defaultMaterials.Length;jj++){
+			if (this._defaultMaterials[jj].name.IndexOf("color1") >=0) {
+				this._defaultMaterials[jj].SetFloat("_Metallic", 0.55f);
+				this._defaultMaterials[jj].SetFloat("_Glossiness", 0.98f);
+				this._defaultMaterials[jj].SetFloat("_SpecularHighlights", 1f);					
+				this._defaultMaterials[jj].SetFloat("_GlossyReflections", 1f);					
+				this._defaultMaterials[jj].color = new Color(this._colorCodeR[0],this._colorCodeG[0],this._colorCodeB[0]);
+			}else if (this._defaultMaterials[jj].name.IndexOf("color2") >=0) {
+				this._defaultMaterials[jj].SetFloat("_Metallic", 0.55f);
+				this._defaultMaterials[jj].SetFloat("_Glossiness", 1f);
+				this._defaultMaterials[jj].SetFloat("_SpecularHighlights", 1f);					
+				this._defaultMaterials[jj].SetFloat("_GlossyReflections", 1f);					
+				this._defaultMaterials[jj].color = new Color(this._colorCodeR[1],this._colorCodeG[1],this._colorCodeB[1]);
+			}else if (this._defaultMaterials[jj].name.IndexOf("color3") >=0) {
+				this._defaultMaterials[jj].SetFloat("_Metallic", 0.7f);
+				this._defaultMaterials[jj].SetFloat("_Glossiness", 0.85f);
+				this._defaultMaterials[jj].SetFloat("_SpecularHighlights", 1f);					
+				this._defaultMaterials[jj].SetFloat("_GlossyReflections", 1f);					
+				this._defaultMaterials[jj].color = new Color(this._colorCodeR[2],this._colorCodeG[2],this._colorCodeB[2]);
+			}else if (this._defaultMaterials[jj].name.IndexOf("color4") >=0) {
+				this._defaultMaterials[jj].SetFloat("_Metallic", 0.8f);
+				this._defaultMaterials[jj].SetFloat("_Glossiness", 0.438f);
+				this._defaultMaterials[jj].SetFloat("_SpecularHighlights", 1f);					
+				this._defaultMaterials[jj].SetFloat("_GlossyReflections", 1f);					
+				this._defaultMaterials[jj].color = new Color(this._colorCodeR[3],this._colorCodeG[3],this._colorCodeB[3]);
+			}else if (this._defaultMaterials[jj].name.IndexOf("color5") >=0) {
+				this._defaultMaterials[jj].SetFloat("_Metallic", 0.7f);
+				this._defaultMaterials[jj].SetFloat("_Glossiness", 1f);
+				this._defaultMaterials[jj].SetFloat("_SpecularHighlights", 0f);					
+				this._defaultMaterials[jj].SetFloat("_GlossyReflections", 0f);					
+				this._defaultMaterials[jj].color = new Color(this._colorCodeR[4],this._colorCodeG[4],this._colorCodeB[4]);
+				if(this._brighter){
+					this._defaultMaterials[jj].SetColor("_EmissionColor", new Color (this._colorCodeR[4]*1.8f,this._colorCodeG[4]*1.8f,this._colorCodeB[4]*1.8f));								
+				}else{
+					this._defaultMaterials[jj].SetColor("_EmissionColor", new Color (this._colorCodeR[4]*1.2f,this._colorCodeG[4]*1.2f,this._colorCodeB[4]*1.2f));								
+				}
+			}else if (this._defaultMaterials[jj].name.IndexOf("JKR") >=0) {
+				
+				this._defaultMaterials[jj].color = new Color(1f,0.2f,0.2f);
+				this._defaultMaterials[jj].SetColor("_EmissionColor", new Color (1.3f,0.3f,0.3f));					
+			}else if (this._defaultMaterials[jj].name.IndexOf("TRSP") >=0) {
+				this._defaultMaterials[jj].SetFloat("_Mode",3);
+				this._defaultMaterials[jj].SetInt ("_SrcBlend",(int)UnityEngine.Rendering.BlendMode.One);
+				this._defaultMaterials[jj].SetInt ("_DstBlend",(int)UnityEngine.Rendering.BlendMode.One);
+				this._defaultMaterials[jj].SetInt ("_ZWrite",0);
+				this._defaultMaterials[jj].DisableKeyword("_ALPHATEST_ON");
+				this._defaultMaterials[jj].DisableKeyword("_ALPHABLEND_ON");
+				this._defaultMaterials[jj].EnableKeyword("_ALPHAPREMULTIPLY_ON");
+				this._defaultMaterials[jj].renderQueue=3000;
+				this._defaultMaterials[jj].SetFloat("_Metallic", 1f);
+				this._defaultMaterials[jj].SetFloat("_Glossiness", 1f);
+				this._defaultMaterials[jj].SetColor("_Color", new Color(this._colorCodeR[1],this._colorCodeG[1],this._colorCodeB[1],0.5f));
+				this._defaultMaterials[jj].SetFloat("_SpecularHighlights", 1f);					
+				this._defaultMaterials[jj].SetFloat("_GlossyReflections", 1f);
+
+			}
+			yield return null;
+		}
+
+		if(this._skining){
+			this._renderer.materials = this._defaultMaterials;
+		}else{
+			this._renderer2.materials = this._defaultMaterials;
+		}
+
+		if(commonVariables._currentPlace ==1 && this._status._myNumber == 0 && !config._debugRaceMode && commonVariables._cv_raceStatus < 2){
+			this.StartCoroutine("lightEmittion");
+		}
+
+		if(!commonVariables._alwaysRepaintMode){
+			
+			yield return new WaitForSeconds(1.0f);
+			this._status._colorRefreshSw = false;
+			this._refreshColorOnce = false;
+		}
+	}
+
+	private IEnumerator repaintColorMetal(){
+		if(_colorcodeLog == this._buildingData._colorCode){
+			this._refreshColorOnce = false;
+			this._status._colorRefreshSw = false;
+			yield break;
+		}
+		for(int hi=0;hi<5;hi++){
+			this._colorCodeR[hi] = float.Parse(this._buildingData._colorCode.Substring(hi*9, 3))/100f;
+			this._colorCodeG[hi] = float.Parse(this._buildingData._colorCode.Substring(hi*9+3, 3))/100f;
+			this._colorCodeB[hi] = float.Parse(this._buildingData._colorCode.Substring(hi*9+6, 3))/100f;
+		}
+		
+		for( int jj=0;jj < this._defaultMaterials.Length;jj++){
+			if (this._defaultMaterials[jj].name.IndexOf("color1") >=0) {
+				this._defaultMaterials[jj].SetFloat("_Metallic", 0.55f);
+				this._defaultMaterials[jj].SetFloat("_Glossiness", 0.98f);
+				this._defaultMaterials[jj].SetFloat("_SpecularHighlights", 1f);					
+				this._defaultMaterials[jj].SetFloat("_GlossyReflections", 1f);					
+				this._defaultMaterials[jj].color = new Color(this._colorCodeR[0],this._colorCodeG[0],this._colorCodeB[0]);
+			}else if (this._defaultMaterials[jj].name.IndexOf("color2") >=0) {
+				this._defaultMaterials[jj].SetFloat("_Metallic", 0.55f);
+				this._defaultMaterials[jj].SetFloat("_Glossiness", 1f);
+				this._defaultMaterials[jj].SetFloat("_SpecularHighlights", 1f);					
+				this._defaultMaterials[jj].SetFloat("_GlossyReflections", 1f);					
+				this._defaultMaterials[jj].color = new Color(this._colorCodeR[1],this._colorCodeG[1],this._colorCodeB[1]);
+			}else if (this._defaultMaterials[jj].name.IndexOf("color3") >=0) {
+				this._defaultMaterials[jj].SetFloat("_Metallic", 0.7f);
+				this._defaultMaterials[jj].SetFloat("_Glossiness", 0.85f);
+				this._defaultMaterials[jj].SetFloat("_SpecularHighlights", 1f);					
+				this._defaultMaterials[jj].SetFloat("_GlossyReflections", 1f);					
+				this._defaultMaterials[jj].color = new Color(this._colorCodeR[2],this._colorCodeG[2],this._colorCodeB[2]);
+			}else if (this._defaultMaterials[jj].name.IndexOf("color4") >=0) {
+				this._defaultMaterials[jj].SetFloat("_Metallic", 0.8f);
+				this._defaultMaterials[jj].SetFloat("_Glossiness", 0.438f);
+				this._defaultMaterials[jj].SetFloat("_SpecularHighlights", 1f);					
+				this._defaultMaterials[jj].SetFloat("_GlossyReflections", 1f);					
+				this._defaultMaterials[jj].color = new Color(this._colorCodeR[3],this._colorCodeG[3],this._colorCodeB[3]);
+			}else if (this._defaultMaterials[jj].name.IndexOf("color5") >=0) {
+				this._defaultMaterials[jj].SetFloat("_Metallic", 0.7f);
+				this._defaultMaterials[jj].SetFloat("_Glossiness", 1f);
+				this._defaultMaterials[jj].SetFloat("_SpecularHighlights", 0f);					
+				this._defaultMaterials[jj].SetFloat("_GlossyReflections", 0f);					
+				this._defaultMaterials[jj].color = new Color(this._colorCodeR[4],this._colorCodeG[4],this._colorCodeB[4]);
+				if(this._brighter){
+					this._defaultMaterials[jj].SetColor("_EmissionColor", new Color (this._colorCodeR[4]*1.8f,this._colorCodeG[4]*1.8f,this._colorCodeB[4]*1.8f));								
+				}else{
+					this._defaultMaterials[jj].SetColor("_EmissionColor", new Color (this._colorCodeR[4]*1.2f,this._colorCodeG[4]*1.2f,this._colorCodeB[4]*1.2f));								
+				}
+			}else if (this._defaultMaterials[jj].name.IndexOf("JKR") >=0) {
+				
+				this._defaultMaterials[jj].color = new Color(1f,0.2f,0.2f);
+				this._defaultMaterials[jj].SetColor("_EmissionColor", new Color (1.3f,0.3f,0.3f));					
+			}else if (this._defaultMaterials[jj].name.IndexOf("TRSP") >=0) {
+				this._defaultMaterials[jj].SetFloat("_Mode",3);
+				this._defaultMaterials[jj].SetInt ("_SrcBlend",(int)UnityEngine.Rendering.BlendMode.One);
+				this._defaultMaterials[jj].SetInt ("_DstBlend",(int)UnityEngine.Rendering.BlendMode.One);
+				this._defaultMaterials[jj].SetInt ("_ZWrite",0);
+				this._defaultMaterials[jj].DisableKeyword("_ALPHATEST_ON");
+				this._defaultMaterials[jj].DisableKeyword("_ALPHABLEND_ON");
+				this._defaultMaterials[jj].EnableKeyword("_ALPHAPREMULTIPLY_ON");
+				this._defaultMaterials[jj].renderQueue=3000;
+				this._defaultMaterials[jj].SetFloat("_Metallic", 0.7f);
+				this._defaultMaterials[jj].SetFloat("_Glossiness", 1f);
+				this._defaultMaterials[jj].SetColor("_Color", new Color(this._colorCodeR[1],this._colorCodeG[1],this._colorCodeB[1],0.5f));
+				this._defaultMaterials[jj].SetFloat("_SpecularHighlights", 1f);					
+				this._defaultMaterials[jj].SetFloat("_GlossyReflections", 1f);
+
+			}
+			yield return null;
+		}
+
+		if(this._skining){
+			this._renderer.materials = this._defaultMaterials;
+		}else{
+			this._renderer2.materials = this._defaultMaterials;
+		}
+
+		if(commonVariables._currentPlace ==1 && this._status._myNumber == 0 && !config._debugRaceMode && commonVariables._cv_raceStatus < 2){
+			this.StartCoroutine("lightEmittion");
+		}
+
+		if(!commonVariables._alwaysRepaintMode){
+			
+			yield return new WaitForSeconds(1.0f);
+			this._status._colorRefreshSw = false;
+			this._refreshColorOnce = false;
+		}
+	}
+}

@@ -1,0 +1,357 @@
+using UnityEngine;
+using System.Collections;
+
+public partial class colorChanger : MonoBehaviour {
+	void Start () {
+    }
+	void Update () {
+    }
+	IEnumerator colorChange() {
+        if(_colorcodeLog == _buildingData._colorCode) {
+            _refreshColorOnce = false;
+            _status._colorRefreshSw = false;
+            yield break;
+        }
+        for (int i = 0; i < 5; ++i) {
+            _colorCodeR[i]=float.Parse(_buildingData._colorCode.Substring(i*9+0,3))/100;
+            _colorCodeG[i]=float.Parse(_buildingData._colorCode.Substring(i*9+3,3))/100;
+            _colorCodeB[i]=float.Parse(_buildingData._colorCode.Substring(i*9+6,3))/100;
+        }
+        for (int i= 0;i < _defaultMaterials.Length; ++i) {
+            if(_defaultMaterials[i].name.IndexOf("color1") >= 0) {
+                _defaultMaterials[i].SetFloat("_Metallic", 0.55f);
+                _defaultMaterials[i].SetFloat("_Glossiness", 0.98f);
+                _defaultMaterials[i].SetFloat("_SpecularHighlights", 1.0f);
+                _defaultMaterials[i].SetFloat("_GlossyReflections", 1.0f);
+                _defaultMaterials[i].color = new Color(_colorCodeR[0],_colorCodeG[0],_colorCodeB[0]);
+            } else if(_defaultMaterials[i].name.IndexOf("color2") >= 0) {
+                _defaultMaterials[i].SetFloat("_Metallic", 0.55f);
+                _defaultMaterials[i].SetFloat("_Glossiness", 1.0f);
+                _defaultMaterials[i].SetFloat("_SpecularHighlights", 1.0f);
+                _defaultMaterials[i].SetFloat("_GlossyReflections", 1.0f);
+                _defaultMaterials[i].color = new Color(_colorCodeR[1],_colorCodeG[1],_colorCodeB[1]);
+            } else if(_defaultMaterials[i].name.IndexOf("color3") >= 0) {
+                _defaultMaterials[i].SetFloat("_Metallic", 0.7f);
+                _defaultMaterials[i].SetFloat("_Glossiness", 0.85f);
+                _defaultMaterials[i].SetFloat("_SpecularHighlights", 1.0f);
+                _defaultMaterials[i].SetFloat("_GlossyReflections", 1.0f);
+                _defaultMaterials[i].color = new Color(_colorCodeR[2],_colorCodeG[2],_colorCodeB[2]);
+            } else if(_defaultMaterials[i].name.IndexOf("color4") >= 0) {
+                _defaultMaterials[i].SetFloat("_Metallic", 0.8f);
+                _defaultMaterials[i].SetFloat("_Glossiness", 0.438f);
+                _defaultMaterials[i].SetFloat("_SpecularHighlights", 1.0f);
+                _defaultMaterials[i].SetFloat("_GlossyReflections", 1.0f);
+                _defaultMaterials[i].color = new Color(_colorCodeR[3],_colorCodeG[3],_colorCodeB[3]);
+            } else if(_defaultMaterials[i].name.IndexOf("color5") >= 0) {
+                _defaultMaterials[i].SetFloat("_Metallic", 0.7f);
+                _defaultMaterials[i].SetFloat("_Glossiness", 1.0f);
+                _defaultMaterials[i].SetFloat("_SpecularHighlights", 0f);
+                _defaultMaterials[i].SetFloat("_GlossyReflections", 0f);
+                _defaultMaterials[i].color = new Color(_colorCodeR[4],_colorCodeG[4],_colorCodeB[4]);
+                if(_brighter) {
+                    _defaultMaterials[i].SetColor("_EmissionColor", new Color(_colorCodeR[4]*1.8f,_colorCodeG[4]*1.8f,_colorCodeB[4]*1.8f));
+                } else {
+                    _defaultMaterials[i].SetColor("_EmissionColor", new Color(_colorCodeR[4]*1.2f,_colorCodeG[4]*1.2f,_colorCodeB[4]*1.2f));
+                }
+            } else if(_defaultMaterials[i].name.IndexOf("JKR") >= 0) {
+                _defaultMaterials[i].color = new Color(1,0.2f,0.2f);
+                _defaultMaterials[i].SetColor("_EmissionColor", new Color(1.3f,0.3f,0.3f));
+            } else if(_defaultMaterials[i].name.IndexOf("TRSP") >= 0) {
+                _defaultMaterials[i].color = new Color(_colorCodeR[2],_colorCodeG[2],_colorCodeB[2],0.5f);
+                _defaultMaterials[i].SetFloat("_SpecularHighlights", 1.0f);
+                _defaultMaterials[i].SetFloat("_GlossyReflections", 1.0f);
+                _defaultMaterials[i].SetFloat("_Metallic", 0.55f);
+                _defaultMaterials[i].SetFloat("_Glossiness", 1.0f);
+                _defaultMaterials[i].SetFloat("_Mode", 3);
+            }
+            yield return null;
+        }
+        if(_skining) {
+            _renderer.materials=_defaultMaterials;
+        } else {
+            _renderer2.materials=_defaultMaterials;
+        }
+		if(commonVariables._currentPlace == 1) { if(_status._myNumber == 0) { if(config._debugRaceMode == false) {
+            if(commonVariables._cv_raceStatus < 2) {
+        		StartCoroutine("lightEmittion");
+		}}}}
+		if(!commonVariables._alwaysRepaintMode) {
+            yield return new WaitForSeconds(1);
+            _status._colorRefreshSw = false;
+            _refreshColorOnce = false;
+		}
+	}
+    IEnumerator colorChange_old() {
+        if(_colorcodeLog == _buildingData._colorCode) {
+            _refreshColorOnce = false;
+            _status._colorRefreshSw = false;
+            yield break;
+        }
+        for (int i = 0; i < 5; ++i) {
+            _colorCodeR[i]=float.Parse(_buildingData._colorCode.Substring(i*9+0,3))/100;
+            _colorCodeG[i]=float.Parse(_buildingData._colorCode.Substring(i*9+3,3))/100;
+            _colorCodeB[i]=float.Parse(_buildingData._colorCode.Substring(i*9+6,3))/100;
+        }
+        for (int i= 0;i < _defaultMaterials.Length; ++i) {
+            if(_defaultMaterials[i].name.IndexOf("color1") >= 0) {
+                _defaultMaterials[i].SetFloat("_Metallic", 0.55f);
+                _defaultMaterials[i].SetFloat("_Glossiness", 0.98f);
+                _defaultMaterials[i].SetFloat("_SpecularHighlights", 1.0f);
+                _defaultMaterials[i].SetFloat("_GlossyReflections", 1.0f);
+                _defaultMaterials[i].color = new Color(_colorCodeR[0],_colorCodeG[0],_colorCodeB[0]);
+            } else if(_defaultMaterials[i].name.IndexOf("color2") >= 0) {
+                _defaultMaterials[i].SetFloat("_Metallic", 0.55f);
+                _defaultMaterials[i].SetFloat("_Glossiness", 1.0f);
+                _defaultMaterials[i].SetFloat("_SpecularHighlights", 1.0f);
+                _defaultMaterials[i].SetFloat("_GlossyReflections", 1.0f);
+                _defaultMaterials[i].color = new Color(_colorCodeR[1],_colorCodeG[1],_colorCodeB[1]);
+            } else if(_defaultMaterials[i].name.IndexOf("color3") >= 0) {
+                _defaultMaterials[i].SetFloat("_Metallic", 0.7f);
+                _defaultMaterials[i].SetFloat("_Glossiness", 0.85f);
+                _defaultMaterials[i].SetFloat("_SpecularHighlights", 1.0f);
+                _defaultMaterials[i].SetFloat("_GlossyReflections", 1.0f);
+                _defaultMaterials[i].color = new Color(_colorCodeR[2],_colorCodeG[2],_colorCodeB[2]);
+            } else if(_defaultMaterials[i].name.IndexOf("color4") >= 0) {
+                _defaultMaterials[i].SetFloat("_Metallic", 0.8f);
+                _defaultMaterials[i].SetFloat("_Glossiness", 0.438f);
+                _defaultMaterials[i].SetFloat("_SpecularHighlights", 1.0f);
+                _defaultMaterials[i].SetFloat("_GlossyReflections", 1.0f);
+                _defaultMaterials[i].color = new Color(_colorCodeR[3],_colorCodeG[3],_colorCodeB[3]);
+            } else if(_defaultMaterials[i].name.IndexOf("color5") >= 0) {
+                _defaultMaterials[i].SetFloat("_Metallic", 0.7f);
+                _defaultMaterials[i].SetFloat("_Glossiness", 1.0f);
+                _defaultMaterials[i].SetFloat("_SpecularHighlights", 0f);
+                _defaultMaterials[i].SetFloat("_GlossyReflections", 0f);
+                _defaultMaterials[i].color = new Color(_colorCodeR[4],_colorCodeG[4],_colorCodeB[4]);
+                if(_brighter) {
+                    _defaultMaterials[i].SetColor("_EmissionColor", new Color(_colorCodeR[4]*1.8f,_colorCodeG[4]*1.8f,_colorCodeB[4]*1.8f));
+                } else {
+                    _defaultMaterials[i].SetColor("_EmissionColor", new Color(_colorCodeR[4]*1.2f,_colorCodeG[4]*1.2f,_colorCodeB[4]*1.2f));
+                }
+            } else if(_defaultMaterials[i].name.IndexOf("JKR") >= 0) {
+                _defaultMaterials[i].color = new Color(1,0.2f,0.2f);
+                _defaultMaterials[i].SetColor("_EmissionColor", new Color(1.3f,0.3f,0.3f));
+            } else if(_defaultMaterials[i].name.IndexOf("TRSP") >= 0) {
+                _defaultMaterials[i].SetFloat("_Mode", 3);
+                _defaultMaterials[i].color = new Color(_colorCodeR[1],_colorCodeG[1],_colorCodeB[1],0.5f);
+            }
+            yield return null;
+        }
+        if(_skining) {
+            _renderer.materials=_defaultMaterials;
+        } else {
+            _renderer2.materials=_defaultMaterials;
+        }
+		if(commonVariables._currentPlace == 1) { if(_status._myNumber == 0) { if(config._debugRaceMode == false) {
+            if(commonVariables._cv_raceStatus < 2) {
+        		StartCoroutine("lightEmittion");
+		}}}}
+		if(!commonVariables._alwaysRepaintMode) {
+            yield return new WaitForSeconds(1);
+            _status._colorRefreshSw = false;
+            _refreshColorOnce = false;
+		}
+	}
+    IEnumerator colorChange_old2() {
+        if(_colorcodeLog == _buildingData._colorCode) {
+            _refreshColorOnce = false;
+            _status._colorRefreshSw = false;
+            yield break;
+        }
+        for (int i = 0; i < 5; ++i) {
+            _colorCodeR[i]=float.Parse(_buildingData._colorCode.Substring(i*9+0,3))/100;
+            _colorCodeG[i]=float.Parse(_buildingData._colorCode.Substring(i*9+3,3))/100;
+            _colorCodeB[i]=float.Parse(_buildingData._colorCode.Substring(i*9+6,3))/100;
+        }
+        for (int i= 0;i < _defaultMaterials.Length; ++i) {
+            if(_defaultMaterials[i].name.IndexOf("color1") >= 0) {
+                _defaultMaterials[i].SetFloat("_Metallic", 0.55f);
+                _defaultMaterials[i].SetFloat("_Glossiness", 0.98f);
+                _defaultMaterials[i].SetFloat("_SpecularHighlights", 1.0f);
+                _defaultMaterials[i].SetFloat("_GlossyReflections", 1.0f);
+                _defaultMaterials[i].color = new Color(_colorCodeR[0],_colorCodeG[0],_colorCodeB[0]);
+            } else if(_defaultMaterials[i].name.IndexOf("color2") >= 0) {
+                _defaultMaterials[i].SetFloat("_Metallic", 0.55f);
+                _defaultMaterials[i].SetFloat("_Glossiness", 1.0f);
+                _defaultMaterials[i].SetFloat("_SpecularHighlights", 1.0f);
+                _defaultMaterials[i].SetFloat("_GlossyReflections", 1.0f);
+                _defaultMaterials[i].color = new Color(_colorCodeR[1],_colorCodeG[1],_colorCodeB[1]);
+            } else if(_defaultMaterials[i].name.IndexOf("color3") >= 0) {
+                _defaultMaterials[i].SetFloat("_Metallic", 0.7f);
+                _defaultMaterials[i].SetFloat("_Glossiness", 0.85f);
+                _defaultMaterials[i].SetFloat("_SpecularHighlights", 1.0f);
+                _defaultMaterials[i].SetFloat("_GlossyReflections", 1.0f);
+                _defaultMaterials[i].color = new Color(_colorCodeR[2],_colorCodeG[2],_colorCodeB[2]);
+            } else if(_defaultMaterials[i].name.IndexOf("color4") >= 0) {
+                _defaultMaterials[i].SetFloat("_Metallic", 0.8f);
+                _defaultMaterials[i].SetFloat("_Glossiness", 0.438f);
+                _defaultMaterials[i].SetFloat("_SpecularHighlights", 1.0f);
+                _defaultMaterials[i].SetFloat("_GlossyReflections", 1.0f);
+                _defaultMaterials[i].color = new Color(_colorCodeR[3],_colorCodeG[3],_colorCodeB[3]);
+            } else if(_defaultMaterials[i].name.IndexOf("color5") >= 0) {
+                _defaultMaterials[i].SetFloat("_Metallic", 0.7f);
+                _defaultMaterials[i].SetFloat("_Glossiness", 1.0f);
+                _defaultMaterials[i].SetFloat("_SpecularHighlights", 0f);
+                _defaultMaterials[i].SetFloat("_GlossyReflections", 0f);
+                _defaultMaterials[i].color = new Color(_colorCodeR[4],_colorCodeG[4],_colorCodeB[4]);
+                if(_brighter) {
+                    _defaultMaterials[i].SetColor("_EmissionColor", new Color(_colorCodeR[4]*1.8f,_colorCodeG[4]*1.8f,_colorCodeB[4]*1.8f));
+                } else {
+                    _defaultMaterials[i].SetColor("_EmissionColor", new Color(_colorCodeR[4]*1.2f,_colorCodeG[4]*1.2f,_colorCodeB[4]*1.2f));
+                }
+            } else if(_defaultMaterials[i].name.IndexOf("JKR") >= 0) {
+                _defaultMaterials[i].color = new Color(1,0.2f,0.2f);
+                _defaultMaterials[i].SetColor("_EmissionColor", new Color(1.3f,0.3f,0.3f));
+            } else if(_defaultMaterials[i].name.IndexOf("TRSP") >= 0) {
+                _defaultMaterials[i].SetFloat("_Mode", 2);
+                _defaultMaterials[i].color = new Color(_colorCodeR[1],_colorCodeG[1],_colorCodeB[1],0.5f);
+            }
+            yield return null;
+        }
+        if(_skining) {
+            _renderer.materials=_defaultMaterials;
+        } else {
+            _renderer2.materials=_defaultMaterials;
+        }
+		if(commonVariables._currentPlace == 1) { if(_status._myNumber == 0) { if(config._debugRaceMode == false) {
+            if(commonVariables._cv_raceStatus < 2) {
+        		StartCoroutine("lightEmittion");
+		}}}}
+		if(!commonVariables._alwaysRepaintMode) {
+            yield return new WaitForSeconds(1);
+            _status._colorRefreshSw = false;
+            _refreshColorOnce = false;
+		}
+	}
+    IEnumerator colorChange_old3() {
+        if(_colorcodeLog == _buildingData._colorCode) {
+            _refreshColorOnce = false;
+            _status._colorRefreshSw = false;
+            yield break;
+        }
+        for (int i = 0; i < 5; ++i) {
+            _colorCodeR[i]=float.Parse(_buildingData._colorCode.Substring(i*9+0,3))/100;
+            _colorCodeG[i]=float.Parse(_buildingData._colorCode.Substring(i*9+3,3))/100;
+            _colorCodeB[i]=float.Parse(_buildingData._colorCode.Substring(i*9+6,3))/100;
+        }
+        for (int i= 0;i < _defaultMaterials.Length; ++i) {
+            if(_defaultMaterials[i].name.IndexOf("color1") >= 0) {
+                _defaultMaterials[i].SetFloat("_Metallic", 0.55f);
+                _defaultMaterials[i].SetFloat("_Glossiness", 0.98f);
+                _defaultMaterials[i].SetFloat("_SpecularHighlights", 1.0f);
+                _defaultMaterials[i].SetFloat("_GlossyReflections", 1.0f);
+                _defaultMaterials[i].color = new Color(_colorCodeR[0],_colorCodeG[0],_colorCodeB[0]);
+            } else if(_defaultMaterials[i].name.IndexOf("color2") >= 0) {
+                _defaultMaterials[i].SetFloat("_Metallic", 0.55f);
+                _defaultMaterials[i].SetFloat("_Glossiness", 1.0f);
+                _defaultMaterials[i].SetFloat("_SpecularHighlights", 1.0f);
+                _defaultMaterials[i].SetFloat("_GlossyReflections", 1.0f);
+                _defaultMaterials[i].color = new Color(_colorCodeR[1],_colorCodeG[1],_colorCodeB[1]);
+            } else if(_defaultMaterials[i].name.IndexOf("color3") >= 0) {
+                _defaultMaterials[i].SetFloat("_Metallic", 0.7f);
+                _defaultMaterials[i].SetFloat("_Glossiness", 0.85f);
+                _defaultMaterials[i].SetFloat("_SpecularHighlights", 1.0f);
+                _defaultMaterials[i].SetFloat("_GlossyReflections", 1.0f);
+                _defaultMaterials[i].color = new Color(_colorCodeR[2],_colorCodeG[2],_colorCodeB[2]);
+            } else if(_defaultMaterials[i].name.IndexOf("color4") >= 0) {
+                _defaultMaterials[i].SetFloat("_Metallic", 0.8f);
+                _defaultMaterials[i].SetFloat("_Glossiness", 0.438f);
+                _defaultMaterials[i].SetFloat("_SpecularHighlights", 1.0f);
+                _defaultMaterials[i].SetFloat("_GlossyReflections", 1.0f);
+                _defaultMaterials[i].color = new Color(_colorCodeR[3],_colorCodeG[3],_colorCodeB[3]);
+            } else if(_defaultMaterials[i].name.IndexOf("color5") >= 0) {
+                _defaultMaterials[i].SetFloat("_Metallic", 0.7f);
+                _defaultMaterials[i].SetFloat("_Glossiness", 1.0f);
+                _defaultMaterials[i].SetFloat("_SpecularHighlights", 0f);
+                _defaultMaterials[i].SetFloat("_GlossyReflections", 0f);
+                _defaultMaterials[i].color = new Color(_colorCodeR[4],_colorCodeG[4],_colorCodeB[4]);
+                if(_brighter) {
+                    _defaultMaterials[i].SetColor("_EmissionColor", new Color(_colorCodeR[4]*1.8f,_colorCodeG[4]*1.8f,_colorCodeB[4]*1.8f));
+                } else {
+                    _defaultMaterials[i].SetColor("_EmissionColor", new Color(_colorCodeR[4]*1.2f,_colorCodeG[4]*1.2f,_colorCodeB[4]*1.2f));
+                }
+            } else if(_defaultMaterials[i].name.IndexOf("JKR") >= 0) {
+                _defaultMaterials[i].color = new Color(1,0.2f,0.2f);
+                _defaultMaterials[i].SetColor("_EmissionColor", new Color(1.3f,0.3f,0.3f));
+            } else if(_defaultMaterials[i].name.IndexOf("TRSP") >= 0) {
+                _defaultMaterials[i].SetFloat("_Mode", 2);
+                _defaultMaterials[i].EnableKeyword("_ALPHABLEND_ON");
+                _defaultMaterials[i].color = new Color(_colorCodeR[1],_colorCodeG[1],_colorCodeB[1],0.5f);
+            }
+            yield return null;
+        }
+        if(_skining) {
+            _renderer.materials=_defaultMaterials;
+        } else {
+            _renderer2.materials=_defaultMaterials;
+        }
+		if(commonVariables._currentPlace == 1) { if(_status._myNumber == 0) { if(config._debugRaceMode == false) {
+            if(commonVariables._cv_raceStatus < 2) {
+        		StartCoroutine("lightEmittion");
+		}}}}
+		if(!commonVariables._alwaysRepaintMode) {
+            yield return new WaitForSeconds(1);
+            _status._colorRefreshSw = false;
+            _refreshColorOnce = false;
+		}
+	}
+	IEnumerator lightEmittion() {
+        int rnd = 0;
+        if(_brighter) {
+            rnd = Random.RandomRange(25,61);
+        } else {
+            rnd = Random.RandomRange(0,61);
+        }
+		yield return new WaitForSeconds(rnd + Random.value);
+		Color _initColor = _materials[0].GetColor("_EmissionColor");
+		Color _lightOnColor = new Color(1f,1f,1f);
+		int _waitFrame = 14;
+		Transform _light = transform.Find("lamp_t");
+        if(_light == null) {
+            yield break;
+        }
+		for(int i = 0; i < _waitFrame; ++i) {
+			yield return null;
+		}
+		for(int i = 0; i < _materials.Length; ++i) {
+            if(_materials[i].name.IndexOf("color5") >= 0) {
+    			Color _tempEmission = Color.Lerp(_initColor, _lightOnColor, 0.8f);
+    			_materials[i].SetColor("_EmissionColor", _tempEmission);
+            }
+		}
+		_light.gameObject.SetActive(true);
+		_animation["ani_lamp_light"].speed = 1f;
+		_animation.Play("ani_lamp_light");
+		while(_animation["ani_lamp_light"].normalizedTime < 0.8f) {
+			if(_animation["ani_lamp_light"].normalizedTime < 0.1f) {
+				for(int i = 0; i < _materials.Length; ++i) {
+                    if(_materials[i].name.IndexOf("color5") >= 0) {
+    					Color _tempEmission = Color.Lerp(_initColor, _lightOnColor, 0.8f - _animation["ani_lamp_light"].normalizedTime * 8.0f);
+    					_materials[i].SetColor("_EmissionColor", _tempEmission);
+                    }
+				}
+			} else if(_animation["ani_lamp_light"].normalizedTime > 0.11f) {
+				for(int i = 0; i < _materials.Length; ++i) {
+                    if(_materials[i].name.IndexOf("color5") >= 0) {
+    					Color _tempEmission = Color.Lerp(_initColor, _lightOnColor, (_animation["ani_lamp_light"].normalizedTime - 0.11f) * 8.0f - 0.1f);
+    					_materials[i].SetColor("_EmissionColor", _tempEmission);
+                    }
+				}
+			}
+			yield return null;
+		}
+		for(int i = 0; i < _waitFrame; ++i) {
+			yield return null;
+		}
+		for(int i = 0;i < _materials.Length; ++i) {
+            if(_materials[i].name.IndexOf("color5") >= 0) {
+	           	if(_brighter) {
+        			_materials[i].SetColor("_EmissionColor", _initColor*1.3f);
+	           	} else {
+        			_materials[i].SetColor("_EmissionColor", _initColor);
+                }
+            }
+		}
+		yield return null;
+	}
+}

@@ -1,0 +1,222 @@
+using UnityEngine;
+using System.Collections;
+
+public partial class colorChanger : MonoBehaviour {
+	IEnumerator OnEnable(){
+		if(_colorcodeLog==_buildingData._colorCode){
+			_refreshColorOnce=false;
+			_status._colorRefreshSw=false;
+			yield break;
+		}
+		for(int i=0;i<5;i++){
+			_colorCodeR[i]=float.Parse(_buildingData._colorCode.Substring(i*9 , 3))/100;
+			_colorCodeG[i]=float.Parse(_buildingData._colorCode.Substring(i*9+3 , 3))/100;
+			_colorCodeB[i]=float.Parse(_buildingData._colorCode.Substring(i*9+6 , 3))/100;
+		}
+
+		for(int i=0;i<_defaultMaterials.Length;i++){
+			
+			//ペイント
+			if(_defaultMaterials[i].name.IndexOf("color1")>=0){
+				_defaultMaterials[i].SetFloat("_Metallic", 0.55f);
+				_defaultMaterials[i].SetFloat("_Glossiness", 0.98f);
+				_defaultMaterials[i].SetFloat("_SpecularHighlights", 1.0f);
+				_defaultMaterials[i].SetFloat("_GlossyReflections", 1.0f);
+				_defaultMaterials[i].color = new Color(_colorCodeR[0],_colorCodeG[0],_colorCodeB[0]);
+			}else if(_defaultMaterials[i].name.IndexOf("color2")>=0){
+				_defaultMaterials[i].SetFloat("_Metallic", 0.55f);
+				_defaultMaterials[i].SetFloat("_Glossiness", 1.0f);
+				_defaultMaterials[i].SetFloat("_SpecularHighlights", 1.0f);
+				_defaultMaterials[i].SetFloat("_GlossyReflections", 1.0f);
+				_defaultMaterials[i].color = new Color(_colorCodeR[1],_colorCodeG[1],_colorCodeB[1]);
+			}else if(_defaultMaterials[i].name.IndexOf("color3")>=0){
+				_defaultMaterials[i].SetFloat("_Metallic", 0.7f);
+				_defaultMaterials[i].SetFloat("_Glossiness", 0.85f);
+				_defaultMaterials[i].SetFloat("_SpecularHighlights", 1.0f);
+				_defaultMaterials[i].SetFloat("_GlossyReflections", 1.0f);
+				_defaultMaterials[i].color = new Color(_colorCodeR[2],_colorCodeG[2],_colorCodeB[2]);
+			}else if(_defaultMaterials[i].name.IndexOf("color4")>=0){
+				_defaultMaterials[i].SetFloat("_Metallic", 0.8f);
+				_defaultMaterials[i].SetFloat("_Glossiness", 0.438f);
+				_defaultMaterials[i].SetFloat("_SpecularHighlights", 1.0f);
+				_defaultMaterials[i].SetFloat("_GlossyReflections", 1.0f);
+				_defaultMaterials[i].color = new Color(_colorCodeR[3],_colorCodeG[3],_colorCodeB[3]);
+			}else if(_defaultMaterials[i].name.IndexOf("color5")>=0){
+				_defaultMaterials[i].SetFloat("_Metallic", 0.7f);
+				_defaultMaterials[i].SetFloat("_Glossiness", 1.0f);
+				_defaultMaterials[i].SetFloat("_SpecularHighlights", 0.0f);
+				_defaultMaterials[i].SetFloat("_GlossyReflections", 0.0f);
+				_defaultMaterials[i].color = new Color(_colorCodeR[4],_colorCodeG[4],_colorCodeB[4]);
+				if(_brighter){
+					_defaultMaterials[i].SetColor("_EmissionColor", new Color(_colorCodeR[4]*1.8f, _colorCodeG[4]*1.8f, _colorCodeB[4]*1.8f));
+				}else{
+					_defaultMaterials[i].SetColor("_EmissionColor", new Color(_colorCodeR[4]*1.2f, _colorCodeG[4]*1.2f, _colorCodeB[4]*1.2f));
+				}
+				
+				//レッドランプ発光
+			}else if(_defaultMaterials[i].name.IndexOf("JKR")>=0){
+				_defaultMaterials[i].color = new Color(1f,0.2f,0.2f);
+				_defaultMaterials[i].SetColor("_EmissionColor", new Color(1.3f,0.3f,0.3f));
+			
+				//トランスラント
+			}else if(_defaultMaterials[i].name.IndexOf("TRSP")>=0){
+				_defaultMaterials[i].SetFloat("_Mode", 3);
+				_defaultMaterials[i].SetInt("_SrcBlend", (int)UnityEngine.Rendering.BlendMode.SrcAlpha);
+				_defaultMaterials[i].SetInt("_DstBlend", (int)UnityEngine.Rendering.BlendMode.OneMinusSrcAlpha);
+				_defaultMaterials[i].SetInt("_ZWrite", 0);
+				_defaultMaterials[i].DisableKeyword("_ALPHATEST_ON");
+				_defaultMaterials[i].DisableKeyword("_ALPHABLEND_ON");
+				_defaultMaterials[i].EnableKeyword("_ALPHAPREMULTIPLY_ON");
+				_defaultMaterials[i].renderQueue = 3000;
+				
+				_defaultMaterials[i].SetFloat("_Metallic", 0.6f);
+				_defaultMaterials[i].SetFloat("_Glossiness", 1f);
+				
+				_defaultMaterials[i].SetColor("_Color", new Color(_colorCodeR[1],_colorCodeG[1],_colorCodeB[1],0.7f));
+				
+				_defaultMaterials[i].SetFloat("_SpecularHighlights", 1.0f);
+				_defaultMaterials[i].SetFloat("_GlossyReflections", 1.0f);
+			}else if(_defaultMaterials[i].name.IndexOf("LCD")>=0){
+				_defaultMaterials[i].SetFloat("_Metallic", 0.0f);
+				_defaultMaterials[i].SetFloat("_Glossiness", 1.0f);
+				
+			_defaultMaterials[i].SetColor("_Color", new Color(0f,0f,0f));
+			
+				
+				_defaultMaterials[i].SetFloat("_SpecularHighlights", 1.0f);
+				_defaultMaterials[i].SetFloat("_GlossyReflections", 0.0f);
+
+			}
+			
+			yield return null;
+		}
+		
+		if(_skining){
+			_renderer.materials=_defaultMaterials;
+		}else{
+			_renderer2.materials=_defaultMaterials;
+		}
+
+		
+		if( commonVariables._currentPlace==1 && _status._myNumber==0 ){
+			if(!config._debugRaceMode && commonVariables._cv_raceStatus<2){
+				StartCoroutine("lightEmittion");
+			}
+		}
+
+		if(!commonVariables._alwaysRepaintMode){
+			yield return new WaitForSeconds(1f);
+			_status._colorRefreshSw=false;
+			_refreshColorOnce=false;
+		}		
+		
+	}
+
+	IEnumerator refreshColorDimLCD(){
+		yield return StartCoroutine(repaintMaterials(0.2f));
+	}
+
+	IEnumerator refreshColorSoftLCD(){
+		yield return StartCoroutine(repaintMaterials(0.35f));
+	}
+
+	IEnumerator repaintMaterials(float lcdScale){
+		if(_colorcodeLog==_buildingData._colorCode){
+			_refreshColorOnce=false;
+			_status._colorRefreshSw=false;
+			yield break;
+		}
+		for(int i=0;i<5;i++){
+			_colorCodeR[i]=float.Parse(_buildingData._colorCode.Substring(i*9 , 3))/100;
+			_colorCodeG[i]=float.Parse(_buildingData._colorCode.Substring(i*9+3 , 3))/100;
+			_colorCodeB[i]=float.Parse(_buildingData._colorCode.Substring(i*9+6 , 3))/100;
+		}
+
+		for(int i=0;i<_defaultMaterials.Length;i++){
+			Material mat=_defaultMaterials[i];
+
+			//ペイント
+			if(mat.name.IndexOf("color1")>=0){
+				mat.SetFloat("_Metallic", 0.55f);
+				mat.SetFloat("_Glossiness", 0.98f);
+				mat.SetFloat("_SpecularHighlights", 1.0f);
+				mat.SetFloat("_GlossyReflections", 1.0f);
+				mat.color = new Color(_colorCodeR[0],_colorCodeG[0],_colorCodeB[0]);
+			}else if(mat.name.IndexOf("color2")>=0){
+				mat.SetFloat("_Metallic", 0.55f);
+				mat.SetFloat("_Glossiness", 1.0f);
+				mat.SetFloat("_SpecularHighlights", 1.0f);
+				mat.SetFloat("_GlossyReflections", 1.0f);
+				mat.color = new Color(_colorCodeR[1],_colorCodeG[1],_colorCodeB[1]);
+			}else if(mat.name.IndexOf("color3")>=0){
+				mat.SetFloat("_Metallic", 0.7f);
+				mat.SetFloat("_Glossiness", 0.85f);
+				mat.SetFloat("_SpecularHighlights", 1.0f);
+				mat.SetFloat("_GlossyReflections", 1.0f);
+				mat.color = new Color(_colorCodeR[2],_colorCodeG[2],_colorCodeB[2]);
+			}else if(mat.name.IndexOf("color4")>=0){
+				mat.SetFloat("_Metallic", 0.8f);
+				mat.SetFloat("_Glossiness", 0.438f);
+				mat.SetFloat("_SpecularHighlights", 1.0f);
+				mat.SetFloat("_GlossyReflections", 1.0f);
+				mat.color = new Color(_colorCodeR[3],_colorCodeG[3],_colorCodeB[3]);
+			}else if(mat.name.IndexOf("color5")>=0){
+				mat.SetFloat("_Metallic", 0.7f);
+				mat.SetFloat("_Glossiness", 1.0f);
+				mat.SetFloat("_SpecularHighlights", 0.0f);
+				mat.SetFloat("_GlossyReflections", 0.0f);
+				mat.color = new Color(_colorCodeR[4],_colorCodeG[4],_colorCodeB[4]);
+				float glow=_brighter ? 1.8f : 1.2f;
+				mat.SetColor("_EmissionColor", new Color(_colorCodeR[4]*glow, _colorCodeG[4]*glow, _colorCodeB[4]*glow));
+
+				//レッドランプ発光
+			}else if(mat.name.IndexOf("JKR")>=0){
+				mat.color = new Color(1f,0.2f,0.2f);
+				mat.SetColor("_EmissionColor", new Color(1.3f,0.3f,0.3f));
+
+				//トランスラント
+			}else if(mat.name.IndexOf("TRSP")>=0){
+				mat.SetFloat("_Mode", 3);
+				mat.SetInt("_SrcBlend", (int)UnityEngine.Rendering.BlendMode.SrcAlpha);
+				mat.SetInt("_DstBlend", (int)UnityEngine.Rendering.BlendMode.OneMinusSrcAlpha);
+				mat.SetInt("_ZWrite", 0);
+				mat.DisableKeyword("_ALPHATEST_ON");
+				mat.DisableKeyword("_ALPHABLEND_ON");
+				mat.EnableKeyword("_ALPHAPREMULTIPLY_ON");
+				mat.renderQueue = 3000;
+
+				mat.SetFloat("_Metallic", 0.6f);
+				mat.SetFloat("_Glossiness", 1f);
+				mat.SetColor("_Color", new Color(_colorCodeR[1],_colorCodeG[1],_colorCodeB[1],0.7f));
+				mat.SetFloat("_SpecularHighlights", 1.0f);
+				mat.SetFloat("_GlossyReflections", 1.0f);
+			}else if(mat.name.IndexOf("LCD")>=0){
+				mat.SetFloat("_Metallic", 0.0f);
+				mat.SetFloat("_Glossiness", 1.0f);
+				mat.SetColor("_Color", new Color(_colorCodeR[2]*lcdScale,_colorCodeG[2]*lcdScale,_colorCodeB[2]*lcdScale));
+				mat.SetFloat("_SpecularHighlights", 1.0f);
+				mat.SetFloat("_GlossyReflections", 0.0f);
+			}
+
+			yield return null;
+		}
+
+		if(_skining){
+			_renderer.materials=_defaultMaterials;
+		}else{
+			_renderer2.materials=_defaultMaterials;
+		}
+
+		if( commonVariables._currentPlace==1 && _status._myNumber==0 ){
+			if(!config._debugRaceMode && commonVariables._cv_raceStatus<2){
+				StartCoroutine("lightEmittion");
+			}
+		}
+
+		if(!commonVariables._alwaysRepaintMode){
+			yield return new WaitForSeconds(1f);
+			_status._colorRefreshSw=false;
+			_refreshColorOnce=false;
+		}
+	}
+}

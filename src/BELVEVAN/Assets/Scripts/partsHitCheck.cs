@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class partsHitCheck : MonoBehaviour
+{
+	private partsData _pd;
+}

@@ -1,0 +1,246 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+public partial class colorChanger : MonoBehaviour
+{
+	IEnumerator refreshColor()
+	{
+		if (_colorcodeLog == _buildingData._colorCode)
+		{
+			_refreshColorOnce = false;
+			_status._colorRefreshSw = false;//カラー反映フラグをOFFにする
+			yield break;
+		}
+
+		for (int i=0; i<5; i++)
+		{
+			_colorCodeR[i] = float.Parse(_buildingData._colorCode.Substring(i*9, 3)) /100;
+			_colorCodeG[i] = float.Parse(_buildingData._colorCode.Substring(i*9+3, 3)) /100;
+			_colorCodeB[i] = float.Parse(_buildingData._colorCode.Substring(i*9+6, 3)) /100;
+		}
+
+		//参照して各店に色を設定、マテリアルが重複しているのに対するテクスチャなし部分を作り設定
+		for (int i=0; i < _defaultMaterials.Length ; i++)
+		{
+			if (_defaultMaterials[i].name.IndexOf ("color1") >= 0)
+			{
+				_defaultMaterials[i].SetFloat("_Metallic", 0.55f);
+				_defaultMaterials[i].SetFloat("_Glossiness", 0.98f);
+				_defaultMaterials[i].SetFloat("_SpecularHighlights", 1f);
+				_defaultMaterials[i].SetFloat("_GlossyReflections", 1f);
+				_defaultMaterials[i].color = new Color ( _colorCodeR[0],  _colorCodeG[0],  _colorCodeB[0]);
+			}
+			else if (_defaultMaterials[i].name.IndexOf ("color2") >= 0)
+			{
+				_defaultMaterials[i].SetFloat("_Metallic", 0.55f);
+				_defaultMaterials[i].SetFloat("_Glossiness", 1f);
+				_defaultMaterials[i].SetFloat("_SpecularHighlights", 1f);
+				_defaultMaterials[i].SetFloat("_GlossyReflections", 1f);
+				_defaultMaterials[i].color = new Color ( _colorCodeR[1],  _colorCodeG[1],  _colorCodeB[1]);
+			}
+			else if (_defaultMaterials[i].name.IndexOf ("color3") >= 0)
+			{
+				_defaultMaterials[i].SetFloat("_Metallic", 0.7f);
+				_defaultMaterials[i].SetFloat("_Glossiness", 0.85f);
+				_defaultMaterials[i].SetFloat("_SpecularHighlights", 1f);
+				_defaultMaterials[i].SetFloat("_GlossyReflections", 1f);
+				_defaultMaterials[i].color = new Color ( _colorCodeR[2],  _colorCodeG[2],  _colorCodeB[2]);
+			}
+			else if (_defaultMaterials[i].name.IndexOf ("color4") >= 0)
+			{
+				_defaultMaterials[i].SetFloat("_Metallic", 0.8f);
+				_defaultMaterials[i].SetFloat("_Glossiness", 0.438f);
+				_defaultMaterials[i].SetFloat("_SpecularHighlights", 1f);
+				_defaultMaterials[i].SetFloat("_GlossyReflections", 1f);
+				_defaultMaterials[i].color = new Color ( _colorCodeR[3],  _colorCodeG[3],  _colorCodeB[3]);
+			}
+			else if (_defaultMaterials[i].name.IndexOf ("color5") >= 0)
+			{
+				_defaultMaterials[i].SetFloat("_Metallic", 0.7f);
+				_defaultMaterials[i].SetFloat("_Glossiness", 1f);
+				_defaultMaterials[i].SetFloat("_SpecularHighlights", 0f);
+				_defaultMaterials[i].SetFloat("_GlossyReflections", 0f);
+				_defaultMaterials[i].color = new Color ( _colorCodeR[4],  _colorCodeG[4],  _colorCodeB[4]);
+				if (_brighter)
+				{
+					 _defaultMaterials[i].SetColor ("_EmissionColor", new Color(_colorCodeR[4]*1.8f,  _colorCodeG[4]*1.8f,  _colorCodeB[4]*1.8f));
+				}
+				else
+				{
+					 _defaultMaterials[i].SetColor ("_EmissionColor", new Color(_colorCodeR[4]*1.2f,  _colorCodeG[4]*1.2f,  _colorCodeB[4]*1.2f));
+				}
+			}
+			else if (_defaultMaterials[i].name.IndexOf ("JKR") >= 0)
+			{
+				 _defaultMaterials[i].color = new Color ( 1f,  0.2f,  0.2f);
+				 _defaultMaterials[i].SetColor ("_EmissionColor", new Color(1.3f,  0.3f,  0.3f));
+			}
+			else if (_defaultMaterials[i].name.IndexOf ("TRSP") >= 0)
+			{
+				_defaultMaterials[i].SetFloat ("_Mode", 3);
+				_defaultMaterials[i].SetInt ("_SrcBlend", (int)UnityEngine.Rendering.BlendMode.DstColor);
+				_defaultMaterials[i].SetInt ("_DstBlend", (int)UnityEngine.Rendering.BlendMode.One);
+				_defaultMaterials[i].SetInt ("_ZWrite", 0);
+				_defaultMaterials[i].DisableKeyword ("_ALPHATEST_ON");
+				_defaultMaterials[i].DisableKeyword ("_ALPHABLEND_ON");
+				_defaultMaterials[i].EnableKeyword ("_ALPHAPREMULTIPLY_ON");
+				_defaultMaterials[i].renderQueue = 3000;
+
+				_defaultMaterials[i].SetFloat("_Metallic", 0.7f);
+				_defaultMaterials[i].SetFloat("_Glossiness", 1f);
+				_defaultMaterials[i].SetColor ("_Color", new Color ( _colorCodeR[1],  _colorCodeG[1],  _colorCodeB[1],  0.5f));
+				_defaultMaterials[i].SetFloat("_SpecularHighlights", 1f);
+				_defaultMaterials[i].SetFloat("_GlossyReflections", 1f);
+			}
+			yield return null;
+		}
+		
+		if (_skining)
+		{
+			_renderer.materials = _defaultMaterials;
+		}
+		else
+		{
+			_renderer2.materials = _defaultMaterials;
+		}
+
+		//ニトロ噴射口発光　自分がレーザーな場合
+		if (commonVariables._currentPlace == 1 && _status._myNumber == 0 && !config._debugRaceMode && commonVariables._cv_raceStatus < 2)
+		{
+			StartCoroutine("lightEmittion");
+		}
+		
+		//カラーチェンジクラスで他父権うぃ参照しているからこっちでしないとフラグlogicでフラッグ0にしてしまい再度色が変わらない
+		if (!commonVariables._alwaysRepaintMode)
+		{
+			yield return new WaitForSeconds (1);
+			_status._colorRefreshSw = false;
+			_refreshColorOnce = false;
+		}
+	}
+
+	IEnumerator refreshColorSrcColor()
+	{
+		return refreshColorWithSrcBlend(UnityEngine.Rendering.BlendMode.SrcColor);
+	}
+
+	IEnumerator refreshColorOneMinusDstColor()
+	{
+		return refreshColorWithSrcBlend(UnityEngine.Rendering.BlendMode.OneMinusDstColor);
+	}
+
+	IEnumerator refreshColorSrcAlpha()
+	{
+		return refreshColorWithSrcBlend(UnityEngine.Rendering.BlendMode.SrcAlpha);
+	}
+
+	//透過マテリアルの_SrcBlendだけを指定してカラーを反映する
+	IEnumerator refreshColorWithSrcBlend(UnityEngine.Rendering.BlendMode srcBlend)
+	{
+		if (_colorcodeLog == _buildingData._colorCode)
+		{
+			_refreshColorOnce = false;
+			_status._colorRefreshSw = false;
+			yield break;
+		}
+
+		for (int i=0; i<5; i++)
+		{
+			_colorCodeR[i] = float.Parse(_buildingData._colorCode.Substring(i*9, 3)) /100;
+			_colorCodeG[i] = float.Parse(_buildingData._colorCode.Substring(i*9+3, 3)) /100;
+			_colorCodeB[i] = float.Parse(_buildingData._colorCode.Substring(i*9+6, 3)) /100;
+		}
+
+		for (int i=0; i < _defaultMaterials.Length ; i++)
+		{
+			Material mat = _defaultMaterials[i];
+			if (mat.name.IndexOf ("color1") >= 0)
+			{
+				mat.SetFloat("_Metallic", 0.55f);
+				mat.SetFloat("_Glossiness", 0.98f);
+				mat.SetFloat("_SpecularHighlights", 1f);
+				mat.SetFloat("_GlossyReflections", 1f);
+				mat.color = new Color ( _colorCodeR[0],  _colorCodeG[0],  _colorCodeB[0]);
+			}
+			else if (mat.name.IndexOf ("color2") >= 0)
+			{
+				mat.SetFloat("_Metallic", 0.55f);
+				mat.SetFloat("_Glossiness", 1f);
+				mat.SetFloat("_SpecularHighlights", 1f);
+				mat.SetFloat("_GlossyReflections", 1f);
+				mat.color = new Color ( _colorCodeR[1],  _colorCodeG[1],  _colorCodeB[1]);
+			}
+			else if (mat.name.IndexOf ("color3") >= 0)
+			{
+				mat.SetFloat("_Metallic", 0.7f);
+				mat.SetFloat("_Glossiness", 0.85f);
+				mat.SetFloat("_SpecularHighlights", 1f);
+				mat.SetFloat("_GlossyReflections", 1f);
+				mat.color = new Color ( _colorCodeR[2],  _colorCodeG[2],  _colorCodeB[2]);
+			}
+			else if (mat.name.IndexOf ("color4") >= 0)
+			{
+				mat.SetFloat("_Metallic", 0.8f);
+				mat.SetFloat("_Glossiness", 0.438f);
+				mat.SetFloat("_SpecularHighlights", 1f);
+				mat.SetFloat("_GlossyReflections", 1f);
+				mat.color = new Color ( _colorCodeR[3],  _colorCodeG[3],  _colorCodeB[3]);
+			}
+			else if (mat.name.IndexOf ("color5") >= 0)
+			{
+				mat.SetFloat("_Metallic", 0.7f);
+				mat.SetFloat("_Glossiness", 1f);
+				mat.SetFloat("_SpecularHighlights", 0f);
+				mat.SetFloat("_GlossyReflections", 0f);
+				mat.color = new Color ( _colorCodeR[4],  _colorCodeG[4],  _colorCodeB[4]);
+				float emission = _brighter ? 1.8f : 1.2f;
+				mat.SetColor ("_EmissionColor", new Color(_colorCodeR[4]*emission,  _colorCodeG[4]*emission,  _colorCodeB[4]*emission));
+			}
+			else if (mat.name.IndexOf ("JKR") >= 0)
+			{
+				mat.color = new Color ( 1f,  0.2f,  0.2f);
+				mat.SetColor ("_EmissionColor", new Color(1.3f,  0.3f,  0.3f));
+			}
+			else if (mat.name.IndexOf ("TRSP") >= 0)
+			{
+				mat.SetFloat ("_Mode", 3);
+				mat.SetInt ("_SrcBlend", (int)srcBlend);
+				mat.SetInt ("_DstBlend", (int)UnityEngine.Rendering.BlendMode.One);
+				mat.SetInt ("_ZWrite", 0);
+				mat.DisableKeyword ("_ALPHATEST_ON");
+				mat.DisableKeyword ("_ALPHABLEND_ON");
+				mat.EnableKeyword ("_ALPHAPREMULTIPLY_ON");
+				mat.renderQueue = 3000;
+
+				mat.SetFloat("_Metallic", 0.7f);
+				mat.SetFloat("_Glossiness", 1f);
+				mat.SetColor ("_Color", new Color ( _colorCodeR[1],  _colorCodeG[1],  _colorCodeB[1],  0.5f));
+				mat.SetFloat("_SpecularHighlights", 1f);
+				mat.SetFloat("_GlossyReflections", 1f);
+			}
+			yield return null;
+		}
+
+		if (_skining)
+		{
+			_renderer.materials = _defaultMaterials;
+		}
+		else
+		{
+			_renderer2.materials = _defaultMaterials;
+		}
+
+		if (commonVariables._currentPlace == 1 && _status._myNumber == 0 && !config._debugRaceMode && commonVariables._cv_raceStatus < 2)
+		{
+			StartCoroutine("lightEmittion");
+		}
+
+		if (!commonVariables._alwaysRepaintMode)
+		{
+			yield return new WaitForSeconds (1);
+			_status._colorRefreshSw = false;
+			_refreshColorOnce = false;
+		}
+	}
+}
