@@ -1,0 +1,35 @@
+// Stand-in for NGUI's TweenAlpha: tweens the alpha of the widget or panel on its object from `from` to `to`
+// (or keeps the value itself when the object has none).
+using UnityEngine;
+
+public class TweenAlpha : UITweener
+{
+	public float from = 1f;
+
+	public float to = 1f;
+
+	private float mValue = 1f;
+
+	public float value
+	{
+		get
+		{
+			UIRect rect = GetComponent<UIRect>();
+			return rect != null ? rect.alpha : mValue;
+		}
+		set
+		{
+			mValue = value;
+			UIRect rect = GetComponent<UIRect>();
+			if (rect != null)
+			{
+				rect.alpha = value;
+			}
+		}
+	}
+
+	protected override void OnUpdate(float factor, bool isFinished)
+	{
+		value = Mathf.Lerp(from, to, factor);
+	}
+}
