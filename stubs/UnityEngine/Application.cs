@@ -242,7 +242,7 @@ namespace UnityEngine
 
 		public static bool HasKey(string key) => Values.ContainsKey(key);
 
-		public static void SetInt(string key, int value) => Set(key, JsonValue.Create(value));
+		public static void SetInt(string key, int value) => Set(key, JsonValue.Create((double)value));
 
 		public static void SetFloat(string key, float value) => Set(key, JsonValue.Create((double)value));
 
