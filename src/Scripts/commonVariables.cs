@@ -26,6 +26,7 @@ public class commonVariables
 	/* GARAGE */
 	public static bool _asmCurrentBuildingIsMain = true;//Main (true) or sub machine in the garage
 	public static int _currentSelectedSaveSlot = 0;//0: none
+	public static svldSumbBtn _sumbBtn;
 	public static string _currentSelectPartsName = string.Empty;
 	public static string _currentOnMousePartsName = string.Empty;
 	public static bool _currentSelectPartsIsSmall = false;
