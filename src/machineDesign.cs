@@ -218,23 +218,6 @@ public partial class machineDesign : MonoBehaviour {
 		return _ninecode;
 	}
 
-	private IEnumerator buildCodeGeneratorWep(bool buildMode){
-		int _nineCodeCounter = 1;
-		partsData[] _pdata;
-		_pdata = (partsData[])GameObject.FindObjectsOfType(typeof(partsData));
-		foreach(var i in _pdata){
-				if(buildMode && i.gameObject.GetComponent<buildWeapon>() != null) continue;
-				_buildWepEdit._partsCode = _buildWepEdit._partsCode.Remove((_nineCodeCounter * 9) +0, 9);
-				string _hr = i._connHierarchy.ToString();
-				if(i.gameObject.tag == "subparts") _hr = "01";
-				if(_hr.Length == 1) _hr = "0" + _hr;
-				_buildWepEdit._partsCode = _buildWepEdit._partsCode.Insert((_nineCodeCounter * 9) + 0, _hr + codeGenerateSupporterWep(i._connHierarchy, i._hierarchy, i._connectorNumber, i._rotationAngle, i.gameObject));
-				_nineCodeCounter++;
-		}
-		_buildWepEdit._rebuildSw = true;
-		yield break;
-	}
-
 	string codeGenerateSupporterWep(int _hierarchy, string _name, int _connectorNumber, float _agl, GameObject _tObject){
 		string _code = _name.Substring(0, 1);
 		string _aglTmp = Mathf.RoundToInt(_agl).ToString();

@@ -4,18 +4,6 @@ using System.Collections;
 public partial class machineDesign : MonoBehaviour
 {
 
-    // Use this for initialization
-    void Start()
-    {
-        this._referenceCraft = (GameObject)Instantiate(this._buildRefCraft);
-        this._referenceCraft.transform.position = new Vector3(0, 0, -10);
-        this.forceLoadAndBuildMachine();
-        StartCoroutine(forceLoadWeaponAndBuild());
-        commonVariables._wepForceWorldTime = 1.0f;
-        commonVariables._wepBeahaviorWorldTime = 1.5f;
-
-    }
-
     private IEnumerator forceLoadWeaponAndBuild()
     {
         yield return null;

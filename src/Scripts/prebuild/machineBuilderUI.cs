@@ -8,39 +8,6 @@ using System.Collections.Generic;
 
 public partial class machineBuilderUI : MonoBehaviour {
 
-	public UILabel[] _machineStatusLabels;
-
-	private string[] _machineStatusName;
-
-	private readonly string[] _machineStatusNameJP = new string[]{"耐久　　　：","総重量　　　：","最大速度　　：","加速　　　　：","旋回　　　　：","エネルギー：","エネチャー：","最大加速　：","ブースト　：","翼重量　　　：","ロック距離：","ロック時間：","サイドブースト速度　：","消費量　　　：","ロック時間　：","吸収率　　　：(100%超はオーバー吸収です)"};
-
-	private readonly string[] _machineStatusNameEN = new string[]{"Durability　：","Weight　　　　　：","Max speed　　：","Accel　　　　　：","Rotation　　：","Energy　　　：","En-charge　　：","Max accel　　：","Boost　　　　：","Wing wt　　　　：","Lock Range：","Lock time　　：","Side boost  ：","Consume　　　：","Lock time　　：","Pickup rate　　：(above 100% generates pickup over)"};
-
-	private readonly string[] _machineStatusNameCT = new string[]{"耐久　　　：","總重量　　　：","最大速度　：","加速　　　　：","旋轉　　　　：","能源　　　　：","能源接收　：","最大加速　：","提速爆發　：","翼重量　　　：","鎖定距離：","鎖定時間：","側噴　　　　　：","消費量　　　　：","鎖定時間　：","吸收率　　　　：(100%超則會發生過吸收)"};
-
-	private readonly string[] _machineStatusNameCS = new string[]{"耐久　　　：","总重量　　　：","最大速度　：","加速　　　　：","旋转　　　　：","能量　　　　：","能量接收　：","最大加速　：","提速爆发　：","翼重量　　　：","锁定距离：","锁定时间：","侧喷　　　　　：","消费量　　　　：","锁定时间　：","吸收率　　　　：(100%超将发生过吸收)"};
-
-	private readonly string[] _machineStatusNameKR = new string[]{"내구성　　　：","총중량　　　：","최대모 속　　：","가　속　　　：","회　전　　　：","에너지　　　：","에너차저　：","최대가속　：","부스트　　：","날개무게　　：","락온거리　：","롴온시간　：","사이드부스트의 속도：","소비량　　　　：","락온시간　：","흡수율　　　：(흡수율 100％ 초과는 오버 흡수)"};
-
-	
-
-	public UILabel[] _weaponStatusLabels;
-
-	private string[] _weaponStatusName;
-
-	private readonly string[] _weaponStatusNameJP = new string[]{"重量　　　 ：","タンク　　 ：","弾速　　　 ：","弾数　　　 ：","回復　　　 ：","冷却　　　 ：","容量　　　 ：","　属性　　　　 ：　","連射性　　　 ：","射程　　　　 ：","弾の大きさ ：","弾の重量　 ：","衝突力　　 ：","起動発電　 ：","待機消費　 ：","待機発熱　 ：","１射消費　 ：","１射発熱　 ：","効率　　　 ：","効率　　　 ：","エネルギーﾈｯﾄ："};
-
-	private readonly string[] _weaponStatusNameEN = new string[]{"Weight　　 ：","Tank　　　 ：","Bullet　speed：","No. of bullets　：","Recovery　：","Cooling　　 ：","Capacity　：","　Attribute　　　 ：　","Stability　　：","Range　　 ：","Size　　 ：","Weight　　：","Impact　　：","Gen　　　：","Standby　　：","Standby　　：","Use　　　：","Heat　　　：","Efficiency　：","Effciency　　：","Net　　　　：　"};
-
-	private readonly string[] _weaponStatusNameCT = new string[]{"重量　　　　：","彈庫　　　　：","子彈速度　：","子彈數目　：","恢復　　　　：","冷卻　　　　：","容量　　　　：","　屬性　　　　　：　","連射性　　　　：","射程　　　　　：","子彈大小　：","子彈重量　：","衝突力　　　：","起動發電　：","待機消費　：","待機發熱　：","1射消費　　：","1射發熱　　：","效率　　　　：","效率　　　　：","總能淨　　　：　"};
-
-	private readonly string[] _weaponStatusNameCS = new string[]{"重量　　　　：","弹库　　　　：","子弹速度　：","子弹数目　：","回复　　　　：","冷却　　　　：","容量　　　　：","　属性　　　　　：　","连射　　　　　：","射程　　　　　：","子弹大小　：","子弹重量　：","冲击力　　　：","启动发电　：","待机消费　：","待机发热　：","1射消费　　：","1射发热　　：","效率　　　　：","效率　　　　：","总能量　　　：　"};
-
-	private readonly string[] _weaponStatusNameKR = new string[]{"중량　　　　：","탱　크　　　：","총탄 속도　：","총알 수　　：","회복　　　　：","냉각　　　　：","용량　　　　：","　속성　　　　　：　","연사성　　　　：","사거리　　　　：","총알 크기：","총탄　무게：","충돌력　　　：","기동발전　：","대기소비　：","대기발열　：","1사 소비　　：","1사 발열　　：","효율　　　　：","효율　　　　：","에너지net　：　"};
-
-	private readonly string[,] _weaponStatusSp = new string[,]{{"ミサイル","アタック","射撃","照準"},{"Missile","Attack","Shoot","LOCKON"},{"導彈","对空","激光","锁定"},{"寻的导弹","对空攻击","激光","锁定"},{"유도탄","적기 공격","전자 빔","정보장치"}};
-
-
 
 	public void refreshRightUnderStatusAssemble(){
 
