@@ -31,6 +31,8 @@ namespace UnityEngine
 
 		private static readonly List<KeyCode> _releaseQueue = new List<KeyCode>();
 
+		private static readonly List<KeyCode> _tapQueue = new List<KeyCode>();//pressed by PressKey: released the next frame
+
 		private static readonly Dictionary<string, float> _axes = new Dictionary<string, float>();
 
 		private static string _typed = "";
@@ -62,6 +64,7 @@ namespace UnityEngine
 		public static void PressKey(KeyCode key)
 		{
 			_pressQueue.Add(key);
+			_tapQueue.Add(key);
 		}
 
 		public static void SetKey(KeyCode key, bool held)
@@ -99,6 +102,7 @@ namespace UnityEngine
 			_up.Clear();
 			_pressQueue.Clear();
 			_releaseQueue.Clear();
+			_tapQueue.Clear();
 			_axes.Clear();
 			_typed = _typedQueue = "";
 			mousePosition = Vector3.zero;
@@ -132,8 +136,9 @@ namespace UnityEngine
 				{
 					_down.Add(k);
 				}
-				_tapped.Add(k);
 			}
+			_tapped.UnionWith(_tapQueue);
+			_tapQueue.Clear();
 			_pressQueue.Clear();
 			_typed = _typedQueue;
 			_typedQueue = "";
