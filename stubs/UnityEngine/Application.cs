@@ -617,7 +617,7 @@ namespace UnityEngine.SceneManagement
 
 		public static void LoadScene(string sceneName, LoadSceneMode mode)
 		{
-			EngineLoop.RequestScene(sceneName);
+			EngineLoop.RequestScene(sceneName, mode == LoadSceneMode.Additive);
 		}
 
 		public static void LoadScene(int sceneBuildIndex)
@@ -634,12 +634,13 @@ namespace UnityEngine.SceneManagement
 		{
 			AsyncOperation op = new AsyncOperation();
 			_pendingOps.Add((sceneName, op));
-			EngineLoop.RequestScene(sceneName);
+			EngineLoop.RequestScene(sceneName, mode == LoadSceneMode.Additive);
 			return op;
 		}
 
 		public static AsyncOperation UnloadSceneAsync(string sceneName)
 		{
+			_loaded.Remove(sceneName);
 			AsyncOperation op = new AsyncOperation();
 			op.Complete();
 			return op;
@@ -647,9 +648,16 @@ namespace UnityEngine.SceneManagement
 
 		private static readonly List<(string, AsyncOperation)> _pendingOps = new List<(string, AsyncOperation)>();
 
-		internal static void Loaded(string scene)
+		private static readonly List<string> _loaded = new List<string>();//the active scene and those loaded on top of it
+
+		internal static void Loaded(string scene, LoadSceneMode mode)
 		{
-			_active = new Scene { name = scene };
+			if (mode == LoadSceneMode.Single)
+			{
+				_active = new Scene { name = scene };
+				_loaded.Clear();
+			}
+			_loaded.Add(scene);
 			foreach (var (name, op) in _pendingOps.ToArray())
 			{
 				if (name == scene)
@@ -658,12 +666,13 @@ namespace UnityEngine.SceneManagement
 					_pendingOps.Remove((name, op));
 				}
 			}
-			sceneLoaded?.Invoke(_active, LoadSceneMode.Single);
+			sceneLoaded?.Invoke(new Scene { name = scene }, mode);
 		}
 
 		internal static void Reset()
 		{
 			_active = new Scene { name = "" };
+			_loaded.Clear();
 			_pendingOps.Clear();
 			sceneLoaded = null;
 		}

@@ -1,5 +1,5 @@
-// Stand-in for members of Unity's SceneManager that the core stand-in lacks: one scene is loaded at a
-// time here, so a scene found by name is the active one or an invalid (not loaded) one.
+// Stand-in for members of Unity's SceneManager that the core stand-in lacks: a scene found by name is
+// the active one or one loaded on top of it (additively), else an invalid (not loaded) one.
 using System;
 
 namespace UnityEngine.SceneManagement
@@ -9,7 +9,7 @@ namespace UnityEngine.SceneManagement
 		public static Scene GetSceneByName(string name)
 		{
 			Scene active = GetActiveScene();
-			return active.name == name ? active : default(Scene);
+			return active.name == name || _loaded.Contains(name) ? new Scene { name = name } : default(Scene);
 		}
 
 		public static bool SetActiveScene(Scene scene)

@@ -27,7 +27,7 @@ namespace UnityEngine
 
 		private static readonly List<(Object obj, float time)> _destroyQueue = new List<(Object, float)>();
 
-		private static string _pendingScene;
+		private static readonly List<(string scene, bool additive)> _pendingScenes = new List<(string, bool)>();
 
 		private sealed class Invocation
 		{
@@ -54,7 +54,7 @@ namespace UnityEngine
 			_coroutines.Clear();
 			_invokes.Clear();
 			_destroyQueue.Clear();
-			_pendingScene = null;
+			_pendingScenes.Clear();
 			QuitRequested = false;
 			Exceptions.Clear();
 			Time.Reset();
@@ -117,11 +117,10 @@ namespace UnityEngine
 			CallAll(list, "LateUpdate");
 			Resume(c => c.Waiting is WaitForEndOfFrame);
 			RunDestroys();
-			if (_pendingScene != null)
+			foreach (var (scene, additive) in _pendingScenes.ToArray())
 			{
-				string scene = _pendingScene;
-				_pendingScene = null;
-				LoadSceneNow(scene);
+				_pendingScenes.RemoveAt(0);
+				LoadSceneNow(scene, additive);
 			}
 		}
 
@@ -426,13 +425,18 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void RequestScene(string scene)
+		internal static void RequestScene(string scene, bool additive = false)
 		{
-			_pendingScene = scene;
+			_pendingScenes.Add((scene, additive));
 		}
 
-		private static void LoadSceneNow(string scene)
+		private static void LoadSceneNow(string scene, bool additive)
 		{
+			if (additive)
+			{
+				SceneManagement.SceneManager.Loaded(scene, SceneManagement.LoadSceneMode.Additive);
+				return;
+			}
 			foreach (GameObject go in Objects.ToArray())
 			{
 				if (go.transform.parent == null && !go._keepOnLoad && !go._destroyed)
@@ -442,7 +446,7 @@ namespace UnityEngine
 			}
 			_destroyQueue.Clear();
 			Time.SceneLoaded();
-			SceneManagement.SceneManager.Loaded(scene);
+			SceneManagement.SceneManager.Loaded(scene, SceneManagement.LoadSceneMode.Single);
 		}
 	}
 
