@@ -41,15 +41,15 @@ public class LoadingTests : GameTest
 	public void ModCoursesLoadTheRaceSystemsWithTheModSceneOnTop()
 	{
 		ModPartManagment._modSceneNames = new[] { "Assets/ModScenes/raceC07.unity", "Assets/ModScenes/raceC08.unity" };
-		commonVariables._loadSceneName = "raceC08";
-		commonVariables._currentCourseNumber = 8;
+		commonVariables._loadSceneName = "raceC07";
+		commonVariables._currentCourseNumber = 7;
 		LoadingScene();
 
 		EngineLoop.Run(40);
 
 		Assert.Equal(2, _loaded.Count);
 		Assert.Equal(("raceC01", LoadSceneMode.Single), _loaded[0]);
-		Assert.EndsWith("raceC08.unity", _loaded[1].name);
+		Assert.EndsWith("raceC07.unity", _loaded[1].name);
 		Assert.Equal(LoadSceneMode.Additive, _loaded[1].mode);
 		Assert.Equal("raceC01", SceneManager.GetActiveScene().name);
 		Assert.True(SceneManager.GetSceneByName(_loaded[1].name).isLoaded);

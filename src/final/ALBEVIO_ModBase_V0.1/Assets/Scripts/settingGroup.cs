@@ -479,7 +479,10 @@ public class settingGroup : UnityEngine.MonoBehaviour
         float sensibilityForcfeedback = (config._stearSensibility * 10) + 1f;
         cInput.SetAxis("turn", "left", "right", sensibilityForcfeedback, sensibilityForcfeedback);
 
-        _VanillaModeLabel.text = ModLocalization.LocalizationEditor(22);
+        if (config._usingDebug)
+        {
+            _VanillaModeLabel.text = ModLocalization.LocalizationEditor(22);
+        }
         
         this.defaultSettings();
         SoundManager.Instance.PlayVoice(config._voiceType, 20);
