@@ -85,6 +85,23 @@ public partial class machineBuilderUI : MonoBehaviour {
 	public GameObject _partsMenuMachine;
 	public GameObject _partsMenuWep;
 	public UILabel _currentlyModulesNumber;
+	public UILabel _pModul;//Count of the machine's modules
+	public UILabel _pnAsst;//Count of the machine's assists
+	public UILabel _pnEm;//Count of the machine's emitters
+	public UILabel _wepEmNum;//Count of the weapon's emitters
+	public UILabel _wepModulNum;//Count of the weapon's modules
+	public GameObject _vanishUIunder;//The UI under the machine, hidden with _vanishUI
+	public MotionCondition[] _motionCondition;//The animator's motion for each moving condition
+	private string[][] _poses = {//Animator states by layer: reset, boost, cruise, -, -, -, appeal R/L, win poses
+		new string[] { "default" }, new string[] { "boost" }, new string[] { "cruise" }, new string[0], new string[0], new string[0], new string[] { "appealR", "appealL" },
+		new string[] { "pose00", "pose01", "pose02", "pose03", "pose04", "pose05", "pose06", "pose07", "pose08", "pose09", "pose10", "pose11", "pose12", "pose13", "pose14" } };
+
+	[System.Serializable]
+	public class MotionCondition
+	{
+		public string motionName;
+		public int animTime;
+	}
 
 	//武器ステータス表示
 	public GameObject _weaponStatus;
@@ -306,5 +323,42 @@ public partial class machineBuilderUI : MonoBehaviour {
 		
 		ModGarageItems._GarageItemsDebug += mode;
 		
+	}
+
+	//The parts of the machine (or weapon) being built, with their places, as saved beside a slot
+	[System.Serializable]
+	public class PartsTransformData
+	{
+		public string[] names;
+		public Vector3[] positions;
+		public Vector3[] angles;
+	}
+
+	public PartsTransformData partsDataMachinePush()
+	{
+		return partsTransformOf(_machineDesign._buildMachine.transform);
+	}
+
+	public PartsTransformData partsDataMachinePushWep()
+	{
+		return partsTransformOf(_machineDesign._buildWepEdit.transform);
+	}
+
+	private PartsTransformData partsTransformOf(Transform root)
+	{
+		partsData[] parts = root.GetComponentsInChildren<partsData>();
+		PartsTransformData data = new PartsTransformData { names = new string[parts.Length], positions = new Vector3[parts.Length], angles = new Vector3[parts.Length] };
+		for (int i = 0; i < parts.Length; i++)
+		{
+			data.names[i] = parts[i].name;
+			data.positions[i] = parts[i].transform.localPosition;
+			data.angles[i] = parts[i].transform.localEulerAngles;
+		}
+		return data;
+	}
+
+	public void loadDesignedMachine()
+	{
+		StartCoroutine(_machineDesign.buildSaveCoroutine(true));
 	}
 }

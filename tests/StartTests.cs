@@ -8,6 +8,7 @@ public class StartTests : GameTest
 	public void StartAppliesSettingsAndStopsAtTheSteamScreen()
 	{
 		PlayerPrefs.DeleteAll();
+		ModEngine._runningMod = true;
 		PlayerPrefs.SetInt("cfgLang", 0);
 		PlayerPrefs.SetInt("cfgBgm", 4);
 		PlayerPrefs.SetInt("cfgCreative", 1);

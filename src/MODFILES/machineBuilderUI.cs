@@ -651,7 +651,7 @@ public partial class machineBuilderUI : MonoBehaviour {
 	private IEnumerator setMovingCondition(){
 		yield return new WaitForSeconds(0.1f);
 		for(int i = 1; i<_motionCondition[1].animTime; i=i+2){
-			_myAnim.CrossFade(_motionCondition[_currentCondition].motionName, (1.0f - _myAnim.normalizedTime)+ ((1.0f / _motionCondition[_currentCondition].animTime + 3) * i),0, 0.0f);
+			_myAnim.CrossFade(_motionCondition[_currentCondition].motionName, (1.0f - _myAnim.GetCurrentAnimatorStateInfo(0).normalizedTime)+ ((1.0f / _motionCondition[_currentCondition].animTime + 3) * i),0, 0.0f);
 		}
         _conditionChangeLock = false;
 	}

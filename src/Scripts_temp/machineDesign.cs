@@ -550,9 +550,9 @@ public partial class machineDesign : MonoBehaviour {
 			if (ModSaveData._isCustomData) {
 				nameStr = "slot_" + ModSaveData._customDataSlot + "_name";
 				SaveData.SetString (nameStr, SaveData.GetString ("machineNameInput", "noname"));
-				ModSaveData.SaveStringCustomMachine ("slot_" + ModSaveData._customDataSlot + "_machine", SaveData.GetString ("machineNameInput", "noname") + "kai1");
-				ModSaveData.SaveStringCustomMachine ("slot_" + ModSaveData._customDataSlot + "_machine_format", SaveData.GetString ("machineNameInput", "noname") + "kai1");
-				ModSaveData.SaveStringCustomMachine ("slot_" + ModSaveData._customDataSlot + "_machineTransform", JsonUtility.ToJson (_buildUI.partsDataMachinePush ()));
+				ModSaveData.SetStringCustomMachine ("slot_" + ModSaveData._customDataSlot + "_machine", SaveData.GetString ("machineNameInput", "noname") + "kai1");
+				ModSaveData.SetStringCustomMachine ("slot_" + ModSaveData._customDataSlot + "_machine_format", SaveData.GetString ("machineNameInput", "noname") + "kai1");
+				ModSaveData.SetStringCustomMachine ("slot_" + ModSaveData._customDataSlot + "_machineTransform", JsonUtility.ToJson (_buildUI.partsDataMachinePush ()));
 				timeLineUi.setPresetData (ModSaveData._customDataSlot);
 			} else {
 				nameStr = "slot_" + commonVariables._currentSelectedSaveSlot + "_name";
@@ -751,17 +751,17 @@ public partial class machineDesign : MonoBehaviour {
 			while (true) {
 				try {
 					if (ModSaveData._isCustomData) {
-						ModSaveData.SaveStringCustomWeapon ("wepSlot_" + ModSaveData._customDataSlot + "_name", SaveData.GetString ("machineNameInput", "noname"));
-						ModSaveData.SaveStringCustomWeapon ("wepSlot_" + ModSaveData._customDataSlot + "_machine", SaveData.GetString ("machineNameInput", "noname") + "kai1");
-						ModSaveData.SaveStringCustomWeapon ("wepSlot_" + ModSaveData._customDataSlot + "_machine_format", SaveData.GetString ("machineNameInput", "noname") + "kai1");
-						ModSaveData.SaveStringCustomWeapon ("wepSlot_" + ModSaveData._customDataSlot + "_machineTransform", JsonUtility.ToJson (_buildUI.partsDataMachinePushWep ()));
+						ModSaveData.SetStringCustomWeapon ("wepSlot_" + ModSaveData._customDataSlot + "_name", SaveData.GetString ("machineNameInput", "noname"));
+						ModSaveData.SetStringCustomWeapon ("wepSlot_" + ModSaveData._customDataSlot + "_machine", SaveData.GetString ("machineNameInput", "noname") + "kai1");
+						ModSaveData.SetStringCustomWeapon ("wepSlot_" + ModSaveData._customDataSlot + "_machine_format", SaveData.GetString ("machineNameInput", "noname") + "kai1");
+						ModSaveData.SetStringCustomWeapon ("wepSlot_" + ModSaveData._customDataSlot + "_machineTransform", JsonUtility.ToJson (_buildUI.partsDataMachinePushWep ()));
 
 
 					} else {
-						ModSaveData.SaveStringCustomWeapon ("wepSlot_" + commonVariables._currentSelectedSaveSlot + "_name", SaveData.GetString ("machineNameInput", "noname"));
-						ModSaveData.SaveStringCustomWeapon ("wepSlot_" + commonVariables._currentSelectedSaveSlot + "_machine", SaveData.GetString ("machineNameInput", "noname") + "kai1");
-						ModSaveData.SaveStringCustomWeapon ("wepSlot_" + commonVariables._currentSelectedSaveSlot + "_machine_format", SaveData.GetString ("machineNameInput", "noname") + "kai1");
-						ModSaveData.SaveStringCustomWeapon ("wepSlot_" + commonVariables._currentSelectedSaveSlot + "_machineTransform", JsonUtility.ToJson (_buildUI.partsDataMachinePushWep ()));
+						ModSaveData.SetStringCustomWeapon ("wepSlot_" + commonVariables._currentSelectedSaveSlot + "_name", SaveData.GetString ("machineNameInput", "noname"));
+						ModSaveData.SetStringCustomWeapon ("wepSlot_" + commonVariables._currentSelectedSaveSlot + "_machine", SaveData.GetString ("machineNameInput", "noname") + "kai1");
+						ModSaveData.SetStringCustomWeapon ("wepSlot_" + commonVariables._currentSelectedSaveSlot + "_machine_format", SaveData.GetString ("machineNameInput", "noname") + "kai1");
+						ModSaveData.SetStringCustomWeapon ("wepSlot_" + commonVariables._currentSelectedSaveSlot + "_machineTransform", JsonUtility.ToJson (_buildUI.partsDataMachinePushWep ()));
 					}
 					configParams confParams = exTransform2.gameObject.AddComponent<configParams> ();
 					confParams.outPutJsonMachine ();

@@ -91,7 +91,7 @@ public class ModPartManagment
         return result;
     }
 
-    public static GameObject ResourceInstantiator(string name, int type)
+    public static GameObject ResourceInstantiator(string name, int type = 0)
     {
         string main_weap = "models/parts/main/";
         if (type == 1)

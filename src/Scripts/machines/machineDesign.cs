@@ -343,6 +343,23 @@ public partial class machineDesign : MonoBehaviour
     partsData _targetPartsData;
 
     int _currentSetAngle; //n度ごと回転
+    int _c0, _c1, _c2, _c3, _c4, _c5, _c6, _c7;//Assist slot N already counted in ModLockedModules
+    bool[] _aIE = new bool[8];//Assist slot N in use
+
+    //Number of parts of one kind (first letter of the part's name) in the machine or weapon being built, without the part being deleted
+    int evaluatePartsNum(string kind)
+    {
+        Transform root = commonVariables._currentPlace == (int)places.asmMachine ? _buildMachine.transform : _buildWepEdit.transform;
+        int num = 0;
+        foreach (partsData data in root.GetComponentsInChildren<partsData>())
+        {
+            if (data.name.Substring(0, 1) == kind && (_selectPartsObj != null || _targetParts == null || !data.transform.IsChildOf(_targetParts.transform)))
+            {
+                num++;
+            }
+        }
+        return num;
+    }
 
     bool _focusOnce;
 
@@ -442,6 +459,7 @@ public partial class machineDesign : MonoBehaviour
     int _screenWidth;
 
     public bool _captureRunning;
+    public bool _skipMachineSetAtFinishLoading;//The builder UI clears it before switching main/sub
 
     public TweenAlpha _svldPanelAlpha;
 

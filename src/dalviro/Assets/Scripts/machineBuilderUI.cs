@@ -275,6 +275,11 @@ public partial class machineBuilderUI : MonoBehaviour
 		return chance;
 	}
 
+	private IEnumerator loadingObjRefresh()
+	{
+		return new LoadingIndicatorRoutine(0) { owner = this };
+	}
+
 	private sealed class LoadingIndicatorRoutine : IEnumerator<object>, IEnumerator, IDisposable
 	{
 		[DebuggerHidden]

@@ -1,13 +1,13 @@
 public partial class machineBuilderUI : UnityEngine.MonoBehaviour
 {
-	private sealed partial class jz : System.Collections.Generic.IEnumerator<object>, System.Collections.IEnumerator, System.IDisposable
+	private sealed partial class SequenceRoutine : System.Collections.Generic.IEnumerator<object>, System.Collections.IEnumerator, System.IDisposable
 	{
 		object System.Collections.Generic.IEnumerator<object>.Current
 		{
 			[System.Diagnostics.DebuggerHiddenAttribute]
 			get
 			{
-				return esp;
+				return current;
 			}
 		}
 
@@ -16,71 +16,71 @@ public partial class machineBuilderUI : UnityEngine.MonoBehaviour
 			[System.Diagnostics.DebuggerHiddenAttribute]
 			get
 			{
-				return esp;
+				return current;
 			}
 		}
 
 		bool System.Collections.IEnumerator.MoveNext()
 		{
-			int num = eso;
-			machineBuilderUI machineBuilderUI = esq;
+			int num = state;
+			machineBuilderUI machineBuilderUI = owner;
 			switch (num)
 			{
 			case 0:
-				eso = -1;
-				esr = new float[21];
-				esr[0] = (float)(playerParameter._maxHealth + playerParameter._addMaxHealth) / 20000f * 220f;
-				esr[1] = (float)(playerParameter._currentWeight + playerParameter._addCurrentWeight + playerParameter._wWeightL + playerParameter._wWeightR) / 10875f * 220f;
-				esr[2] = (float)(playerParameter._maxSpeed + playerParameter._addMaxSpeed) / 180f * 220f;
-				esr[3] = (float)(playerParameter._acceleration + playerParameter._addAcceleration) / 85f * 220f;
-				esr[4] = (float)(playerParameter._cornerring + playerParameter._addCornerring) / 1.05f * 220f;
-				esr[5] = (float)(playerParameter._maxEnergy + playerParameter._addMaxEnergy) / 440f * 220f;
-				esr[6] = (float)(playerParameter._energyRecharge + playerParameter._addEnergyRecharge) / 121f * 220f;
-				esr[7] = (float)(playerParameter._boostAccel + playerParameter._addBoostAccel) / 165f * 220f;
-				esr[8] = (float)(playerParameter._boostConsume + playerParameter._addBoostConsume) / 272f * 220f;
-				esr[9] = (float)(playerParameter._wWeightL + playerParameter._wWeightR) / 3300f * 220f;
+				state = -1;
+				valuesA = new float[21];
+				valuesA[0] = (float)(playerParameter._maxHealth + playerParameter._addMaxHealth) / 20000f * 220f;
+				valuesA[1] = (float)(playerParameter._currentWeight + playerParameter._addCurrentWeight + playerParameter._wWeightL + playerParameter._wWeightR) / 10875f * 220f;
+				valuesA[2] = (float)(playerParameter._maxSpeed + playerParameter._addMaxSpeed) / 180f * 220f;
+				valuesA[3] = (float)(playerParameter._acceleration + playerParameter._addAcceleration) / 85f * 220f;
+				valuesA[4] = (float)(playerParameter._cornerring + playerParameter._addCornerring) / 1.05f * 220f;
+				valuesA[5] = (float)(playerParameter._maxEnergy + playerParameter._addMaxEnergy) / 440f * 220f;
+				valuesA[6] = (float)(playerParameter._energyRecharge + playerParameter._addEnergyRecharge) / 121f * 220f;
+				valuesA[7] = (float)(playerParameter._boostAccel + playerParameter._addBoostAccel) / 165f * 220f;
+				valuesA[8] = (float)(playerParameter._boostConsume + playerParameter._addBoostConsume) / 272f * 220f;
+				valuesA[9] = (float)(playerParameter._wWeightL + playerParameter._wWeightR) / 3300f * 220f;
 				if ((float)(playerParameter._lockonRange + playerParameter._addLockonRange) > config._maxLockrange)
 				{
-					esr[10] = config._maxLockrange / 350f * 220f;
+					valuesA[10] = config._maxLockrange / 350f * 220f;
 				}
 				else
 				{
-					esr[10] = (float)(playerParameter._lockonRange + playerParameter._addLockonRange) / 350f * 220f;
+					valuesA[10] = (float)(playerParameter._lockonRange + playerParameter._addLockonRange) / 350f * 220f;
 				}
 				float num2 = 100f / (float)(playerParameter._processingSpeed + playerParameter._addProcessingSpeed);
-				esr[11] = num2 / 1f * 220f;
-				esr[12] = (float)(playerParameter._sideBoostAccel + playerParameter._addSideBoostAccel) / 215f * 220f;
-				esr[13] = (float)(playerParameter._sideBoostConsume + playerParameter._addSideBoostConsume) / 84f * 220f;
+				valuesA[11] = num2 / 1f * 220f;
+				valuesA[12] = (float)(playerParameter._sideBoostAccel + playerParameter._addSideBoostAccel) / 215f * 220f;
+				valuesA[13] = (float)(playerParameter._sideBoostConsume + playerParameter._addSideBoostConsume) / 84f * 220f;
 				float num3 = 750f / (float)(playerParameter._processingSpeed + playerParameter._addProcessingSpeed);
-				esr[14] = num3 / 7.7f * 220f;
-				esr[15] = (float)(playerParameter._absorbEnergy + playerParameter._addAbsorbEnergy) / 10f * 220f;
-				esr[16] = (float)(playerParameter._thrust + playerParameter._addThrust) / 320f * 220f;
-				esr[17] = (float)(playerParameter._corneringForce + playerParameter._addCorneringForce) / 550f * 220f;
-				esr[18] = (float)(playerParameter._boostForce + playerParameter._addBoostForce) / 840f * 220f;
-				esr[19] = (float)(playerParameter._sideBoostForce + playerParameter._addSideBoostForce) / 420f * 220f;
-				esr[20] = (float)(playerParameter._defaultGenerator + playerParameter._addDefaultGenerator) / 96f * 220f;
+				valuesA[14] = num3 / 7.7f * 220f;
+				valuesA[15] = (float)(playerParameter._absorbEnergy + playerParameter._addAbsorbEnergy) / 10f * 220f;
+				valuesA[16] = (float)(playerParameter._thrust + playerParameter._addThrust) / 320f * 220f;
+				valuesA[17] = (float)(playerParameter._corneringForce + playerParameter._addCorneringForce) / 550f * 220f;
+				valuesA[18] = (float)(playerParameter._boostForce + playerParameter._addBoostForce) / 840f * 220f;
+				valuesA[19] = (float)(playerParameter._sideBoostForce + playerParameter._addSideBoostForce) / 420f * 220f;
+				valuesA[20] = (float)(playerParameter._defaultGenerator + playerParameter._addDefaultGenerator) / 96f * 220f;
 				for (int i = 0; i < 21; i++)
 				{
-					esr[i] /= 30f;
+					valuesA[i] /= 30f;
 				}
-				ess = new float[21];
-				est = 0;
+				valuesB = new float[21];
+				index = 0;
 				break;
 			case 1:
-				eso = -1;
-				est++;
+				state = -1;
+				index++;
 				break;
 			default:
 				return false;
 			}
-			if (est >= 30)
+			if (index >= 30)
 			{
 				return false;
 			}
 			for (int j = 0; j < 21; j++)
 			{
-				ess[j] += esr[j];
-				machineBuilderUI._machineStatusBars[j].width = UnityEngine.Mathf.RoundToInt(ess[j]);
+				valuesB[j] += valuesA[j];
+				machineBuilderUI._machineStatusBars[j].width = UnityEngine.Mathf.RoundToInt(valuesB[j]);
 				if (machineBuilderUI._machineStatusBars[j].width > 500)
 				{
 					machineBuilderUI._machineStatusBars[j].width = 500;
@@ -91,8 +91,8 @@ public partial class machineBuilderUI : UnityEngine.MonoBehaviour
 					machineBuilderUI._machineStatusBars[j].color = UnityEngine.Color.white;
 				}
 			}
-			esp = null;
-			eso = 1;
+			current = null;
+			state = 1;
 			return true;
 		}
 
