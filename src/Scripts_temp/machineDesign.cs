@@ -534,7 +534,7 @@ public partial class machineDesign : MonoBehaviour {
 			yield return null;
 			data._hitCol.GetComponent<BoxCollider2D> ().enabled = false;
 			data._hitCol.SetActive (false);
-			data.releaseAllMarker (cpu);
+			data.releaseAllMarker ();
 
 			exTransform.parent = _timeObj.transform;
 			exTransform.transform.localPosition = new Vector3 (0f, 0f, 0f);

@@ -532,4 +532,15 @@ public class partsAnimControl : MonoBehaviour {
 	void movingLimiter() {
 		var currentTime = _animator.GetCurrentAnimatorStateInfo(0).normalizedTime;
 	}
+
+	//Switches off the guide markers on this part and on the parts set on it (before the part is taken off)
+	public void markerOffAll() {
+		guideMarkerManager[] _markers = GetComponentsInChildren<guideMarkerManager>();
+		for (int i = 0; i < _markers.Length; i++) {
+			_markers[i]._markerEnable = false;
+			if (_markers[i]._guideMarker != null) {
+				_markers[i]._guideMarker.SetActive(false);
+			}
+		}
+	}
 }

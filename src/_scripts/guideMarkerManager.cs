@@ -42,4 +42,6 @@ public class guideMarkerManager : MonoBehaviour {
 			_once = false;
 		}
 	}
+
+	public GameObject _targetObj;//Object the marker stands for (shown while a machine is saved in the designer)
 }

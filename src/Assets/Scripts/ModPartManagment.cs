@@ -772,4 +772,247 @@ public class ModPartManagment
     public static string[] _JointSpecial;
 
     public static AssetBundle _partBundle;
+
+    public static bool _wepCodeRebuilded = true;//Put to false by the garage before a rebuild, true again once CreateWepCodeNew has written the codes
+    public static bool _wepCodeRebuildedSh = true;//Put to false when a somersault bullet assist (partsData._isSh) comes or goes: the weapons are then built again
+
+    //Writes the code of the machine in the garage (with its assists and their keys) to the machine being built and its builder
+    public static void CreateMachineAssiCodeNew()
+    {
+        machineDesign design = UnityEngine.Object.FindObjectOfType<machineDesign>();
+        if (design == null || design._buildMachine == null)
+        {
+            return;
+        }
+        WriteMachineCode(design._buildMachine);
+        //the garage destroys a removed part only after asking for the code: read it again once the part is gone
+        design.StartCoroutine(MachineCodeRefresh(design._buildMachine));
+    }
+
+    //Writes the codes of the weapons in the garage to the machine being built and their builders, then raises _wepCodeRebuilded
+    public static void CreateWepCodeNew()
+    {
+        machineDesign design = UnityEngine.Object.FindObjectOfType<machineDesign>();
+        if (design != null)
+        {
+            if (commonVariables._currentPlace >= 4)
+            {
+                WriteWepCode(design._buildWepEdit, commonVariables._currentPlace == 4);
+            }
+            else
+            {
+                WriteWepCode(design._buildWepL, true);
+                WriteWepCode(design._buildWepR, false);
+            }
+            if (!_wepCodeRebuildedSh)
+            {
+                if (design._buildWepL != null) design._buildWepL._rebuildSw = true;
+                if (design._buildWepR != null) design._buildWepR._rebuildSw = true;
+            }
+        }
+        _wepCodeRebuildedSh = true;
+        _wepCodeRebuilded = true;
+    }
+
+    //Weapon code of the parts in the list, from the weapon's root (list[0])
+    public static string ModelCodeCreator(System.Collections.Generic.List<partsData> list)
+    {
+        return ModelCodeCreator(list, 0, null);
+    }
+
+    //Weapon code of the parts in the list hanging under list[start], leaving out target and what hangs on it
+    public static string ModelCodeCreator(System.Collections.Generic.List<partsData> list, int start, GameObject target)
+    {
+        string code = string.Empty;
+        if (list != null && start >= 0 && start < list.Count && list[start] != null)
+        {
+            ChildCode(list[start], 0, false, list, target, ref code);
+        }
+        return code + "EDAL";
+    }
+
+    private static void WriteMachineCode(buildMachine builder)
+    {
+        if (builder == null || !builder._isComplete)
+        {
+            return;
+        }
+        string code = MachineCodeCreator(builder);
+        if (commonVariables._asmCurrentBuildingIsMain)
+        {
+            playerParameter._partsCodeMain = code;
+        }
+        else
+        {
+            playerParameter._partsCodeSub = code;
+        }
+        builder._partsCode = code;
+    }
+
+    private static System.Collections.IEnumerator MachineCodeRefresh(buildMachine builder)
+    {
+        yield return null;
+        WriteMachineCode(builder);
+    }
+
+    private static void WriteWepCode(buildWeapon builder, bool isLeft)
+    {
+        if (builder == null || !builder._isComplete)
+        {
+            return;
+        }
+        string code = ModelCodeCreator(builder.ModelDataList);
+        if (isLeft)
+        {
+            if (commonVariables._asmCurrentBuildingIsMain) playerParameter._wepLCodeMain = code;
+            else playerParameter._wepLCodeSub = code;
+        }
+        else
+        {
+            if (commonVariables._asmCurrentBuildingIsMain) playerParameter._wepRCodeMain = code;
+            else playerParameter._wepRCodeSub = code;
+        }
+        builder._partsCode = code;
+    }
+
+    //38 bases (left leg 10, right leg 10, left arm 4, right arm 4, body 10) each closed by EDAL, then the head and its pose
+    private static string MachineCodeCreator(buildMachine builder)
+    {
+        string code = string.Empty;
+        for (int i = 0; i < 38; i++)
+        {
+            GameObject connector;
+            if (i < 10) connector = builder._leftLegConnector[i];
+            else if (i < 20) connector = builder._rightLegConnector[i - 10];
+            else if (i < 24) connector = builder._leftArmConnector[i - 20];
+            else if (i < 28) connector = builder._rightArmConnector[i - 24];
+            else connector = builder._bodyConnector[i - 28];
+
+            for (int j = 0; j < connector.transform.childCount; j++)
+            {
+                partsData part = connector.transform.GetChild(j).GetComponent<partsData>();
+                if (part != null)
+                {
+                    code += PartCode(part, 0, true);
+                    ChildCode(part, 1, true, null, null, ref code);
+                    break;
+                }
+            }
+            code += "EDAL";
+        }
+
+        string pose = "01";
+        if (builder._partsCode != null && builder._partsCode.Length >= 4 && builder._partsCode.Substring(builder._partsCode.Length - 2) != "AL")
+        {
+            pose = builder._partsCode.Substring(builder._partsCode.Length - 2);
+        }
+        string head = "01";
+        if (machineDesign._currentSelectHead != null && machineDesign._currentSelectHead.Length > 4)
+        {
+            head = machineDesign._currentSelectHead.Substring(4);
+        }
+        return code + head + pose;
+    }
+
+    //The parts hanging on parent, as the garage's code generators write them: MVCD before the first, Cn connector moves, MVPR back up
+    private static void ChildCode(partsData parent, int hierarchy, bool isMachine, System.Collections.Generic.List<partsData> list, GameObject target, ref string code)
+    {
+        int count = 0;
+        for (int c = 0; c < parent._connectors.Length; c++)
+        {
+            Transform connector = parent._connectors[c];
+            if (connector == null)
+            {
+                continue;
+            }
+            int connectorNumber;
+            if (!int.TryParse(connector.name.Substring(1), out connectorNumber))
+            {
+                connectorNumber = c + 1;
+            }
+            for (int j = 0; j < connector.childCount; j++)
+            {
+                partsData child = connector.GetChild(j).GetComponent<partsData>();
+                if (child == null || child.gameObject == target || (list != null && !list.Contains(child)))
+                {
+                    continue;
+                }
+                if (count == 0 && hierarchy > 0)
+                {
+                    code += "MVCD";
+                }
+                else if (count > 0 && code.Length >= 8 && code.Substring(code.Length - 4) == "MVPR")
+                {
+                    code = code.Substring(0, code.Length - 4);
+                }
+                code += PartCode(child, connectorNumber, isMachine);
+                ChildCode(child, hierarchy + 1, isMachine, list, target, ref code);
+                count++;
+            }
+        }
+        if (hierarchy != 0)
+        {
+            code += "MVPR";
+        }
+    }
+
+    //Letter, 3-digit Z angle, part number; motors add start, condition, speed and end, void trails their switch, usable assists their key
+    private static string PartCode(partsData part, int connectorNumber, bool isMachine)
+    {
+        string name = part.gameObject.name;
+        string angle = Mathf.RoundToInt(part.transform.localRotation.eulerAngles.z).ToString();
+        while (angle.Length < 3)
+        {
+            angle = "0" + angle;
+        }
+        string number = name.Substring(1, 2);
+        if (name.Length > 3) number += name.Substring(4);
+        else number += "00";
+        string code = name.Substring(0, 1) + angle + number;
+
+        if (name.Substring(0, 1) == "M")
+        {
+            partsAnimControl pac = part.GetComponent<partsAnimControl>();
+            string startCond = Mathf.RoundToInt(pac._startVal).ToString();
+            while (startCond.Length < 3)
+            {
+                startCond = "0" + startCond;
+            }
+            string endCond = Mathf.RoundToInt(pac._actVal).ToString();
+            while (endCond.Length < 3)
+            {
+                endCond = "0" + endCond;
+            }
+            bool right = isMachine && pac.isRight;
+            string enabledType = "N";
+            if (pac.actReload) enabledType = right ? "r" : "R";
+            else if (pac.actAlways) enabledType = "A";
+            else if (pac.actBst) enabledType = "B";
+            else if (pac.actFire) enabledType = right ? "f" : "F";
+            else if (pac.actKamae) enabledType = right ? "k" : "K";
+            else if (pac.actOr) enabledType = "O";
+            else if (pac.actJkr) enabledType = "J";
+            else if (pac.actBrk) enabledType = "E";
+            string spd = Mathf.RoundToInt(pac._animationSpd).ToString();
+            if (spd.Length == 2 && spd.Substring(0, 1) == "-")
+            {
+                spd = "abcdefghi".Substring(int.Parse(spd.Substring(1)) - 1, 1);
+            }
+            code += startCond + enabledType + spd + endCond;
+        }
+        else if (isMachine && name.Substring(0, 1) == "B")
+        {
+            code += (part._trail != null && part._trail.activeInHierarchy) ? "1000" : "0000";
+        }
+        else if (isMachine && name.Substring(0, 1) == "I" && part._isUsableAst)
+        {
+            code += "key" + part.GetComponent<assistSystem>()._usingKeyNum;
+        }
+
+        if (connectorNumber > 0)
+        {
+            code = "C" + connectorNumber + "LD" + code;
+        }
+        return code;
+    }
 }

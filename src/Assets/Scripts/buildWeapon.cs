@@ -580,4 +580,30 @@ public class buildWeapon : MonoBehaviour
 		_partsCode = presets.presetN[0, 3];
 		_rebuildSw = true;
 	}
+
+	//	ウェポンのパーツデータ一覧：ルートが先頭、あとはコネクタ順に子へたどる（ModPartManagment.ModelCodeCreatorでコード化）
+	public System.Collections.Generic.List<partsData> ModelDataList {
+		get {
+			System.Collections.Generic.List<partsData> __list = new System.Collections.Generic.List<partsData>();
+			if (_rootObj != null && _rootObj.GetComponent<partsData>() != null) {
+				addModelData(_rootObj.GetComponent<partsData>(), __list);
+			}
+			return __list;
+		}
+	}
+
+	private void addModelData(partsData __pD, System.Collections.Generic.List<partsData> __list){
+		__list.Add(__pD);
+		for (int __i = 0; __i < __pD._connectors.Length; __i++) {
+			if (__pD._connectors[__i] == null) {
+				continue;
+			}
+			for (int __j = 0; __j < __pD._connectors[__i].childCount; __j++) {
+				partsData __child = __pD._connectors[__i].GetChild(__j).GetComponent<partsData>();
+				if (__child != null) {
+					addModelData(__child, __list);
+				}
+			}
+		}
+	}
 }

@@ -196,4 +196,70 @@ public class partsData : MonoBehaviour
 			_markers [_itr]._markerVisible = true;
 		}
 	}
+
+	public int _assistType;//Kind of assist the part gives (kept in playerParameter._assistTypeMain)
+	public bool _isSh;//Assist part that fires a bullet while the machine somersaults
+	public int _wPartsType;//Element of a weapon core (index in ModElementInfo.elementColor, 0: none)
+	public int _wLauncher;//Launcher of a weapon core (0: none)
+
+	//Emitter part ("E..."), counted by the garage as an emitter
+	public bool isEmitter {
+		get { return gameObject.name.Substring (0, 1) == "E"; }
+	}
+
+	//Moving joint part ("M..."), counted by the garage as a module
+	public bool isModule {
+		get { return gameObject.name.Substring (0, 1) == "M"; }
+	}
+
+	//Part name, as written in the build code
+	public string _hierarchy {
+		get { return gameObject.name; }
+	}
+
+	//Number of parts the part hangs under (0: set on the machine's body)
+	public int _connHierarchy {
+		get {
+			int _count = 0;
+			Transform _tr = transform.parent;
+			while (_tr != null) {
+				if (_tr.GetComponent<partsData> () != null) {
+					_count++;
+				}
+				_tr = _tr.parent;
+			}
+			return _count;
+		}
+	}
+
+	//Connector of the parent part the part is set on (named "c1", "c2"...; 0: set on the machine's body)
+	public int _connectorNumber {
+		get {
+			if (transform.parent == null || transform.parent.GetComponentInParent<partsData> () == null) {
+				return 0;
+			}
+			int _num;
+			if (int.TryParse (transform.parent.name.Substring (1), out _num)) {
+				return _num;
+			}
+			return 0;
+		}
+	}
+
+	//Angle the part is set at around its connector
+	public float _rotationAngle {
+		get { return transform.localRotation.eulerAngles.z; }
+	}
+
+	//Puts the part and the parts on it back to a plain state: no outline, not yet written by a code generator
+	public void partsFormatter ()
+	{
+		partsData[] _datas = transform.GetComponentsInChildren<partsData> ();
+		for (int _itr = 0; _itr < _datas.Length; _itr++) {
+			_datas [_itr]._cgChk = false;
+			for (int _o = 0; _datas [_itr]._outlines != null && _o < _datas [_itr]._outlines.Length; _o++) {
+				_datas [_itr]._outlines [_o].SetActive (false);
+			}
+		}
+	}
 }
