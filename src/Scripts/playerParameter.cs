@@ -20,18 +20,18 @@ public class playerParameter : ModPlayerParameter
 	public static float _acvDesignPastTime = 0f;//Minutes in the garage
 
 	/* MACHINES: parts codes, weapon codes, colours (9 digits a place: RRRGGGBBB, 000..100), names */
-	public static string _partsCodeMain = presets.presetN[0, 4];
-	public static string _partsCodeSub = presets.presetN[0, 4];
-	public static string _wepLCodeMain = presets.presetN[0, 3];
-	public static string _wepRCodeMain = presets.presetN[0, 3];
-	public static string _wepLCodeSub = presets.presetN[0, 3];
-	public static string _wepRCodeSub = presets.presetN[0, 3];
-	public static string _partsCodeMain2 = presets.presetN[0, 4];//Codes the race builds (a preset if the machine breaks the rules)
-	public static string _partsCodeSub2 = presets.presetN[0, 4];
-	public static string _wepLCodeMain2 = presets.presetN[0, 3];
-	public static string _wepRCodeMain2 = presets.presetN[0, 3];
-	public static string _wepLCodeSub2 = presets.presetN[0, 3];
-	public static string _wepRCodeSub2 = presets.presetN[0, 3];
+	public static string _partsCodeMain = _defaultMachine;
+	public static string _partsCodeSub = _defaultMachine;
+	public static string _wepLCodeMain = _defaultWeapon;
+	public static string _wepRCodeMain = _defaultWeapon;
+	public static string _wepLCodeSub = _defaultWeapon;
+	public static string _wepRCodeSub = _defaultWeapon;
+	public static string _partsCodeMain2 = _defaultMachine;//Codes the race builds (a preset if the machine breaks the rules)
+	public static string _partsCodeSub2 = _defaultMachine;
+	public static string _wepLCodeMain2 = _defaultWeapon;
+	public static string _wepRCodeMain2 = _defaultWeapon;
+	public static string _wepLCodeSub2 = _defaultWeapon;
+	public static string _wepRCodeSub2 = _defaultWeapon;
 	public static string _colorMain = _defaultColorMain;
 	public static string _colorSub = _defaultColorSub;
 	public static string _machineNameMain = presets.presetN[0, 0];
@@ -39,6 +39,8 @@ public class playerParameter : ModPlayerParameter
 	public static int[] _assistDataMain = new int[8];//1: assist slot used
 	public static int[] _assistTypeMain = new int[8];
 
+	private const string _defaultMachine = "T1800301MVPREDALT2250102MVPREDALT1350102MVPREDALEDALEDALA1200203MVPREDALEDALT0600204MVPREDALEDALT3300601MVPREDALT1800301MVPREDALT1350102MVPREDALT2250102MVPREDALEDALEDALA2400203MVPREDALEDALT1200204MVPREDALEDALT0300601MVPREDALB09003010000MVPREDALT0900101MVPREDALEDALA2700201MVPREDALB09003010000MVPREDALT0900101MVPREDALEDALA0900201MVPREDALEDALEDALEDALS0000201MVPREDALS0000201MVPREDALS0000401MVPREDALS0000401MVPREDALEDALT0000602MVCDC1LDJ0900801MVCDC1LDA2850204C2LDT1950402MVPRC2LDJ2700801MVCDC1LDT1650402C2LDA0750205MVPRMVPRMVPREDALJ0001401MVCDC1LDB00002031000C2LDA0000202C3LDM0000401080B3070MVCDC1LDB18002010000MVPRC4LDM0000401080B3070MVCDC1LDB18002010000MVPRC5LDM0000401080B3070MVCDC1LDB18002010000MVPRMVPRMVPREDAL";//The first machine and weapon, as machineBuildingData holds them
+	private const string _defaultWeapon = "C3LDE0000101MVCDC1LDA0000101C2LDA0000101C3LDA0000201C4LDF0000101MVPRC4LDG0000101MVCDC2LDS0000101C3LDG0000501C4LDA3000102C5LDA0600103MVPRMVPREDAL";
 	private const string _defaultColorMain = "100100100080080080040040040100085030020075100";//Main, sub, joint, accent, light
 	private const string _defaultColorSub = "000100100080080080040040040100085030020075100";
 
@@ -192,14 +194,14 @@ public class playerParameter : ModPlayerParameter
 	/* MACHINES */
 	public static void loadLastPlayerMachine()
 	{
-		_partsCodeMain = SaveData.GetString("pPartsCodeMain", presets.presetN[0, 4]);
-		_wepLCodeMain = SaveData.GetString("pWepLCodeMain", presets.presetN[0, 3]);
-		_wepRCodeMain = SaveData.GetString("pWepRCodeMain", presets.presetN[0, 3]);
+		_partsCodeMain = SaveData.GetString("pPartsCodeMain", _defaultMachine);
+		_wepLCodeMain = SaveData.GetString("pWepLCodeMain", _defaultWeapon);
+		_wepRCodeMain = SaveData.GetString("pWepRCodeMain", _defaultWeapon);
 		_colorMain = SaveData.GetString("pColorMain", _defaultColorMain);
 		_machineNameMain = SaveData.GetString("pMachineNameMain", presets.presetN[0, 0]);
-		_partsCodeSub = SaveData.GetString("pPartsCodeSub", presets.presetN[0, 4]);
-		_wepLCodeSub = SaveData.GetString("pWepLCodeSub", presets.presetN[0, 3]);
-		_wepRCodeSub = SaveData.GetString("pWepRCodeSub", presets.presetN[0, 3]);
+		_partsCodeSub = SaveData.GetString("pPartsCodeSub", _defaultMachine);
+		_wepLCodeSub = SaveData.GetString("pWepLCodeSub", _defaultWeapon);
+		_wepRCodeSub = SaveData.GetString("pWepRCodeSub", _defaultWeapon);
 		_colorSub = SaveData.GetString("pColorSub", _defaultColorSub);
 		_machineNameSub = SaveData.GetString("pMachineNameSub", presets.presetN[0, 0]);
 		_assistDataMain = intsFromText(SaveData.GetString("pAssistDataMain", string.Empty), 8);
