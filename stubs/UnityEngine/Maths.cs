@@ -10,24 +10,14 @@ namespace UnityEngine
 	public static partial class Mathf
 	{
 		public const float PI = (float)Math.PI;
-		public const float Infinity = float.PositiveInfinity;
-		public const float NegativeInfinity = float.NegativeInfinity;
 		public const float Deg2Rad = PI / 180f;
 		public const float Rad2Deg = 180f / PI;
 		public static readonly float Epsilon = float.Epsilon;
 
 		public static float Abs(float f) { return Math.Abs(f); }
-		public static int Abs(int value) { return Math.Abs(value); }
 
 		public static float Min(float a, float b) { return a < b ? a : b; }
 		public static int Min(int a, int b) { return a < b ? a : b; }
-		public static float Min(params float[] values)
-		{
-			if (values == null || values.Length == 0) return 0f;
-			float m = values[0];
-			for (int i = 1; i < values.Length; i++) if (values[i] < m) m = values[i];
-			return m;
-		}
 		public static int Min(params int[] values)
 		{
 			if (values == null || values.Length == 0) return 0;
@@ -38,20 +28,6 @@ namespace UnityEngine
 
 		public static float Max(float a, float b) { return a > b ? a : b; }
 		public static int Max(int a, int b) { return a > b ? a : b; }
-		public static float Max(params float[] values)
-		{
-			if (values == null || values.Length == 0) return 0f;
-			float m = values[0];
-			for (int i = 1; i < values.Length; i++) if (values[i] > m) m = values[i];
-			return m;
-		}
-		public static int Max(params int[] values)
-		{
-			if (values == null || values.Length == 0) return 0;
-			int m = values[0];
-			for (int i = 1; i < values.Length; i++) if (values[i] > m) m = values[i];
-			return m;
-		}
 
 		public static float Clamp(float value, float min, float max)
 		{
@@ -73,349 +49,43 @@ namespace UnityEngine
 		}
 
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
-		public static float LerpUnclamped(float a, float b, float t) { return a + (b - a) * t; }
-		public static float LerpAngle(float a, float b, float t)
-		{
-			float delta = Repeat(b - a, 360f);
-			if (delta > 180f) delta -= 360f;
-			return a + delta * Clamp01(t);
-		}
-		public static float InverseLerp(float a, float b, float value)
-		{
-			if (a != b) return Clamp01((value - a) / (b - a));
-			return 0f;
-		}
 
-		public static float MoveTowards(float current, float target, float maxDelta)
-		{
-			if (Math.Abs(target - current) <= maxDelta) return target;
-			return current + Sign(target - current) * maxDelta;
-		}
-		public static float MoveTowardsAngle(float current, float target, float maxDelta)
-		{
-			float delta = DeltaAngle(current, target);
-			if (-maxDelta < delta && delta < maxDelta) return target;
-			target = current + delta;
-			return MoveTowards(current, target, maxDelta);
-		}
-		public static float DeltaAngle(float current, float target)
-		{
-			float delta = Repeat(target - current, 360f);
-			if (delta > 180f) delta -= 360f;
-			return delta;
-		}
-
-		public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime)
-		{
-			return SmoothDamp(current, target, ref currentVelocity, smoothTime, Infinity, Time.deltaTime);
-		}
-		public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed)
-		{
-			return SmoothDamp(current, target, ref currentVelocity, smoothTime, maxSpeed, Time.deltaTime);
-		}
 		// Critically damped spring (closed-form approximation of exp(-omega*dt)).
-		public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed, float deltaTime)
-		{
-			smoothTime = Max(0.0001f, smoothTime);
-			float omega = 2f / smoothTime;
-			float x = omega * deltaTime;
-			float decay = 1f / (1f + x + 0.48f * x * x + 0.235f * x * x * x);
-			float change = current - target;
-			float goal = target;
-			float maxChange = maxSpeed * smoothTime;
-			change = Clamp(change, -maxChange, maxChange);
-			target = current - change;
-			float temp = (currentVelocity + omega * change) * deltaTime;
-			currentVelocity = (currentVelocity - omega * temp) * decay;
-			float result = target + (change + temp) * decay;
-			// never overshoot the goal
-			if (goal - current > 0f == result > goal)
-			{
-				result = goal;
-				currentVelocity = deltaTime > 0f ? (result - goal) / deltaTime : 0f;
-			}
-			return result;
-		}
-		public static float SmoothDampAngle(float current, float target, ref float currentVelocity, float smoothTime)
-		{
-			return SmoothDampAngle(current, target, ref currentVelocity, smoothTime, Infinity, Time.deltaTime);
-		}
-		public static float SmoothDampAngle(float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed)
-		{
-			return SmoothDampAngle(current, target, ref currentVelocity, smoothTime, maxSpeed, Time.deltaTime);
-		}
-		public static float SmoothDampAngle(float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed, float deltaTime)
-		{
-			target = current + DeltaAngle(current, target);
-			return SmoothDamp(current, target, ref currentVelocity, smoothTime, maxSpeed, deltaTime);
-		}
-
-		public static float SmoothStep(float from, float to, float t)
-		{
-			t = Clamp01(t);
-			t = -2f * t * t * t + 3f * t * t;
-			return to * t + from * (1f - t);
-		}
 
 		public static float Repeat(float t, float length)
 		{
 			return Clamp(t - (float)Math.Floor(t / length) * length, 0f, length);
 		}
-		public static float PingPong(float t, float length)
-		{
-			t = Repeat(t, length * 2f);
-			return length - Math.Abs(t - length);
-		}
 
 		public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
 		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
 		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
-		public static float Exp(float power) { return (float)Math.Exp(power); }
-		public static float Log(float f) { return (float)Math.Log(f); }
-		public static float Log(float f, float p) { return (float)Math.Log(f, p); }
 		public static float Log10(float f) { return (float)Math.Log10(f); }
 		public static float Sin(float f) { return (float)Math.Sin(f); }
-		public static float Cos(float f) { return (float)Math.Cos(f); }
 		public static float Tan(float f) { return (float)Math.Tan(f); }
-		public static float Asin(float f) { return (float)Math.Asin(f); }
-		public static float Acos(float f) { return (float)Math.Acos(f); }
-		public static float Atan(float f) { return (float)Math.Atan(f); }
-		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
 		public static float Floor(float f) { return (float)Math.Floor(f); }
-		public static float Ceil(float f) { return (float)Math.Ceiling(f); }
 		// Unity rounds halves to even, like Math.Round.
 		public static float Round(float f) { return (float)Math.Round(f); }
 		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
-		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
 		public static int RoundToInt(float f) { return (int)Math.Round(f); }
 
-		public static bool Approximately(float a, float b)
-		{
-			return Math.Abs(b - a) < Math.Max(0.000001f * Math.Max(Math.Abs(a), Math.Abs(b)), Epsilon * 8f);
-		}
-
-		public static bool IsPowerOfTwo(int value) { return (value & (value - 1)) == 0; }
-		public static int NextPowerOfTwo(int value)
-		{
-			value -= 1;
-			value |= value >> 16;
-			value |= value >> 8;
-			value |= value >> 4;
-			value |= value >> 2;
-			value |= value >> 1;
-			return value + 1;
-		}
-		public static int ClosestPowerOfTwo(int value)
-		{
-			int next = NextPowerOfTwo(value);
-			int prev = next >> 1;
-			return value - prev < next - value ? prev : next;
-		}
-
-		public static float GammaToLinearSpace(float value)
-		{
-			if (value <= 0.04045f) return value / 12.92f;
-			return (float)Math.Pow((value + 0.055) / 1.055, 2.4);
-		}
-		public static float LinearToGammaSpace(float value)
-		{
-			if (value <= 0f) return 0f;
-			if (value <= 0.0031308f) return value * 12.92f;
-			return (float)(1.055 * Math.Pow(value, 1.0 / 2.4) - 0.055);
-		}
-
 		// Classic 2D gradient noise over a fixed permutation table, mapped to [0,1].
-		static readonly int[] s_Perm = BuildPermutation();
 
-		static int[] BuildPermutation()
-		{
-			int[] p = new int[256];
-			for (int i = 0; i < 256; i++) p[i] = i;
-			uint s = 0x2545F491u;
-			for (int i = 255; i > 0; i--)
-			{
-				s ^= s << 13; s ^= s >> 17; s ^= s << 5;
-				int j = (int)(s % (uint)(i + 1));
-				int tmp = p[i]; p[i] = p[j]; p[j] = tmp;
-			}
-			int[] perm = new int[512];
-			for (int i = 0; i < 512; i++) perm[i] = p[i & 255];
-			return perm;
-		}
-
-		static float NoiseFade(float t) { return t * t * t * (t * (t * 6f - 15f) + 10f); }
-
-		static float NoiseGrad(int hash, float x, float y)
-		{
-			switch (hash & 7)
-			{
-				case 0: return x + y;
-				case 1: return -x + y;
-				case 2: return x - y;
-				case 3: return -x - y;
-				case 4: return x;
-				case 5: return -x;
-				case 6: return y;
-				default: return -y;
-			}
-		}
-
-		public static float PerlinNoise(float x, float y)
-		{
-			if (float.IsNaN(x) || float.IsNaN(y) || float.IsInfinity(x) || float.IsInfinity(y)) return 0f;
-			double fx = Math.Floor(x), fy = Math.Floor(y);
-			int xi = (int)(long)fx & 255;
-			int yi = (int)(long)fy & 255;
-			float xf = (float)(x - fx);
-			float yf = (float)(y - fy);
-			float u = NoiseFade(xf);
-			float v = NoiseFade(yf);
-			int aa = s_Perm[s_Perm[xi] + yi];
-			int ab = s_Perm[s_Perm[xi] + yi + 1];
-			int ba = s_Perm[s_Perm[xi + 1] + yi];
-			int bb = s_Perm[s_Perm[xi + 1] + yi + 1];
-			float x1 = LerpUnclamped(NoiseGrad(aa, xf, yf), NoiseGrad(ba, xf - 1f, yf), u);
-			float x2 = LerpUnclamped(NoiseGrad(ab, xf, yf - 1f), NoiseGrad(bb, xf - 1f, yf - 1f), u);
-			float n = LerpUnclamped(x1, x2, v);
-			return Clamp01(0.5f + n * 0.5f);
-		}
 	}
 
 	public partial struct Vector2 : IEquatable<Vector2>, IFormattable
 	{
 		public const float kEpsilon = 0.00001f;
-		public const float kEpsilonNormalSqrt = 1e-15f;
 
 		public float x;
 		public float y;
 
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
 
-		public float this[int index]
-		{
-			get
-			{
-				switch (index)
-				{
-					case 0: return x;
-					case 1: return y;
-					default: throw new IndexOutOfRangeException("Invalid Vector2 index!");
-				}
-			}
-			set
-			{
-				switch (index)
-				{
-					case 0: x = value; break;
-					case 1: y = value; break;
-					default: throw new IndexOutOfRangeException("Invalid Vector2 index!");
-				}
-			}
-		}
-
 		public static Vector2 zero { get { return new Vector2(0f, 0f); } }
 		public static Vector2 one { get { return new Vector2(1f, 1f); } }
-		public static Vector2 up { get { return new Vector2(0f, 1f); } }
-		public static Vector2 down { get { return new Vector2(0f, -1f); } }
-		public static Vector2 left { get { return new Vector2(-1f, 0f); } }
-		public static Vector2 right { get { return new Vector2(1f, 0f); } }
-		public static Vector2 positiveInfinity { get { return new Vector2(float.PositiveInfinity, float.PositiveInfinity); } }
-		public static Vector2 negativeInfinity { get { return new Vector2(float.NegativeInfinity, float.NegativeInfinity); } }
-
-		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
-		public float sqrMagnitude { get { return x * x + y * y; } }
-		public Vector2 normalized { get { Vector2 v = this; v.Normalize(); return v; } }
 
 		public void Set(float newX, float newY) { x = newX; y = newY; }
-
-		public void Normalize()
-		{
-			float mag = magnitude;
-			if (mag > kEpsilon) this = this / mag;
-			else this = zero;
-		}
-
-		public void Scale(Vector2 scale) { x *= scale.x; y *= scale.y; }
-
-		public static Vector2 Scale(Vector2 a, Vector2 b) { return new Vector2(a.x * b.x, a.y * b.y); }
-		public static float Dot(Vector2 lhs, Vector2 rhs) { return lhs.x * rhs.x + lhs.y * rhs.y; }
-		public static float Distance(Vector2 a, Vector2 b) { return (a - b).magnitude; }
-		public static float SqrMagnitude(Vector2 a) { return a.x * a.x + a.y * a.y; }
-		public static Vector2 Perpendicular(Vector2 inDirection) { return new Vector2(-inDirection.y, inDirection.x); }
-
-		public static float Angle(Vector2 from, Vector2 to)
-		{
-			float denominator = (float)Math.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
-			if (denominator < kEpsilonNormalSqrt) return 0f;
-			float dot = Mathf.Clamp(Dot(from, to) / denominator, -1f, 1f);
-			return (float)Math.Acos(dot) * Mathf.Rad2Deg;
-		}
-		public static float SignedAngle(Vector2 from, Vector2 to)
-		{
-			float unsigned = Angle(from, to);
-			float sign = Mathf.Sign(from.x * to.y - from.y * to.x);
-			return unsigned * sign;
-		}
-
-		public static Vector2 Lerp(Vector2 a, Vector2 b, float t)
-		{
-			t = Mathf.Clamp01(t);
-			return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t);
-		}
-		public static Vector2 LerpUnclamped(Vector2 a, Vector2 b, float t)
-		{
-			return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t);
-		}
-		public static Vector2 MoveTowards(Vector2 current, Vector2 target, float maxDistanceDelta)
-		{
-			Vector2 d = target - current;
-			float sqDist = d.sqrMagnitude;
-			if (sqDist == 0f || (maxDistanceDelta >= 0f && sqDist <= maxDistanceDelta * maxDistanceDelta)) return target;
-			float dist = (float)Math.Sqrt(sqDist);
-			return current + d / dist * maxDistanceDelta;
-		}
-		public static Vector2 ClampMagnitude(Vector2 vector, float maxLength)
-		{
-			float sq = vector.sqrMagnitude;
-			if (sq > maxLength * maxLength)
-			{
-				float mag = (float)Math.Sqrt(sq);
-				return vector / mag * maxLength;
-			}
-			return vector;
-		}
-		public static Vector2 Reflect(Vector2 inDirection, Vector2 inNormal)
-		{
-			float factor = -2f * Dot(inNormal, inDirection);
-			return new Vector2(factor * inNormal.x + inDirection.x, factor * inNormal.y + inDirection.y);
-		}
-		public static Vector2 Min(Vector2 a, Vector2 b) { return new Vector2(Math.Min(a.x, b.x), Math.Min(a.y, b.y)); }
-		public static Vector2 Max(Vector2 a, Vector2 b) { return new Vector2(Math.Max(a.x, b.x), Math.Max(a.y, b.y)); }
-
-		public static Vector2 SmoothDamp(Vector2 current, Vector2 target, ref Vector2 currentVelocity, float smoothTime)
-		{
-			return SmoothDamp(current, target, ref currentVelocity, smoothTime, Mathf.Infinity, Time.deltaTime);
-		}
-		public static Vector2 SmoothDamp(Vector2 current, Vector2 target, ref Vector2 currentVelocity, float smoothTime, float maxSpeed)
-		{
-			return SmoothDamp(current, target, ref currentVelocity, smoothTime, maxSpeed, Time.deltaTime);
-		}
-		public static Vector2 SmoothDamp(Vector2 current, Vector2 target, ref Vector2 currentVelocity, float smoothTime, float maxSpeed, float deltaTime)
-		{
-			Vector3 vel = currentVelocity;
-			Vector3 r = Vector3.SmoothDamp(current, target, ref vel, smoothTime, maxSpeed, deltaTime);
-			currentVelocity = vel;
-			return r;
-		}
-
-		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
-		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
-		public static Vector2 operator *(Vector2 a, Vector2 b) { return new Vector2(a.x * b.x, a.y * b.y); }
-		public static Vector2 operator /(Vector2 a, Vector2 b) { return new Vector2(a.x / b.x, a.y / b.y); }
-		public static Vector2 operator -(Vector2 a) { return new Vector2(-a.x, -a.y); }
-		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
-		public static Vector2 operator *(float d, Vector2 a) { return new Vector2(a.x * d, a.y * d); }
-		public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
 
 		public static bool operator ==(Vector2 lhs, Vector2 rhs)
 		{
@@ -424,7 +94,6 @@ namespace UnityEngine
 		}
 		public static bool operator !=(Vector2 lhs, Vector2 rhs) { return !(lhs == rhs); }
 
-		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0f); }
 
 		public override bool Equals(object other) { return other is Vector2 && Equals((Vector2)other); }
@@ -453,30 +122,6 @@ namespace UnityEngine
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 		public Vector3(float x, float y) { this.x = x; this.y = y; z = 0f; }
 
-		public float this[int index]
-		{
-			get
-			{
-				switch (index)
-				{
-					case 0: return x;
-					case 1: return y;
-					case 2: return z;
-					default: throw new IndexOutOfRangeException("Invalid Vector3 index!");
-				}
-			}
-			set
-			{
-				switch (index)
-				{
-					case 0: x = value; break;
-					case 1: y = value; break;
-					case 2: z = value; break;
-					default: throw new IndexOutOfRangeException("Invalid Vector3 index!");
-				}
-			}
-		}
-
 		public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
 		public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
 		public static Vector3 up { get { return new Vector3(0f, 1f, 0f); } }
@@ -485,16 +130,10 @@ namespace UnityEngine
 		public static Vector3 right { get { return new Vector3(1f, 0f, 0f); } }
 		public static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
 		public static Vector3 back { get { return new Vector3(0f, 0f, -1f); } }
-		public static Vector3 positiveInfinity { get { return new Vector3(float.PositiveInfinity, float.PositiveInfinity, float.PositiveInfinity); } }
-		public static Vector3 negativeInfinity { get { return new Vector3(float.NegativeInfinity, float.NegativeInfinity, float.NegativeInfinity); } }
 
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
 		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
 		public Vector3 normalized { get { return Normalize(this); } }
-
-		public void Set(float newX, float newY, float newZ) { x = newX; y = newY; z = newZ; }
-		public void Normalize() { this = Normalize(this); }
-		public void Scale(Vector3 scale) { x *= scale.x; y *= scale.y; z *= scale.z; }
 
 		public static Vector3 Normalize(Vector3 value)
 		{
@@ -502,8 +141,6 @@ namespace UnityEngine
 			if (mag > kEpsilon) return value / mag;
 			return zero;
 		}
-		public static float Magnitude(Vector3 vector) { return vector.magnitude; }
-		public static float SqrMagnitude(Vector3 vector) { return vector.sqrMagnitude; }
 		public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 		public static float Dot(Vector3 lhs, Vector3 rhs) { return lhs.x * rhs.x + lhs.y * rhs.y + lhs.z * rhs.z; }
 		public static Vector3 Cross(Vector3 lhs, Vector3 rhs)
@@ -526,141 +163,21 @@ namespace UnityEngine
 			float dot = Mathf.Clamp(Dot(from, to) / denominator, -1f, 1f);
 			return (float)Math.Acos(dot) * Mathf.Rad2Deg;
 		}
-		public static float SignedAngle(Vector3 from, Vector3 to, Vector3 axis)
-		{
-			float unsigned = Angle(from, to);
-			Vector3 c = Cross(from, to);
-			float sign = Mathf.Sign(axis.x * c.x + axis.y * c.y + axis.z * c.z);
-			return unsigned * sign;
-		}
 
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
 		{
 			t = Mathf.Clamp01(t);
 			return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
 		}
-		public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t)
-		{
-			return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
-		}
 
 		// An axis perpendicular to the (unit) vector v.
-		static Vector3 AnyPerpendicular(Vector3 v)
-		{
-			Vector3 axis = Cross(v, right);
-			if (axis.sqrMagnitude < 1e-6f) axis = Cross(v, up);
-			return Normalize(axis);
-		}
 
 		// Rotates the unit vector 'from' towards the unit vector 'to' (angle between them = 'angle' radians) by 'delta' radians.
-		static Vector3 RotateUnit(Vector3 from, Vector3 to, float angle, float delta)
-		{
-			Vector3 axis = Cross(from, to);
-			if (axis.sqrMagnitude < 1e-12f)
-			{
-				if (angle < Mathf.PI * 0.5f) return Normalize(LerpUnclamped(from, to, angle > 0f ? delta / angle : 1f));
-				axis = AnyPerpendicular(from);
-			}
-			else axis = Normalize(axis);
-			return Quaternion.AngleAxis(delta * Mathf.Rad2Deg, axis) * from;
-		}
-
-		public static Vector3 Slerp(Vector3 a, Vector3 b, float t) { return SlerpUnclamped(a, b, Mathf.Clamp01(t)); }
-		public static Vector3 SlerpUnclamped(Vector3 a, Vector3 b, float t)
-		{
-			float magA = a.magnitude, magB = b.magnitude;
-			if (magA < kEpsilon || magB < kEpsilon) return LerpUnclamped(a, b, t);
-			Vector3 dirA = a / magA, dirB = b / magB;
-			float angle = (float)Math.Acos(Mathf.Clamp(Dot(dirA, dirB), -1f, 1f));
-			Vector3 dir = RotateUnit(dirA, dirB, angle, angle * t);
-			return dir * (magA + (magB - magA) * t);
-		}
-
-		public static Vector3 RotateTowards(Vector3 current, Vector3 target, float maxRadiansDelta, float maxMagnitudeDelta)
-		{
-			float magA = current.magnitude, magB = target.magnitude;
-			if (magA < kEpsilon || magB < kEpsilon) return MoveTowards(current, target, maxMagnitudeDelta);
-			Vector3 dirA = current / magA, dirB = target / magB;
-			float angle = (float)Math.Acos(Mathf.Clamp(Dot(dirA, dirB), -1f, 1f));
-			float delta = Math.Min(angle, maxRadiansDelta);
-			if (delta < angle - Mathf.PI) delta = angle - Mathf.PI; // never rotate away past the opposite direction
-			Vector3 dir = delta >= angle ? dirB : RotateUnit(dirA, dirB, angle, delta);
-			return dir * Mathf.MoveTowards(magA, magB, maxMagnitudeDelta);
-		}
-
-		public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
-		{
-			Vector3 d = target - current;
-			float sqDist = d.sqrMagnitude;
-			if (sqDist == 0f || (maxDistanceDelta >= 0f && sqDist <= maxDistanceDelta * maxDistanceDelta)) return target;
-			float dist = (float)Math.Sqrt(sqDist);
-			return current + d / dist * maxDistanceDelta;
-		}
-		public static Vector3 ClampMagnitude(Vector3 vector, float maxLength)
-		{
-			float sq = vector.sqrMagnitude;
-			if (sq > maxLength * maxLength)
-			{
-				float mag = (float)Math.Sqrt(sq);
-				return vector / mag * maxLength;
-			}
-			return vector;
-		}
-		public static Vector3 Project(Vector3 vector, Vector3 onNormal)
-		{
-			float sqrMag = Dot(onNormal, onNormal);
-			if (sqrMag < Mathf.Epsilon) return zero;
-			return onNormal * (Dot(vector, onNormal) / sqrMag);
-		}
-		public static Vector3 ProjectOnPlane(Vector3 vector, Vector3 planeNormal)
-		{
-			float sqrMag = Dot(planeNormal, planeNormal);
-			if (sqrMag < Mathf.Epsilon) return vector;
-			return vector - planeNormal * (Dot(vector, planeNormal) / sqrMag);
-		}
-		public static Vector3 Reflect(Vector3 inDirection, Vector3 inNormal)
-		{
-			float factor = -2f * Dot(inNormal, inDirection);
-			return new Vector3(factor * inNormal.x + inDirection.x, factor * inNormal.y + inDirection.y, factor * inNormal.z + inDirection.z);
-		}
-		public static Vector3 Min(Vector3 a, Vector3 b) { return new Vector3(Math.Min(a.x, b.x), Math.Min(a.y, b.y), Math.Min(a.z, b.z)); }
-		public static Vector3 Max(Vector3 a, Vector3 b) { return new Vector3(Math.Max(a.x, b.x), Math.Max(a.y, b.y), Math.Max(a.z, b.z)); }
-
-		public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime)
-		{
-			return SmoothDamp(current, target, ref currentVelocity, smoothTime, Mathf.Infinity, Time.deltaTime);
-		}
-		public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime, float maxSpeed)
-		{
-			return SmoothDamp(current, target, ref currentVelocity, smoothTime, maxSpeed, Time.deltaTime);
-		}
-		public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime, float maxSpeed, float deltaTime)
-		{
-			smoothTime = Math.Max(0.0001f, smoothTime);
-			float omega = 2f / smoothTime;
-			float x = omega * deltaTime;
-			float decay = 1f / (1f + x + 0.48f * x * x + 0.235f * x * x * x);
-			Vector3 change = current - target;
-			Vector3 goal = target;
-			change = ClampMagnitude(change, maxSpeed * smoothTime);
-			target = current - change;
-			Vector3 temp = (currentVelocity + omega * change) * deltaTime;
-			currentVelocity = (currentVelocity - omega * temp) * decay;
-			Vector3 result = target + (change + temp) * decay;
-			// never overshoot the goal
-			if (Dot(goal - current, result - goal) > 0f)
-			{
-				result = goal;
-				currentVelocity = zero;
-			}
-			return result;
-		}
 
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
 		public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
 		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-		public static Vector3 operator *(float d, Vector3 a) { return new Vector3(a.x * d, a.y * d, a.z * d); }
 		public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
 
 		public static bool operator ==(Vector3 lhs, Vector3 rhs)
@@ -694,87 +211,8 @@ namespace UnityEngine
 		public float w;
 
 		public Vector4(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
-		public Vector4(float x, float y, float z) { this.x = x; this.y = y; this.z = z; w = 0f; }
-		public Vector4(float x, float y) { this.x = x; this.y = y; z = 0f; w = 0f; }
-
-		public float this[int index]
-		{
-			get
-			{
-				switch (index)
-				{
-					case 0: return x;
-					case 1: return y;
-					case 2: return z;
-					case 3: return w;
-					default: throw new IndexOutOfRangeException("Invalid Vector4 index!");
-				}
-			}
-			set
-			{
-				switch (index)
-				{
-					case 0: x = value; break;
-					case 1: y = value; break;
-					case 2: z = value; break;
-					case 3: w = value; break;
-					default: throw new IndexOutOfRangeException("Invalid Vector4 index!");
-				}
-			}
-		}
 
 		public static Vector4 zero { get { return new Vector4(0f, 0f, 0f, 0f); } }
-		public static Vector4 one { get { return new Vector4(1f, 1f, 1f, 1f); } }
-		public static Vector4 positiveInfinity { get { return new Vector4(float.PositiveInfinity, float.PositiveInfinity, float.PositiveInfinity, float.PositiveInfinity); } }
-		public static Vector4 negativeInfinity { get { return new Vector4(float.NegativeInfinity, float.NegativeInfinity, float.NegativeInfinity, float.NegativeInfinity); } }
-
-		public float magnitude { get { return (float)Math.Sqrt(Dot(this, this)); } }
-		public float sqrMagnitude { get { return Dot(this, this); } }
-		public Vector4 normalized { get { return Normalize(this); } }
-
-		public void Set(float newX, float newY, float newZ, float newW) { x = newX; y = newY; z = newZ; w = newW; }
-		public void Normalize() { this = Normalize(this); }
-		public void Scale(Vector4 scale) { x *= scale.x; y *= scale.y; z *= scale.z; w *= scale.w; }
-
-		public static Vector4 Normalize(Vector4 a)
-		{
-			float mag = a.magnitude;
-			if (mag > kEpsilon) return a / mag;
-			return zero;
-		}
-		public static float Dot(Vector4 a, Vector4 b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
-		public static float Magnitude(Vector4 a) { return a.magnitude; }
-		public static float SqrMagnitude(Vector4 a) { return a.sqrMagnitude; }
-		public static float Distance(Vector4 a, Vector4 b) { return (a - b).magnitude; }
-		public static Vector4 Scale(Vector4 a, Vector4 b) { return new Vector4(a.x * b.x, a.y * b.y, a.z * b.z, a.w * b.w); }
-		public static Vector4 Project(Vector4 a, Vector4 b)
-		{
-			float sq = Dot(b, b);
-			if (sq < Mathf.Epsilon) return zero;
-			return b * (Dot(a, b) / sq);
-		}
-		public static Vector4 Lerp(Vector4 a, Vector4 b, float t) { return LerpUnclamped(a, b, Mathf.Clamp01(t)); }
-		public static Vector4 LerpUnclamped(Vector4 a, Vector4 b, float t)
-		{
-			return new Vector4(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t);
-		}
-		public static Vector4 MoveTowards(Vector4 current, Vector4 target, float maxDistanceDelta)
-		{
-			Vector4 d = target - current;
-			float sqDist = d.sqrMagnitude;
-			if (sqDist == 0f || (maxDistanceDelta >= 0f && sqDist <= maxDistanceDelta * maxDistanceDelta)) return target;
-			float dist = (float)Math.Sqrt(sqDist);
-			return current + d / dist * maxDistanceDelta;
-		}
-		public static Vector4 Min(Vector4 a, Vector4 b) { return new Vector4(Math.Min(a.x, b.x), Math.Min(a.y, b.y), Math.Min(a.z, b.z), Math.Min(a.w, b.w)); }
-		public static Vector4 Max(Vector4 a, Vector4 b) { return new Vector4(Math.Max(a.x, b.x), Math.Max(a.y, b.y), Math.Max(a.z, b.z), Math.Max(a.w, b.w)); }
-
-		public static Vector4 operator +(Vector4 a, Vector4 b) { return new Vector4(a.x + b.x, a.y + b.y, a.z + b.z, a.w + b.w); }
-		public static Vector4 operator -(Vector4 a, Vector4 b) { return new Vector4(a.x - b.x, a.y - b.y, a.z - b.z, a.w - b.w); }
-		public static Vector4 operator -(Vector4 a) { return new Vector4(-a.x, -a.y, -a.z, -a.w); }
-		public static Vector4 operator *(Vector4 a, float d) { return new Vector4(a.x * d, a.y * d, a.z * d, a.w * d); }
-		public static Vector4 operator *(float d, Vector4 a) { return new Vector4(a.x * d, a.y * d, a.z * d, a.w * d); }
-		public static Vector4 operator /(Vector4 a, float d) { return new Vector4(a.x / d, a.y / d, a.z / d, a.w / d); }
 
 		public static bool operator ==(Vector4 lhs, Vector4 rhs)
 		{
@@ -782,11 +220,6 @@ namespace UnityEngine
 			return dx * dx + dy * dy + dz * dz + dw * dw < kEpsilon * kEpsilon;
 		}
 		public static bool operator !=(Vector4 lhs, Vector4 rhs) { return !(lhs == rhs); }
-
-		public static implicit operator Vector4(Vector3 v) { return new Vector4(v.x, v.y, v.z, 0f); }
-		public static implicit operator Vector3(Vector4 v) { return new Vector3(v.x, v.y, v.z); }
-		public static implicit operator Vector4(Vector2 v) { return new Vector4(v.x, v.y, 0f, 0f); }
-		public static implicit operator Vector2(Vector4 v) { return new Vector2(v.x, v.y); }
 
 		public override bool Equals(object other) { return other is Vector4 && Equals((Vector4)other); }
 		public bool Equals(Vector4 other) { return x == other.x && y == other.y && z == other.z && w == other.w; }
@@ -803,175 +236,6 @@ namespace UnityEngine
 		}
 	}
 
-	public partial struct Vector2Int : IEquatable<Vector2Int>, IFormattable
-	{
-		public int x;
-		public int y;
-
-		public Vector2Int(int x, int y) { this.x = x; this.y = y; }
-
-		public int this[int index]
-		{
-			get
-			{
-				switch (index)
-				{
-					case 0: return x;
-					case 1: return y;
-					default: throw new IndexOutOfRangeException("Invalid Vector2Int index addressed: " + index + "!");
-				}
-			}
-			set
-			{
-				switch (index)
-				{
-					case 0: x = value; break;
-					case 1: y = value; break;
-					default: throw new IndexOutOfRangeException("Invalid Vector2Int index addressed: " + index + "!");
-				}
-			}
-		}
-
-		public static Vector2Int zero { get { return new Vector2Int(0, 0); } }
-		public static Vector2Int one { get { return new Vector2Int(1, 1); } }
-		public static Vector2Int up { get { return new Vector2Int(0, 1); } }
-		public static Vector2Int down { get { return new Vector2Int(0, -1); } }
-		public static Vector2Int left { get { return new Vector2Int(-1, 0); } }
-		public static Vector2Int right { get { return new Vector2Int(1, 0); } }
-
-		public float magnitude { get { return (float)Math.Sqrt((double)x * x + (double)y * y); } }
-		public int sqrMagnitude { get { return x * x + y * y; } }
-
-		public void Set(int newX, int newY) { x = newX; y = newY; }
-		public void Scale(Vector2Int scale) { x *= scale.x; y *= scale.y; }
-		public void Clamp(Vector2Int min, Vector2Int max)
-		{
-			x = Math.Min(max.x, Math.Max(min.x, x));
-			y = Math.Min(max.y, Math.Max(min.y, y));
-		}
-
-		public static float Distance(Vector2Int a, Vector2Int b) { return (a - b).magnitude; }
-		public static Vector2Int Min(Vector2Int a, Vector2Int b) { return new Vector2Int(Math.Min(a.x, b.x), Math.Min(a.y, b.y)); }
-		public static Vector2Int Max(Vector2Int a, Vector2Int b) { return new Vector2Int(Math.Max(a.x, b.x), Math.Max(a.y, b.y)); }
-		public static Vector2Int Scale(Vector2Int a, Vector2Int b) { return new Vector2Int(a.x * b.x, a.y * b.y); }
-		public static Vector2Int FloorToInt(Vector2 v) { return new Vector2Int(Mathf.FloorToInt(v.x), Mathf.FloorToInt(v.y)); }
-		public static Vector2Int CeilToInt(Vector2 v) { return new Vector2Int(Mathf.CeilToInt(v.x), Mathf.CeilToInt(v.y)); }
-		public static Vector2Int RoundToInt(Vector2 v) { return new Vector2Int(Mathf.RoundToInt(v.x), Mathf.RoundToInt(v.y)); }
-
-		public static Vector2Int operator +(Vector2Int a, Vector2Int b) { return new Vector2Int(a.x + b.x, a.y + b.y); }
-		public static Vector2Int operator -(Vector2Int a, Vector2Int b) { return new Vector2Int(a.x - b.x, a.y - b.y); }
-		public static Vector2Int operator -(Vector2Int a) { return new Vector2Int(-a.x, -a.y); }
-		public static Vector2Int operator *(Vector2Int a, Vector2Int b) { return new Vector2Int(a.x * b.x, a.y * b.y); }
-		public static Vector2Int operator *(Vector2Int a, int b) { return new Vector2Int(a.x * b, a.y * b); }
-		public static Vector2Int operator *(int a, Vector2Int b) { return new Vector2Int(a * b.x, a * b.y); }
-		public static Vector2Int operator /(Vector2Int a, int b) { return new Vector2Int(a.x / b, a.y / b); }
-		public static bool operator ==(Vector2Int lhs, Vector2Int rhs) { return lhs.x == rhs.x && lhs.y == rhs.y; }
-		public static bool operator !=(Vector2Int lhs, Vector2Int rhs) { return !(lhs == rhs); }
-
-		public static implicit operator Vector2(Vector2Int v) { return new Vector2(v.x, v.y); }
-		public static explicit operator Vector3Int(Vector2Int v) { return new Vector3Int(v.x, v.y, 0); }
-
-		public override bool Equals(object other) { return other is Vector2Int && Equals((Vector2Int)other); }
-		public bool Equals(Vector2Int other) { return x == other.x && y == other.y; }
-		public override int GetHashCode() { return HashCode.Combine(x, y); }
-
-		public override string ToString() { return ToString(null, CultureInfo.InvariantCulture); }
-		public string ToString(string format) { return ToString(format, CultureInfo.InvariantCulture); }
-		public string ToString(string format, IFormatProvider formatProvider)
-		{
-			if (formatProvider == null) formatProvider = CultureInfo.InvariantCulture;
-			return "(" + x.ToString(format, formatProvider) + ", " + y.ToString(format, formatProvider) + ")";
-		}
-	}
-
-	public partial struct Vector3Int : IEquatable<Vector3Int>, IFormattable
-	{
-		public int x;
-		public int y;
-		public int z;
-
-		public Vector3Int(int x, int y) { this.x = x; this.y = y; z = 0; }
-		public Vector3Int(int x, int y, int z) { this.x = x; this.y = y; this.z = z; }
-
-		public int this[int index]
-		{
-			get
-			{
-				switch (index)
-				{
-					case 0: return x;
-					case 1: return y;
-					case 2: return z;
-					default: throw new IndexOutOfRangeException("Invalid Vector3Int index addressed: " + index + "!");
-				}
-			}
-			set
-			{
-				switch (index)
-				{
-					case 0: x = value; break;
-					case 1: y = value; break;
-					case 2: z = value; break;
-					default: throw new IndexOutOfRangeException("Invalid Vector3Int index addressed: " + index + "!");
-				}
-			}
-		}
-
-		public static Vector3Int zero { get { return new Vector3Int(0, 0, 0); } }
-		public static Vector3Int one { get { return new Vector3Int(1, 1, 1); } }
-		public static Vector3Int up { get { return new Vector3Int(0, 1, 0); } }
-		public static Vector3Int down { get { return new Vector3Int(0, -1, 0); } }
-		public static Vector3Int left { get { return new Vector3Int(-1, 0, 0); } }
-		public static Vector3Int right { get { return new Vector3Int(1, 0, 0); } }
-		public static Vector3Int forward { get { return new Vector3Int(0, 0, 1); } }
-		public static Vector3Int back { get { return new Vector3Int(0, 0, -1); } }
-
-		public float magnitude { get { return (float)Math.Sqrt((double)x * x + (double)y * y + (double)z * z); } }
-		public int sqrMagnitude { get { return x * x + y * y + z * z; } }
-
-		public void Set(int newX, int newY, int newZ) { x = newX; y = newY; z = newZ; }
-		public void Scale(Vector3Int scale) { x *= scale.x; y *= scale.y; z *= scale.z; }
-		public void Clamp(Vector3Int min, Vector3Int max)
-		{
-			x = Math.Min(max.x, Math.Max(min.x, x));
-			y = Math.Min(max.y, Math.Max(min.y, y));
-			z = Math.Min(max.z, Math.Max(min.z, z));
-		}
-
-		public static float Distance(Vector3Int a, Vector3Int b) { return (a - b).magnitude; }
-		public static Vector3Int Min(Vector3Int a, Vector3Int b) { return new Vector3Int(Math.Min(a.x, b.x), Math.Min(a.y, b.y), Math.Min(a.z, b.z)); }
-		public static Vector3Int Max(Vector3Int a, Vector3Int b) { return new Vector3Int(Math.Max(a.x, b.x), Math.Max(a.y, b.y), Math.Max(a.z, b.z)); }
-		public static Vector3Int Scale(Vector3Int a, Vector3Int b) { return new Vector3Int(a.x * b.x, a.y * b.y, a.z * b.z); }
-		public static Vector3Int FloorToInt(Vector3 v) { return new Vector3Int(Mathf.FloorToInt(v.x), Mathf.FloorToInt(v.y), Mathf.FloorToInt(v.z)); }
-		public static Vector3Int CeilToInt(Vector3 v) { return new Vector3Int(Mathf.CeilToInt(v.x), Mathf.CeilToInt(v.y), Mathf.CeilToInt(v.z)); }
-		public static Vector3Int RoundToInt(Vector3 v) { return new Vector3Int(Mathf.RoundToInt(v.x), Mathf.RoundToInt(v.y), Mathf.RoundToInt(v.z)); }
-
-		public static Vector3Int operator +(Vector3Int a, Vector3Int b) { return new Vector3Int(a.x + b.x, a.y + b.y, a.z + b.z); }
-		public static Vector3Int operator -(Vector3Int a, Vector3Int b) { return new Vector3Int(a.x - b.x, a.y - b.y, a.z - b.z); }
-		public static Vector3Int operator -(Vector3Int a) { return new Vector3Int(-a.x, -a.y, -a.z); }
-		public static Vector3Int operator *(Vector3Int a, Vector3Int b) { return new Vector3Int(a.x * b.x, a.y * b.y, a.z * b.z); }
-		public static Vector3Int operator *(Vector3Int a, int b) { return new Vector3Int(a.x * b, a.y * b, a.z * b); }
-		public static Vector3Int operator *(int a, Vector3Int b) { return new Vector3Int(a * b.x, a * b.y, a * b.z); }
-		public static Vector3Int operator /(Vector3Int a, int b) { return new Vector3Int(a.x / b, a.y / b, a.z / b); }
-		public static bool operator ==(Vector3Int lhs, Vector3Int rhs) { return lhs.x == rhs.x && lhs.y == rhs.y && lhs.z == rhs.z; }
-		public static bool operator !=(Vector3Int lhs, Vector3Int rhs) { return !(lhs == rhs); }
-
-		public static implicit operator Vector3(Vector3Int v) { return new Vector3(v.x, v.y, v.z); }
-		public static explicit operator Vector2Int(Vector3Int v) { return new Vector2Int(v.x, v.y); }
-
-		public override bool Equals(object other) { return other is Vector3Int && Equals((Vector3Int)other); }
-		public bool Equals(Vector3Int other) { return x == other.x && y == other.y && z == other.z; }
-		public override int GetHashCode() { return HashCode.Combine(x, y, z); }
-
-		public override string ToString() { return ToString(null, CultureInfo.InvariantCulture); }
-		public string ToString(string format) { return ToString(format, CultureInfo.InvariantCulture); }
-		public string ToString(string format, IFormatProvider formatProvider)
-		{
-			if (formatProvider == null) formatProvider = CultureInfo.InvariantCulture;
-			return "(" + x.ToString(format, formatProvider) + ", " + y.ToString(format, formatProvider) + ", " + z.ToString(format, formatProvider) + ")";
-		}
-	}
-
 	public partial struct Quaternion : IEquatable<Quaternion>, IFormattable
 	{
 		public const float kEpsilon = 0.000001f;
@@ -983,44 +247,13 @@ namespace UnityEngine
 
 		public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 
-		public float this[int index]
-		{
-			get
-			{
-				switch (index)
-				{
-					case 0: return x;
-					case 1: return y;
-					case 2: return z;
-					case 3: return w;
-					default: throw new IndexOutOfRangeException("Invalid Quaternion index!");
-				}
-			}
-			set
-			{
-				switch (index)
-				{
-					case 0: x = value; break;
-					case 1: y = value; break;
-					case 2: z = value; break;
-					case 3: w = value; break;
-					default: throw new IndexOutOfRangeException("Invalid Quaternion index!");
-				}
-			}
-		}
-
 		public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
-
-		public void Set(float newX, float newY, float newZ, float newW) { x = newX; y = newY; z = newZ; w = newW; }
 
 		public Vector3 eulerAngles
 		{
 			get { return ToEulerDegrees(this); }
 			set { this = Euler(value); }
 		}
-
-		public Quaternion normalized { get { return Normalize(this); } }
-		public void Normalize() { this = Normalize(this); }
 
 		public static Quaternion Normalize(Quaternion q)
 		{
@@ -1100,16 +333,6 @@ namespace UnityEngine
 			return new Quaternion((float)(ax * s), (float)(ay * s), (float)(az * s), (float)Math.Cos(half));
 		}
 
-		public void ToAngleAxis(out float angle, out Vector3 axis)
-		{
-			Quaternion q = Normalize(this);
-			double qw = Math.Max(-1.0, Math.Min(1.0, (double)q.w));
-			angle = (float)(2.0 * Math.Acos(qw) * (180.0 / Math.PI));
-			double s = Math.Sqrt(1.0 - qw * qw);
-			if (s < 1e-6) axis = new Vector3(1f, 0f, 0f);
-			else axis = new Vector3((float)(q.x / s), (float)(q.y / s), (float)(q.z / s));
-		}
-
 		// Rotation whose columns are the given orthonormal axes.
 		internal static Quaternion FromAxes(Vector3 right, Vector3 up, Vector3 forward)
 		{
@@ -1166,8 +389,6 @@ namespace UnityEngine
 			Vector3 u = Vector3.Cross(f, r);
 			return FromAxes(r, u, f);
 		}
-		public void SetLookRotation(Vector3 view) { this = LookRotation(view); }
-		public void SetLookRotation(Vector3 view, Vector3 up) { this = LookRotation(view, up); }
 
 		public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
 		{
@@ -1186,7 +407,6 @@ namespace UnityEngine
 			Vector3 c = Vector3.Cross(a, b);
 			return Normalize(new Quaternion(c.x, c.y, c.z, 1f + d));
 		}
-		public void SetFromToRotation(Vector3 fromDirection, Vector3 toDirection) { this = FromToRotation(fromDirection, toDirection); }
 
 		public static Quaternion Inverse(Quaternion rotation)
 		{
@@ -1195,7 +415,6 @@ namespace UnityEngine
 			return new Quaternion(-rotation.x / n, -rotation.y / n, -rotation.z / n, rotation.w / n);
 		}
 
-		public static Quaternion Slerp(Quaternion a, Quaternion b, float t) { return SlerpUnclamped(a, b, Mathf.Clamp01(t)); }
 		public static Quaternion SlerpUnclamped(Quaternion a, Quaternion b, float t)
 		{
 			double ax = a.x, ay = a.y, az = a.z, aw = a.w;
@@ -1282,24 +501,7 @@ namespace UnityEngine
 		public float m02, m12, m22, m32;
 		public float m03, m13, m23, m33;
 
-		public Matrix4x4(Vector4 column0, Vector4 column1, Vector4 column2, Vector4 column3)
-		{
-			m00 = column0.x; m10 = column0.y; m20 = column0.z; m30 = column0.w;
-			m01 = column1.x; m11 = column1.y; m21 = column1.z; m31 = column1.w;
-			m02 = column2.x; m12 = column2.y; m22 = column2.z; m32 = column2.w;
-			m03 = column3.x; m13 = column3.y; m23 = column3.z; m33 = column3.w;
-		}
-
 		public static Matrix4x4 zero { get { return new Matrix4x4(); } }
-		public static Matrix4x4 identity
-		{
-			get
-			{
-				Matrix4x4 m = new Matrix4x4();
-				m.m00 = 1f; m.m11 = 1f; m.m22 = 1f; m.m33 = 1f;
-				return m;
-			}
-		}
 
 		// Column-major linear index, like Unity: index = row + column * 4.
 		public float this[int index]
@@ -1377,69 +579,8 @@ namespace UnityEngine
 				default: throw new IndexOutOfRangeException("Invalid column index!");
 			}
 		}
-		public Vector4 GetRow(int index)
-		{
-			switch (index)
-			{
-				case 0: return new Vector4(m00, m01, m02, m03);
-				case 1: return new Vector4(m10, m11, m12, m13);
-				case 2: return new Vector4(m20, m21, m22, m23);
-				case 3: return new Vector4(m30, m31, m32, m33);
-				default: throw new IndexOutOfRangeException("Invalid row index!");
-			}
-		}
-		public void SetColumn(int index, Vector4 column)
-		{
-			this[0, index] = column.x;
-			this[1, index] = column.y;
-			this[2, index] = column.z;
-			this[3, index] = column.w;
-		}
-		public void SetRow(int index, Vector4 row)
-		{
-			this[index, 0] = row.x;
-			this[index, 1] = row.y;
-			this[index, 2] = row.z;
-			this[index, 3] = row.w;
-		}
 
-		public Vector3 MultiplyPoint(Vector3 point)
-		{
-			float x = m00 * point.x + m01 * point.y + m02 * point.z + m03;
-			float y = m10 * point.x + m11 * point.y + m12 * point.z + m13;
-			float z = m20 * point.x + m21 * point.y + m22 * point.z + m23;
-			float w = m30 * point.x + m31 * point.y + m32 * point.z + m33;
-			w = 1f / w;
-			return new Vector3(x * w, y * w, z * w);
-		}
-		public Vector3 MultiplyPoint3x4(Vector3 point)
-		{
-			return new Vector3(
-				m00 * point.x + m01 * point.y + m02 * point.z + m03,
-				m10 * point.x + m11 * point.y + m12 * point.z + m13,
-				m20 * point.x + m21 * point.y + m22 * point.z + m23);
-		}
-		public Vector3 MultiplyVector(Vector3 vector)
-		{
-			return new Vector3(
-				m00 * vector.x + m01 * vector.y + m02 * vector.z,
-				m10 * vector.x + m11 * vector.y + m12 * vector.z,
-				m20 * vector.x + m21 * vector.y + m22 * vector.z);
-		}
-
-		public Matrix4x4 transpose { get { return Transpose(this); } }
 		public Matrix4x4 inverse { get { return Inverse(this); } }
-		public float determinant { get { return Determinant(this); } }
-		public bool isIdentity { get { return this == identity; } }
-
-		public static Matrix4x4 Transpose(Matrix4x4 m)
-		{
-			Matrix4x4 r = new Matrix4x4();
-			for (int row = 0; row < 4; row++)
-				for (int col = 0; col < 4; col++)
-					r[row, col] = m[col, row];
-			return r;
-		}
 
 		static double[,] ToArray(Matrix4x4 m)
 		{
@@ -1448,30 +589,6 @@ namespace UnityEngine
 				for (int col = 0; col < 4; col++)
 					a[row, col] = m[row, col];
 			return a;
-		}
-
-		public static float Determinant(Matrix4x4 m)
-		{
-			double[,] a = ToArray(m);
-			double det = 1.0;
-			for (int c = 0; c < 4; c++)
-			{
-				int pivot = c;
-				for (int r = c + 1; r < 4; r++) if (Math.Abs(a[r, c]) > Math.Abs(a[pivot, c])) pivot = r;
-				if (a[pivot, c] == 0.0) return 0f;
-				if (pivot != c)
-				{
-					for (int k = 0; k < 4; k++) { double t = a[c, k]; a[c, k] = a[pivot, k]; a[pivot, k] = t; }
-					det = -det;
-				}
-				det *= a[c, c];
-				for (int r = c + 1; r < 4; r++)
-				{
-					double f = a[r, c] / a[c, c];
-					for (int k = c; k < 4; k++) a[r, k] -= f * a[c, k];
-				}
-			}
-			return (float)det;
 		}
 
 		// Gauss-Jordan elimination with partial pivoting; a singular matrix gives zero, like Unity.
@@ -1519,20 +636,7 @@ namespace UnityEngine
 			r.m03 = pos.x; r.m13 = pos.y; r.m23 = pos.z;
 			return r;
 		}
-		public void SetTRS(Vector3 pos, Quaternion q, Vector3 s) { this = TRS(pos, q, s); }
 
-		public static Matrix4x4 Translate(Vector3 vector)
-		{
-			Matrix4x4 m = identity;
-			m.m03 = vector.x; m.m13 = vector.y; m.m23 = vector.z;
-			return m;
-		}
-		public static Matrix4x4 Scale(Vector3 vector)
-		{
-			Matrix4x4 m = new Matrix4x4();
-			m.m00 = vector.x; m.m11 = vector.y; m.m22 = vector.z; m.m33 = 1f;
-			return m;
-		}
 		public static Matrix4x4 Rotate(Quaternion q)
 		{
 			float x = q.x * 2f, y = q.y * 2f, z = q.z * 2f;
@@ -1547,79 +651,8 @@ namespace UnityEngine
 			return m;
 		}
 
-		public Quaternion rotation
-		{
-			get
-			{
-				Vector3 r = new Vector3(m00, m10, m20).normalized;
-				Vector3 u = new Vector3(m01, m11, m21).normalized;
-				Vector3 f = new Vector3(m02, m12, m22).normalized;
-				if (r.sqrMagnitude == 0f || u.sqrMagnitude == 0f || f.sqrMagnitude == 0f) return Quaternion.identity;
-				// a negative scale flips one axis
-				if (Vector3.Dot(Vector3.Cross(r, u), f) < 0f) r = -r;
-				return Quaternion.FromAxes(r, u, f);
-			}
-		}
-		public Vector3 lossyScale
-		{
-			get
-			{
-				return new Vector3(new Vector3(m00, m10, m20).magnitude, new Vector3(m01, m11, m21).magnitude, new Vector3(m02, m12, m22).magnitude);
-			}
-		}
-		public bool ValidTRS()
-		{
-			return m30 == 0f && m31 == 0f && m32 == 0f && m33 != 0f && Math.Abs(Determinant(this)) > 1e-12f;
-		}
-
 		// OpenGL-style projection matrices, as Unity builds them.
-		public static Matrix4x4 Perspective(float fov, float aspect, float zNear, float zFar)
-		{
-			float cot = 1f / (float)Math.Tan(fov * Mathf.Deg2Rad * 0.5f);
-			float deltaZ = zNear - zFar;
-			Matrix4x4 m = new Matrix4x4();
-			m.m00 = cot / aspect;
-			m.m11 = cot;
-			m.m22 = (zFar + zNear) / deltaZ;
-			m.m23 = 2f * zNear * zFar / deltaZ;
-			m.m32 = -1f;
-			return m;
-		}
-		public static Matrix4x4 Ortho(float left, float right, float bottom, float top, float zNear, float zFar)
-		{
-			Matrix4x4 m = identity;
-			m.m00 = 2f / (right - left);
-			m.m11 = 2f / (top - bottom);
-			m.m22 = -2f / (zFar - zNear);
-			m.m03 = -(right + left) / (right - left);
-			m.m13 = -(top + bottom) / (top - bottom);
-			m.m23 = -(zFar + zNear) / (zFar - zNear);
-			return m;
-		}
 		// Object-to-world matrix placed at 'from' with its +Z looking at 'to'.
-		public static Matrix4x4 LookAt(Vector3 from, Vector3 to, Vector3 up)
-		{
-			Vector3 f = to - from;
-			if (f.sqrMagnitude < 1e-12f) f = Vector3.forward;
-			return TRS(from, Quaternion.LookRotation(f, up), Vector3.one);
-		}
-
-		public static Matrix4x4 operator *(Matrix4x4 lhs, Matrix4x4 rhs)
-		{
-			Matrix4x4 r = new Matrix4x4();
-			for (int row = 0; row < 4; row++)
-				for (int col = 0; col < 4; col++)
-					r[row, col] = lhs[row, 0] * rhs[0, col] + lhs[row, 1] * rhs[1, col] + lhs[row, 2] * rhs[2, col] + lhs[row, 3] * rhs[3, col];
-			return r;
-		}
-		public static Vector4 operator *(Matrix4x4 lhs, Vector4 v)
-		{
-			return new Vector4(
-				lhs.m00 * v.x + lhs.m01 * v.y + lhs.m02 * v.z + lhs.m03 * v.w,
-				lhs.m10 * v.x + lhs.m11 * v.y + lhs.m12 * v.z + lhs.m13 * v.w,
-				lhs.m20 * v.x + lhs.m21 * v.y + lhs.m22 * v.z + lhs.m23 * v.w,
-				lhs.m30 * v.x + lhs.m31 * v.y + lhs.m32 * v.z + lhs.m33 * v.w);
-		}
 
 		public static bool operator ==(Matrix4x4 lhs, Matrix4x4 rhs)
 		{
@@ -1668,131 +701,20 @@ namespace UnityEngine
 
 		public static Color red { get { return new Color(1f, 0f, 0f, 1f); } }
 		public static Color green { get { return new Color(0f, 1f, 0f, 1f); } }
-		public static Color blue { get { return new Color(0f, 0f, 1f, 1f); } }
 		public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
 		public static Color black { get { return new Color(0f, 0f, 0f, 1f); } }
 		public static Color yellow { get { return new Color(1f, 0.92156863f, 0.015686275f, 1f); } }
 		public static Color cyan { get { return new Color(0f, 1f, 1f, 1f); } }
 		public static Color magenta { get { return new Color(1f, 0f, 1f, 1f); } }
-		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
 		public static Color grey { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
-		public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
 
-		public float this[int index]
-		{
-			get
-			{
-				switch (index)
-				{
-					case 0: return r;
-					case 1: return g;
-					case 2: return b;
-					case 3: return a;
-					default: throw new IndexOutOfRangeException("Invalid Color index(" + index + ")!");
-				}
-			}
-			set
-			{
-				switch (index)
-				{
-					case 0: r = value; break;
-					case 1: g = value; break;
-					case 2: b = value; break;
-					case 3: a = value; break;
-					default: throw new IndexOutOfRangeException("Invalid Color index(" + index + ")!");
-				}
-			}
-		}
-
-		public float grayscale { get { return 0.299f * r + 0.587f * g + 0.114f * b; } }
-		public float maxColorComponent { get { return Math.Max(Math.Max(r, g), b); } }
-		public Color linear
-		{
-			get { return new Color(Mathf.GammaToLinearSpace(r), Mathf.GammaToLinearSpace(g), Mathf.GammaToLinearSpace(b), a); }
-		}
-		public Color gamma
-		{
-			get { return new Color(Mathf.LinearToGammaSpace(r), Mathf.LinearToGammaSpace(g), Mathf.LinearToGammaSpace(b), a); }
-		}
-
-		public static Color Lerp(Color a, Color b, float t) { return LerpUnclamped(a, b, Mathf.Clamp01(t)); }
-		public static Color LerpUnclamped(Color a, Color b, float t)
-		{
-			return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
-		}
-
-		public static Color HSVToRGB(float H, float S, float V) { return HSVToRGB(H, S, V, true); }
-		public static Color HSVToRGB(float H, float S, float V, bool hdr)
-		{
-			Color c = new Color(V, V, V, 1f);
-			if (S != 0f && V != 0f)
-			{
-				float h = H * 6f;
-				float sector = (float)Math.Floor(h);
-				float f = h - sector;
-				float p = V * (1f - S);
-				float q = V * (1f - S * f);
-				float t = V * (1f - S * (1f - f));
-				int i = (int)sector % 6;
-				if (i < 0) i += 6;
-				switch (i)
-				{
-					case 0: c.r = V; c.g = t; c.b = p; break;
-					case 1: c.r = q; c.g = V; c.b = p; break;
-					case 2: c.r = p; c.g = V; c.b = t; break;
-					case 3: c.r = p; c.g = q; c.b = V; break;
-					case 4: c.r = t; c.g = p; c.b = V; break;
-					default: c.r = V; c.g = p; c.b = q; break;
-				}
-			}
-			else if (V == 0f)
-			{
-				c.r = 0f; c.g = 0f; c.b = 0f;
-			}
-			if (!hdr)
-			{
-				c.r = Mathf.Clamp01(c.r);
-				c.g = Mathf.Clamp01(c.g);
-				c.b = Mathf.Clamp01(c.b);
-			}
-			return c;
-		}
-
-		public static void RGBToHSV(Color rgbColor, out float H, out float S, out float V)
-		{
-			float r = rgbColor.r, g = rgbColor.g, b = rgbColor.b;
-			float max = Math.Max(r, Math.Max(g, b));
-			float min = Math.Min(r, Math.Min(g, b));
-			float delta = max - min;
-			V = max;
-			if (max <= 0f || delta <= 0f)
-			{
-				H = 0f;
-				S = 0f;
-				return;
-			}
-			S = delta / max;
-			float h;
-			if (max == r) h = (g - b) / delta;
-			else if (max == g) h = 2f + (b - r) / delta;
-			else h = 4f + (r - g) / delta;
-			h /= 6f;
-			if (h < 0f) h += 1f;
-			H = h;
-		}
-
-		public static Color operator +(Color a, Color b) { return new Color(a.r + b.r, a.g + b.g, a.b + b.b, a.a + b.a); }
-		public static Color operator -(Color a, Color b) { return new Color(a.r - b.r, a.g - b.g, a.b - b.b, a.a - b.a); }
-		public static Color operator *(Color a, Color b) { return new Color(a.r * b.r, a.g * b.g, a.b * b.b, a.a * b.a); }
 		public static Color operator *(Color a, float b) { return new Color(a.r * b, a.g * b, a.b * b, a.a * b); }
-		public static Color operator *(float b, Color a) { return new Color(a.r * b, a.g * b, a.b * b, a.a * b); }
 		public static Color operator /(Color a, float b) { return new Color(a.r / b, a.g / b, a.b / b, a.a / b); }
 
 		public static bool operator ==(Color lhs, Color rhs) { return (Vector4)lhs == (Vector4)rhs; }
 		public static bool operator !=(Color lhs, Color rhs) { return !(lhs == rhs); }
 
 		public static implicit operator Vector4(Color c) { return new Vector4(c.r, c.g, c.b, c.a); }
-		public static implicit operator Color(Vector4 v) { return new Color(v.x, v.y, v.z, v.w); }
 
 		public override bool Equals(object other) { return other is Color && Equals((Color)other); }
 		public bool Equals(Color other) { return r == other.r && g == other.g && b == other.b && a == other.a; }
@@ -1818,46 +740,10 @@ namespace UnityEngine
 
 		public Color32(byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 
-		public byte this[int index]
-		{
-			get
-			{
-				switch (index)
-				{
-					case 0: return r;
-					case 1: return g;
-					case 2: return b;
-					case 3: return a;
-					default: throw new IndexOutOfRangeException("Invalid Color32 index(" + index + ")!");
-				}
-			}
-			set
-			{
-				switch (index)
-				{
-					case 0: r = value; break;
-					case 1: g = value; break;
-					case 2: b = value; break;
-					case 3: a = value; break;
-					default: throw new IndexOutOfRangeException("Invalid Color32 index(" + index + ")!");
-				}
-			}
-		}
-
 		static byte ToByte(float f) { return (byte)Math.Round(Mathf.Clamp01(f) * 255f); }
 
 		public static implicit operator Color32(Color c) { return new Color32(ToByte(c.r), ToByte(c.g), ToByte(c.b), ToByte(c.a)); }
 		public static implicit operator Color(Color32 c) { return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f); }
-
-		public static Color32 Lerp(Color32 a, Color32 b, float t) { return LerpUnclamped(a, b, Mathf.Clamp01(t)); }
-		public static Color32 LerpUnclamped(Color32 a, Color32 b, float t)
-		{
-			return new Color32(
-				(byte)(a.r + (b.r - a.r) * t),
-				(byte)(a.g + (b.g - a.g) * t),
-				(byte)(a.b + (b.b - a.b) * t),
-				(byte)(a.a + (b.a - a.a) * t));
-		}
 
 		public override bool Equals(object other) { return other is Color32 && Equals((Color32)other); }
 		public bool Equals(Color32 other) { return r == other.r && g == other.g && b == other.b && a == other.a; }
@@ -1959,11 +845,6 @@ namespace UnityEngine
 			Color32 c = color;
 			return c.r.ToString("X2", CultureInfo.InvariantCulture) + c.g.ToString("X2", CultureInfo.InvariantCulture) + c.b.ToString("X2", CultureInfo.InvariantCulture);
 		}
-		public static string ToHtmlStringRGBA(Color color)
-		{
-			Color32 c = color;
-			return ToHtmlStringRGB(color) + c.a.ToString("X2", CultureInfo.InvariantCulture);
-		}
 	}
 
 	public partial struct Rect : IEquatable<Rect>, IFormattable
@@ -1974,29 +855,11 @@ namespace UnityEngine
 		float m_Height;
 
 		public Rect(float x, float y, float width, float height) { m_XMin = x; m_YMin = y; m_Width = width; m_Height = height; }
-		public Rect(Vector2 position, Vector2 size) { m_XMin = position.x; m_YMin = position.y; m_Width = size.x; m_Height = size.y; }
-		public Rect(Rect source) { m_XMin = source.m_XMin; m_YMin = source.m_YMin; m_Width = source.m_Width; m_Height = source.m_Height; }
-
-		public static Rect zero { get { return new Rect(0f, 0f, 0f, 0f); } }
-
-		public static Rect MinMaxRect(float xmin, float ymin, float xmax, float ymax) { return new Rect(xmin, ymin, xmax - xmin, ymax - ymin); }
-
-		public void Set(float x, float y, float width, float height) { m_XMin = x; m_YMin = y; m_Width = width; m_Height = height; }
 
 		public float x { get { return m_XMin; } set { m_XMin = value; } }
 		public float y { get { return m_YMin; } set { m_YMin = value; } }
 		public float width { get { return m_Width; } set { m_Width = value; } }
 		public float height { get { return m_Height; } set { m_Height = value; } }
-
-		public Vector2 position { get { return new Vector2(m_XMin, m_YMin); } set { m_XMin = value.x; m_YMin = value.y; } }
-		public Vector2 size { get { return new Vector2(m_Width, m_Height); } set { m_Width = value.x; m_Height = value.y; } }
-		public Vector2 center
-		{
-			get { return new Vector2(m_XMin + m_Width / 2f, m_YMin + m_Height / 2f); }
-			set { m_XMin = value.x - m_Width / 2f; m_YMin = value.y - m_Height / 2f; }
-		}
-		public Vector2 min { get { return new Vector2(xMin, yMin); } set { xMin = value.x; yMin = value.y; } }
-		public Vector2 max { get { return new Vector2(xMax, yMax); } set { xMax = value.x; yMax = value.y; } }
 
 		public float xMin
 		{
@@ -2010,44 +873,6 @@ namespace UnityEngine
 		}
 		public float xMax { get { return m_Width + m_XMin; } set { m_Width = value - m_XMin; } }
 		public float yMax { get { return m_Height + m_YMin; } set { m_Height = value - m_YMin; } }
-
-		public bool Contains(Vector2 point)
-		{
-			return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-		}
-		public bool Contains(Vector3 point)
-		{
-			return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-		}
-		public bool Contains(Vector3 point, bool allowInverse)
-		{
-			if (!allowInverse) return Contains(point);
-			bool xAxis = (width < 0f && point.x <= xMin && point.x > xMax) || (width >= 0f && point.x >= xMin && point.x < xMax);
-			bool yAxis = (height < 0f && point.y <= yMin && point.y > yMax) || (height >= 0f && point.y >= yMin && point.y < yMax);
-			return xAxis && yAxis;
-		}
-
-		static Rect OrderMinMax(Rect rect)
-		{
-			if (rect.xMin > rect.xMax) { float t = rect.xMin; rect.xMin = rect.xMax; rect.xMax = t; }
-			if (rect.yMin > rect.yMax) { float t = rect.yMin; rect.yMin = rect.yMax; rect.yMax = t; }
-			return rect;
-		}
-
-		public bool Overlaps(Rect other)
-		{
-			return other.xMax > xMin && other.xMin < xMax && other.yMax > yMin && other.yMin < yMax;
-		}
-		public bool Overlaps(Rect other, bool allowInverse)
-		{
-			Rect self = this;
-			if (allowInverse)
-			{
-				self = OrderMinMax(self);
-				other = OrderMinMax(other);
-			}
-			return self.Overlaps(other);
-		}
 
 		public static bool operator ==(Rect lhs, Rect rhs)
 		{
@@ -2070,105 +895,6 @@ namespace UnityEngine
 		}
 	}
 
-	public partial struct Bounds : IEquatable<Bounds>, IFormattable
-	{
-		Vector3 m_Center;
-		Vector3 m_Extents;
-
-		public Bounds(Vector3 center, Vector3 size) { m_Center = center; m_Extents = size * 0.5f; }
-
-		public Vector3 center { get { return m_Center; } set { m_Center = value; } }
-		public Vector3 size { get { return m_Extents * 2f; } set { m_Extents = value * 0.5f; } }
-		public Vector3 extents { get { return m_Extents; } set { m_Extents = value; } }
-		public Vector3 min { get { return m_Center - m_Extents; } set { SetMinMax(value, max); } }
-		public Vector3 max { get { return m_Center + m_Extents; } set { SetMinMax(min, value); } }
-
-		public void SetMinMax(Vector3 min, Vector3 max)
-		{
-			m_Extents = (max - min) * 0.5f;
-			m_Center = min + m_Extents;
-		}
-
-		public void Encapsulate(Vector3 point) { SetMinMax(Vector3.Min(min, point), Vector3.Max(max, point)); }
-		public void Encapsulate(Bounds bounds)
-		{
-			Encapsulate(bounds.m_Center - bounds.m_Extents);
-			Encapsulate(bounds.m_Center + bounds.m_Extents);
-		}
-
-		public void Expand(float amount)
-		{
-			amount *= 0.5f;
-			m_Extents += new Vector3(amount, amount, amount);
-		}
-		public void Expand(Vector3 amount) { m_Extents += amount * 0.5f; }
-
-		public bool Contains(Vector3 point)
-		{
-			Vector3 mn = min, mx = max;
-			return point.x >= mn.x && point.x <= mx.x && point.y >= mn.y && point.y <= mx.y && point.z >= mn.z && point.z <= mx.z;
-		}
-
-		public bool Intersects(Bounds bounds)
-		{
-			Vector3 mn = min, mx = max, bmn = bounds.min, bmx = bounds.max;
-			return mn.x <= bmx.x && mx.x >= bmn.x && mn.y <= bmx.y && mx.y >= bmn.y && mn.z <= bmx.z && mx.z >= bmn.z;
-		}
-
-		public bool IntersectRay(Ray ray)
-		{
-			float d;
-			return IntersectRay(ray, out d);
-		}
-		// Slab test; distance is 0 when the origin is inside.
-		public bool IntersectRay(Ray ray, out float distance)
-		{
-			distance = 0f;
-			Vector3 o = ray.origin, dir = ray.direction, mn = min, mx = max;
-			float tMin = float.NegativeInfinity, tMax = float.PositiveInfinity;
-			for (int i = 0; i < 3; i++)
-			{
-				if (Math.Abs(dir[i]) < 1e-12f)
-				{
-					if (o[i] < mn[i] || o[i] > mx[i]) return false;
-				}
-				else
-				{
-					float t1 = (mn[i] - o[i]) / dir[i];
-					float t2 = (mx[i] - o[i]) / dir[i];
-					if (t1 > t2) { float t = t1; t1 = t2; t2 = t; }
-					if (t1 > tMin) tMin = t1;
-					if (t2 < tMax) tMax = t2;
-					if (tMin > tMax) return false;
-				}
-			}
-			if (tMax < 0f) return false;
-			distance = tMin > 0f ? tMin : 0f;
-			return true;
-		}
-
-		public Vector3 ClosestPoint(Vector3 point)
-		{
-			Vector3 mn = min, mx = max;
-			return new Vector3(Mathf.Clamp(point.x, mn.x, mx.x), Mathf.Clamp(point.y, mn.y, mx.y), Mathf.Clamp(point.z, mn.z, mx.z));
-		}
-		public float SqrDistance(Vector3 point) { return (ClosestPoint(point) - point).sqrMagnitude; }
-
-		public static bool operator ==(Bounds lhs, Bounds rhs) { return lhs.m_Center == rhs.m_Center && lhs.m_Extents == rhs.m_Extents; }
-		public static bool operator !=(Bounds lhs, Bounds rhs) { return !(lhs == rhs); }
-
-		public override bool Equals(object other) { return other is Bounds && Equals((Bounds)other); }
-		public bool Equals(Bounds other) { return m_Center.Equals(other.m_Center) && m_Extents.Equals(other.m_Extents); }
-		public override int GetHashCode() { return HashCode.Combine(m_Center, m_Extents); }
-
-		public override string ToString() { return ToString("F2", CultureInfo.InvariantCulture); }
-		public string ToString(string format) { return ToString(format, CultureInfo.InvariantCulture); }
-		public string ToString(string format, IFormatProvider formatProvider)
-		{
-			return "Center: " + m_Center.ToString(format, formatProvider) + ", Extents: " + m_Extents.ToString(format, formatProvider);
-		}
-	}
-
 	public partial struct Ray : IFormattable
 	{
 		Vector3 m_Origin;
@@ -2179,8 +905,6 @@ namespace UnityEngine
 		public Vector3 origin { get { return m_Origin; } set { m_Origin = value; } }
 		public Vector3 direction { get { return m_Direction; } set { m_Direction = value.normalized; } }
 
-		public Vector3 GetPoint(float distance) { return m_Origin + m_Direction * distance; }
-
 		public override string ToString() { return ToString("F2", CultureInfo.InvariantCulture); }
 		public string ToString(string format) { return ToString(format, CultureInfo.InvariantCulture); }
 		public string ToString(string format, IFormatProvider formatProvider)
@@ -2189,97 +913,11 @@ namespace UnityEngine
 		}
 	}
 
-	public partial struct Plane : IFormattable
-	{
-		Vector3 m_Normal;
-		float m_Distance;
-
-		public Plane(Vector3 inNormal, Vector3 inPoint)
-		{
-			m_Normal = Vector3.Normalize(inNormal);
-			m_Distance = -Vector3.Dot(m_Normal, inPoint);
-		}
-		public Plane(Vector3 inNormal, float d)
-		{
-			m_Normal = Vector3.Normalize(inNormal);
-			m_Distance = d;
-		}
-		public Plane(Vector3 a, Vector3 b, Vector3 c)
-		{
-			m_Normal = Vector3.Normalize(Vector3.Cross(b - a, c - a));
-			m_Distance = -Vector3.Dot(m_Normal, a);
-		}
-
-		public Vector3 normal { get { return m_Normal; } set { m_Normal = value; } }
-		public float distance { get { return m_Distance; } set { m_Distance = value; } }
-		public Plane flipped { get { return new Plane(-m_Normal, -m_Distance); } }
-
-		public void SetNormalAndPosition(Vector3 inNormal, Vector3 inPoint)
-		{
-			m_Normal = Vector3.Normalize(inNormal);
-			m_Distance = -Vector3.Dot(m_Normal, inPoint);
-		}
-		public void Set3Points(Vector3 a, Vector3 b, Vector3 c) { this = new Plane(a, b, c); }
-		public void Flip() { m_Normal = -m_Normal; m_Distance = -m_Distance; }
-		public void Translate(Vector3 translation) { m_Distance += Vector3.Dot(m_Normal, translation); }
-
-		public Vector3 ClosestPointOnPlane(Vector3 point)
-		{
-			float d = Vector3.Dot(m_Normal, point) + m_Distance;
-			return point - m_Normal * d;
-		}
-		public float GetDistanceToPoint(Vector3 point) { return Vector3.Dot(m_Normal, point) + m_Distance; }
-		public bool GetSide(Vector3 point) { return Vector3.Dot(m_Normal, point) + m_Distance > 0f; }
-		public bool SameSide(Vector3 inPt0, Vector3 inPt1)
-		{
-			float d0 = GetDistanceToPoint(inPt0), d1 = GetDistanceToPoint(inPt1);
-			return (d0 > 0f && d1 > 0f) || (d0 <= 0f && d1 <= 0f);
-		}
-
-		// enter is the distance along the ray; false when parallel or the plane is behind the ray.
-		public bool Raycast(Ray ray, out float enter)
-		{
-			float vdot = Vector3.Dot(ray.direction, m_Normal);
-			float ndot = -Vector3.Dot(ray.origin, m_Normal) - m_Distance;
-			if (Mathf.Approximately(vdot, 0f))
-			{
-				enter = 0f;
-				return false;
-			}
-			enter = ndot / vdot;
-			return enter > 0f;
-		}
-
-		public override string ToString() { return ToString("F2", CultureInfo.InvariantCulture); }
-		public string ToString(string format) { return ToString(format, CultureInfo.InvariantCulture); }
-		public string ToString(string format, IFormatProvider formatProvider)
-		{
-			if (string.IsNullOrEmpty(format)) format = "F2";
-			if (formatProvider == null) formatProvider = CultureInfo.InvariantCulture;
-			return "(normal:" + m_Normal.ToString(format, formatProvider) + ", distance:" + m_Distance.ToString(format, formatProvider) + ")";
-		}
-	}
-
 	public static partial class Random
 	{
 		static readonly object s_Lock = new object();
 		static int s_Seed = Environment.TickCount;
 		static global::System.Random s_Rng = new global::System.Random(s_Seed);
-
-		public static void InitState(int seed)
-		{
-			lock (s_Lock)
-			{
-				s_Seed = seed;
-				s_Rng = new global::System.Random(seed);
-			}
-		}
-
-		public static int seed
-		{
-			get { return s_Seed; }
-			set { InitState(value); }
-		}
 
 		static double NextDouble()
 		{
@@ -2311,9 +949,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static float RandomRange(float min, float max) { return Range(min, max); }
-		public static int RandomRange(int min, int max) { return Range(min, max); }
-
 		public static Vector3 onUnitSphere
 		{
 			get
@@ -2334,51 +969,8 @@ namespace UnityEngine
 			}
 		}
 
-		public static Vector2 insideUnitCircle
-		{
-			get
-			{
-				double radius = Math.Sqrt(NextDouble());
-				double angle = 2.0 * Math.PI * NextDouble();
-				return new Vector2((float)(radius * Math.Cos(angle)), (float)(radius * Math.Sin(angle)));
-			}
-		}
-
 		// uniformly distributed rotation
-		public static Quaternion rotation
-		{
-			get
-			{
-				double u1 = NextDouble(), u2 = NextDouble(), u3 = NextDouble();
-				double a = Math.Sqrt(1.0 - u1), b = Math.Sqrt(u1);
-				return new Quaternion(
-					(float)(a * Math.Sin(2.0 * Math.PI * u2)),
-					(float)(a * Math.Cos(2.0 * Math.PI * u2)),
-					(float)(b * Math.Sin(2.0 * Math.PI * u3)),
-					(float)(b * Math.Cos(2.0 * Math.PI * u3)));
-			}
-		}
-		public static Quaternion rotationUniform { get { return rotation; } }
 
-		public static Color ColorHSV() { return ColorHSV(0f, 1f, 0f, 1f, 0f, 1f, 1f, 1f); }
-		public static Color ColorHSV(float hueMin, float hueMax) { return ColorHSV(hueMin, hueMax, 0f, 1f, 0f, 1f, 1f, 1f); }
-		public static Color ColorHSV(float hueMin, float hueMax, float saturationMin, float saturationMax)
-		{
-			return ColorHSV(hueMin, hueMax, saturationMin, saturationMax, 0f, 1f, 1f, 1f);
-		}
-		public static Color ColorHSV(float hueMin, float hueMax, float saturationMin, float saturationMax, float valueMin, float valueMax)
-		{
-			return ColorHSV(hueMin, hueMax, saturationMin, saturationMax, valueMin, valueMax, 1f, 1f);
-		}
-		public static Color ColorHSV(float hueMin, float hueMax, float saturationMin, float saturationMax, float valueMin, float valueMax, float alphaMin, float alphaMax)
-		{
-			float h = Mathf.Lerp(hueMin, hueMax, value);
-			float s = Mathf.Lerp(saturationMin, saturationMax, value);
-			float v = Mathf.Lerp(valueMin, valueMax, value);
-			Color c = Color.HSVToRGB(h, s, v, true);
-			c.a = Mathf.Lerp(alphaMin, alphaMax, value);
-			return c;
-		}
 	}
 
 	public partial struct LayerMask
@@ -2386,64 +978,10 @@ namespace UnityEngine
 		int m_Mask;
 
 		// Layer names; index is the layer number. Built-in names follow Unity, the rest can be set by the host.
-		static readonly string[] s_LayerNames = CreateDefaultNames();
-
-		static string[] CreateDefaultNames()
-		{
-			string[] names = new string[32];
-			for (int i = 0; i < names.Length; i++) names[i] = "";
-			names[0] = "Default";
-			names[1] = "TransparentFX";
-			names[2] = "Ignore Raycast";
-			names[4] = "Water";
-			names[5] = "UI";
-			return names;
-		}
 
 		public int value { get { return m_Mask; } set { m_Mask = value; } }
 
 		public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
-		public static implicit operator LayerMask(int intVal)
-		{
-			LayerMask mask;
-			mask.m_Mask = intVal;
-			return mask;
-		}
-
-		public static void SetLayerName(int layer, string name)
-		{
-			if (layer < 0 || layer >= 32) throw new ArgumentOutOfRangeException("layer", "Layer must be in 0..31");
-			lock (s_LayerNames) s_LayerNames[layer] = name ?? "";
-		}
-
-		public static string LayerToName(int layer)
-		{
-			if (layer < 0 || layer >= 32) return "";
-			lock (s_LayerNames) return s_LayerNames[layer];
-		}
-
-		public static int NameToLayer(string layerName)
-		{
-			if (string.IsNullOrEmpty(layerName)) return -1;
-			lock (s_LayerNames)
-			{
-				for (int i = 0; i < s_LayerNames.Length; i++)
-					if (s_LayerNames[i] == layerName) return i;
-			}
-			return -1;
-		}
-
-		public static int GetMask(params string[] layerNames)
-		{
-			if (layerNames == null) throw new ArgumentNullException("layerNames");
-			int mask = 0;
-			foreach (string name in layerNames)
-			{
-				int layer = NameToLayer(name);
-				if (layer != -1) mask |= 1 << layer;
-			}
-			return mask;
-		}
 
 		public override string ToString() { return m_Mask.ToString(CultureInfo.InvariantCulture); }
 	}
