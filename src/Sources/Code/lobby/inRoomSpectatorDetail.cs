@@ -9,7 +9,7 @@ public class inRoomSpectatorDetail : MonoBehaviour {
 		if(!PhotonNetwork.isMasterClient) {
 			_kickBtn.SetActive(false);
 		}
-		_playerName.text = _player.NickName.Substring(1);
+		_playerName.text = _player.NickName.Substring(2);
 	}
 	
 	public void kickMe() {
