@@ -185,9 +185,10 @@ namespace UnityEngine
 			collider = other;
 		}
 
-		public GameObject gameObject => collider == null ? null : collider.gameObject;
+		//as in Unity, the object hit is the body the collider belongs to (its Rigidbody's object), else the collider's
+		public GameObject gameObject => rigidbody != null ? rigidbody.gameObject : collider == null ? null : collider.gameObject;
 
-		public Transform transform => collider == null ? null : collider.transform;
+		public Transform transform => gameObject == null ? null : gameObject.transform;
 
 		public Rigidbody rigidbody => collider == null ? null : collider.attachedRigidbody;
 	}
