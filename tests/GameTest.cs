@@ -12,6 +12,10 @@ public abstract class GameTest : IDisposable
 
 	static GameTest()
 	{
+		if (Directory.Exists(Root))
+		{
+			Directory.Delete(Root, true);
+		}
 		Environment.SetEnvironmentVariable("UNITY_STANDIN_ROOT", Root);
 	}
 
