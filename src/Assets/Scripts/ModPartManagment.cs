@@ -366,7 +366,7 @@ public class ModPartManagment
 
     public static void MainMenuEditor()
     {
-        _mainAtlas = GameObject.Find("UI Rootstatus/Sprite").GetComponent<UISprite>().atlas;
+        _mainAtlas = GameObject.Find("UI Root/status/Sprite").GetComponent<UISprite>().atlas;
         UIAtlasAdder();
         UIAtlasSwitcher();
 
