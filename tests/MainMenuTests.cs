@@ -94,6 +94,15 @@ public class MainMenuTests : GameTest
 		return go.AddComponent<UIButton>();
 	}
 
+	// A title button as the scene sets it: it shows the single play UI in its mode.
+	private static void OpensSinglePlay(UIButton button, GameObject ui, EventDelegate.Callback set, EventDelegate.Callback load)
+	{
+		EventDelegate.Add(button.onClick, ui.GetComponent<TweenAlpha>().PlayForward);
+		EventDelegate.Add(button.onClick, ui.GetComponent<TweenPosition>().PlayForward);
+		EventDelegate.Add(button.onClick, set);
+		EventDelegate.Add(button.onClick, load);
+	}
+
 	private static GameObject Hidden(GameObject parent, string name)
 	{
 		GameObject go = Child(parent, name);
@@ -203,60 +212,42 @@ public class MainMenuTests : GameTest
 		singleData data = single.AddComponent<singleData>();
 		Child(single, "bg (1)").AddComponent<UISprite>();
 		GameObject machineStatus = Child(single, "machineStatus");
+		// The grand prix and quick race selections are copies of the single play UI that keep its children 5 to 7.
 		GameObject ui = Child(root, "singlePlayUI");
 		Tween(ui);
-		data._lvSelectTw = Tween(Child(ui, "lvSelect"));
-		data._stageSelectTw = Tween(Child(ui, "stageSelect"));
-		GameObject raceInfo = Child(ui, "raceInfo");
-		data._raceInfoTw = Tween(raceInfo);
-		data._offlineTatkInputName = Tween(Child(ui, "inputName"));
-		data._offlineTatkInputValue = Label(data._offlineTatkInputName.gameObject, "Label");
-		Child(ui, "lvTitle");
-		UIButton vanilla = Button(ui, "btn04");
-		Button(ui, "btn05");
-		UIButton back = Button(ui, "btnBack");
-		Child(ui, "stageTitle");
-		Child(ui, "raceTitle");
-		Child(ui, "frame");
-		data._lvSelectBtns = Enumerable.Range(1, 10).Select(i => Button(data._lvSelectTw.gameObject, "lv" + i)).ToArray();
-		data._stageSelectBtns = Enumerable.Range(1, 6).Select(i => Child(data._stageSelectTw.gameObject, "stage0" + i)).ToArray();
-		data._stageSelectBtnLabels = data._stageSelectBtns.Select(b => Label(b, "Label")).ToArray();
-		data._stageSelectSimpleRecords = data._stageSelectBtns.Select(b => Child(b, "record").AddComponent<UISprite>()).ToArray();
-		data._raceTitle = Label(raceInfo, "title");
-		data._raceInformation = Label(raceInfo, "Label");
-		data._coursePic01 = Child(raceInfo, "coursePic01").AddComponent<UISprite>();
-		data._coursePic02 = Child(raceInfo, "coursePic02").AddComponent<UISprite>();
+		GameObject[] panels = new[] { "lvSelect", "stageSelect", "raceInfo", "inputName", "lvTitle" }.Select(n => Child(ui, n)).ToArray();
+		foreach (string name in new[] { "btn04", "btn05", "btnBack" })
+		{
+			Button(ui, name);
+		}
+		foreach (string name in new[] { "stageTitle", "raceTitle", "frame" })
+		{
+			Child(ui, name);
+		}
+		data._lvSelectTw = Tween(panels[0]);
+		data._lvSelectBtns = Enumerable.Range(1, 10).Select(i => Button(panels[0], "lv" + i)).ToArray();
+		data._stageSelectTw = Tween(panels[1]);
+		data._raceInfoTw = Tween(panels[2]);
+		data._raceTitle = Label(panels[2], "title");
+		data._raceInformation = Label(panels[2], "Label");
+		data._coursePic01 = Child(panels[2], "coursePic01").AddComponent<UISprite>();
+		data._coursePic02 = Child(panels[2], "coursePic02").AddComponent<UISprite>();
 		data._coursePic01Tw = Tween(data._coursePic01.gameObject);
 		data._coursePic02Tw = Tween(data._coursePic02.gameObject);
-		data._prizeBox = Child(raceInfo, "prizeBox");
+		data._prizeBox = Child(panels[2], "prizeBox");
 		data._prize1st = Label(Child(data._prizeBox, "prize_gold"), "Label");
 		data._prize2nd = Label(Child(data._prizeBox, "prize_gold (1)"), "Label");
 		data._prize3rd = Label(Child(data._prizeBox, "prize_gold (2)"), "Label");
-		data._recordBox = Child(raceInfo, "recordBox");
-		data._tatkMyRecord = Label(data._recordBox, "myRecord");
+		data._recordBox = Child(panels[2], "recordBox");
 		data._tatkGlobalTime = Label(data._recordBox, "globalTime");
-		data._raceStartBtn = Child(raceInfo, "btnStart");
-		data._backBtnSelect = Child(raceInfo, "btnBack");
+		data._raceStartBtn = Child(panels[2], "btnStart");
+		data._backBtnSelect = Child(panels[2], "btnBack");
 
 		_machine = Machine();
 		GameObject holder = Hidden(new GameObject("menu"), "menuManage");
 		menuManageMain menu = holder.AddComponent<menuManageMain>();
-		foreach (UIButton b in new[] { titleBtns[1], vanilla })
-		{
-			EventDelegate.Add(b.onClick, ui.GetComponent<TweenAlpha>().PlayForward);
-			EventDelegate.Add(b.onClick, ui.GetComponent<TweenPosition>().PlayForward);
-			EventDelegate.Add(b.onClick, data.setDefaultGp);
-			EventDelegate.Add(b.onClick, menu.loadSingleRaceGp);
-		}
-		EventDelegate.Add(titleBtns[2].onClick, ui.GetComponent<TweenAlpha>().PlayForward);
-		EventDelegate.Add(titleBtns[2].onClick, ui.GetComponent<TweenPosition>().PlayForward);
-		EventDelegate.Add(titleBtns[2].onClick, data.setDefaultUr);
-		EventDelegate.Add(titleBtns[2].onClick, menu.loadSingleRaceUr);
-		EventDelegate.Add(back.onClick, menu.closeSingleMenu);
-		EventDelegate.Add(back.onClick, data.exitSingleMode);
-		EventDelegate.Add(back.onClick, ui.GetComponent<TweenAlpha>().PlayReverse);
-		EventDelegate.Add(back.onClick, first.GetComponent<TweenAlpha>().PlayReverse);
-
+		OpensSinglePlay(titleBtns[1], ui, data.setDefaultGp, menu.loadSingleRaceGp);
+		OpensSinglePlay(titleBtns[2], ui, data.setDefaultUr, menu.loadSingleRaceUr);
 		menu._versionLabel = Label(root, "version");
 		menu._playerInfomationLabel = Label(status, "info");
 		GameObject mydata = Child(root, "mydata");
@@ -298,15 +289,24 @@ public class MainMenuTests : GameTest
 		return menu;
 	}
 
-	private static void Reload()
+	// The menu opened again, as on coming back from another scene: the notices it shows.
+	private string[] Reopen()
 	{
 		SceneManager.LoadScene("mainMenu");
 		EngineLoop.Step();
+		_menu = Menu();
+		return Notices();
 	}
 
 	private string[] Notices()
 	{
 		return _menu._lvWidgetTw.GetComponentsInChildren<UILabel>().Select(l => l.name).ToArray();
+	}
+
+	private static Color Rank(int index)
+	{
+		ColorUtility.TryParseHtmlString("#" + ModEngine._ModRankColors[index], out Color color);
+		return color;
 	}
 
 	private GameObject Shown()
@@ -348,5 +348,120 @@ public class MainMenuTests : GameTest
 
 		Assert.Equal("loading", SceneManager.GetActiveScene().name);
 		Assert.Equal("machineBuilder", commonVariables._loadSceneName);
+	}
+
+	[Fact]
+	public void ArtistGradeRisesWithTheMoneyAndOpensTheGrandPrixFromGradeTwo()
+	{
+		Defaults();
+		playerParameter._currentMoney = 0;
+		playerParameter._currentGrade = 1;
+		SaveData.SetInt("pModGrade", 1);
+
+		Assert.Empty(Reopen());
+		Assert.Equal(1, playerParameter._currentGrade);
+		Assert.False(_menu._grandprixBtn.isEnabled);
+		Assert.All(_menu._mainBtns, b => Assert.False(b.isEnabled));
+		Assert.Equal(Rank(0), GameObject.Find("daiza/daiza:Layer2").GetComponent<MeshRenderer>().sharedMaterial.color);
+
+		playerParameter._currentMoney = 150000;
+		Assert.Equal(new[] { "lvup" }, Reopen());
+		Assert.Equal(4, playerParameter._currentGrade);
+		Assert.Equal(4, SaveData.GetInt("pModGrade"));
+		Assert.Equal(150000, SaveData.GetInt("pMoney"));
+		Assert.True(_menu._grandprixBtn.isEnabled);
+		Assert.All(_menu._mainBtns, b => Assert.True(b.isEnabled));
+		Assert.Equal(Rank(3), GameObject.Find("daiza/daiza:Layer2").GetComponent<MeshRenderer>().sharedMaterial.color);
+		EngineLoop.RunFor(5f);
+		Assert.Empty(Notices());
+
+		playerParameter._currentMoney = 10000000;
+		Assert.Equal(new[] { "lvup(Clone)" }, Reopen());
+		Assert.Equal("[000000]Artist grade has been upgraded to 13-[2652E3]Sapphire Breaker[000000]. \nCongratulations, Rowan.[-]", GameObject.Find("UI Root/lvWidget/lvup(Clone)").GetComponent<UILabel>().text);
+		Assert.Equal(10, playerParameter._currentGrade);
+		Assert.Equal(13, ModPlayerParameter._modGrade);
+		Assert.Equal(13, SaveData.GetInt("pModGrade"));
+	}
+
+	[Fact]
+	public void UnlocksAreAnnouncedOneAtATimeAndOnlyOnce()
+	{
+		Defaults();
+		string[] keys = { "RGP", "secret01", "secret02", "secret03", "exrace" };
+		foreach (string key in keys)
+		{
+			SaveData.SetInt(key, 0);
+		}
+		for (int lv = 1; lv <= 10; lv++)
+		{
+			SaveData.SetInt("gp_" + lv + "_1", 1);
+			for (int race = 1; race <= 4 && lv < 10; race++)
+			{
+				SaveData.SetInt("ur_" + lv + "_" + race, 1);
+			}
+		}
+
+		config._keepSecret = true;
+		Assert.Equal(new[] { "earnGP" }, Reopen());
+		Assert.Empty(Reopen());
+		config._keepSecret = false;
+		Assert.Equal(new[] { "secret01" }, Reopen());
+		Assert.Equal(new[] { "secret02" }, Reopen());
+		Assert.Equal(new[] { "secret02(Clone)" }, Reopen());
+		Assert.Equal(ModLocalization._modTextsEN[39], GameObject.Find("UI Root/lvWidget/secret02(Clone)").GetComponent<UILabel>().text);
+		Assert.Equal(new[] { "exrace" }, Reopen());
+		Assert.Empty(Reopen());
+		Assert.All(keys, key => Assert.Equal(1, SaveData.GetInt(key)));
+	}
+
+	[Fact]
+	public void TitleButtonsLeadToTheirMenusAndScenes()
+	{
+		Defaults();
+		config._language = 0;
+		int keyAssignLoads = 0;
+		SceneManager.sceneLoaded += (scene, mode) => keyAssignLoads += scene.name == "keyAssign" ? 1 : 0;
+		_menu = Menu();
+		TweenAlpha single = GameObject.Find("UI Root/singlePlayUI").GetComponent<TweenAlpha>();
+
+		_menu.titleBtn01over();
+		Assert.Equal("複数のレースで構成されるメインモードです。", _menu._descriptionLabels[0].text);
+		GameObject.Find("UI Root/1stUI/btn01").SendMessage("OnClick");
+		EngineLoop.Run(20);
+		TweenAlpha gpSelect = GameObject.Find("UI Root/GPSelect").GetComponent<TweenAlpha>();
+		Assert.Equal(1f, gpSelect.tweenFactor);
+		Assert.Equal(0f, single.tweenFactor);
+		Assert.False(GameObject.Find("UI Root/GPSelect/btn05").GetComponent<UIButton>().isEnabled);
+		GameObject.Find("UI Root/GPSelect/btn04").SendMessage("OnHover", true);
+		Assert.Equal("The original BREAKARTS experience.", _menu._descriptionLabels[2].text);
+		GameObject.Find("UI Root/GPSelect/btn04").SendMessage("OnClick");
+		EngineLoop.Run(20);
+		Assert.Equal(0f, gpSelect.tweenFactor);
+		Assert.Equal(1f, single.tweenFactor);
+		Assert.Equal("BREAKARTS GRAND PRIX", _menu._singleTitleLabel.text);
+		Assert.Equal(1f, GameObject.Find("UI Root/singlePlay").GetComponent<singleData>()._lvSelectTw.tweenFactor);
+
+		GameObject.Find("UI Root/1stUI/btn02").SendMessage("OnClick");
+		EngineLoop.Run(20);
+		Assert.Equal(1f, GameObject.Find("UI Root/QRSelect").GetComponent<TweenAlpha>().tweenFactor);
+		GameObject assault = GameObject.Find("UI Root/QRSelect/btn05(Clone)");
+		Assert.Equal("RT ASSAULT", assault.GetComponentInChildren<UILabel>().text);
+		Assert.False(assault.GetComponent<UIButton>().isEnabled);
+		assault.SendMessage("OnHover", true);
+		Assert.Equal("The legends of the BREAKARTS Roundtable, immortalized in REGENESYS.", _menu._descriptionLabels[4].text);
+		GameObject.Find("UI Root/QRSelect/btn04").SendMessage("OnClick");
+		Assert.Equal("QUICK RACE MODE", _menu._singleTitleLabel.text);
+
+		_menu.showKeyAssign();
+		EngineLoop.Step();
+		_menu.showKeyAssign();
+		EngineLoop.Step();
+		Assert.Equal(1, keyAssignLoads);
+		_menu.endGame();
+		Assert.True(EngineLoop.QuitRequested);
+		_menu.onlineMultiPlay();
+		EngineLoop.Step();
+		Assert.Equal("loading", SceneManager.GetActiveScene().name);
+		Assert.Equal("omLobby", commonVariables._loadSceneName);
 	}
 }
