@@ -7,6 +7,7 @@ public class StartTests : GameTest
 	[Fact]
 	public void StartAppliesSettingsAndStopsAtTheSteamScreen()
 	{
+		Directory.Delete(Application.persistentDataPath, true);
 		PlayerPrefs.DeleteAll();
 		ModEngine._runningMod = true;
 		PlayerPrefs.SetInt("cfgLang", 0);
