@@ -92,9 +92,10 @@ public partial class machineBuilderUI : MonoBehaviour {
 	public UILabel _wepModulNum;//Count of the weapon's modules
 	public GameObject _vanishUIunder;//The UI under the machine, hidden with _vanishUI
 	public MotionCondition[] _motionCondition;//The animator's motion for each moving condition
-	private string[][] _poses = {//Animator states by layer: reset, boost, cruise, -, -, -, appeal R/L, win poses
+	private string[][] _poses = {//Animator states by layer: reset, boost, cruise, -, -, -, appeal R/L, win poses, -, -, assembly pose
 		new string[] { "default" }, new string[] { "boost" }, new string[] { "cruise" }, new string[0], new string[0], new string[0], new string[] { "appealR", "appealL" },
-		new string[] { "pose00", "pose01", "pose02", "pose03", "pose04", "pose05", "pose06", "pose07", "pose08", "pose09", "pose10", "pose11", "pose12", "pose13", "pose14" } };
+		new string[] { "pose00", "pose01", "pose02", "pose03", "pose04", "pose05", "pose06", "pose07", "pose08", "pose09", "pose10", "pose11", "pose12", "pose13", "pose14" },
+		new string[0], new string[0], new string[] { "assemble" } };
 
 	[System.Serializable]
 	public class MotionCondition

@@ -430,9 +430,9 @@ public partial class machineDesign : MonoBehaviour {
 
 	public void svCurrently(){
 		if (commonVariables._currentPlace >= 4) {
-			StartCoroutine (saveAndLoadWep(_svSorL));
+			StartCoroutine (buildWepCoroutine(_svSorL));
 		} else {
-			StartCoroutine (saveAndLoad(_svSorL));
+			StartCoroutine (buildSaveCoroutine(_svSorL));
 		}
 		_svConfirmTw.PlayReverse();
 	}

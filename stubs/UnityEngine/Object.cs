@@ -635,7 +635,7 @@ namespace UnityEngine
 
 		public static GameObject Find(string name)
 		{
-			string[] path = name.TrimStart('/').Split('/');
+			string[] path = name.Trim('/').Split('/');
 			bool rootOnly = name.StartsWith("/");
 			foreach (GameObject go in EngineLoop.Objects.ToArray())
 			{

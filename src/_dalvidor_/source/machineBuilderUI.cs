@@ -637,7 +637,7 @@ public partial class machineBuilderUI : MonoBehaviour
 
 	public void switchMainSub()
 	{
-		base.StartCoroutine(this.switchMainSubProcess());
+		base.StartCoroutine(this.switchMainSubMachine());
 	}
 
 	private IEnumerator switchMainSubProcess()
