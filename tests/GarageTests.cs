@@ -423,6 +423,18 @@ public class Garage
 	{
 		return Machine._isComplete && WepL._isComplete && WepR._isComplete && commonVariables._fleezeControl == 0;
 	}
+
+	// Frames until the builds started by the code have run and finished.
+	public bool Rebuilt()
+	{
+		EngineLoop.RunUntil(() => !Built(), 100);
+		return EngineLoop.RunUntil(Built, 1000);
+	}
+
+	public static partsData Prefab(string path)
+	{
+		return Resources.Load<GameObject>(path).GetComponent<partsData>();
+	}
 }
 
 
@@ -486,5 +498,151 @@ public class GarageTests : GameTest
 
 		Assert.Equal(Garage.Wep, playerParameter._wepLCodeMain);
 		Assert.True(g.Design._machineObj.activeSelf);
+	}
+
+	[Fact]
+	public void TheAlertsNameTheBrokenRuleAndLockTheButtons()
+	{
+		Garage g = Open();
+
+		g.Design.machineDesignInitialize();
+		Assert.True(g.Rebuilt());
+		EngineLoop.Step();
+
+		Assert.Equal(2000f, g.Status._currentWeight);
+		Assert.Equal("[Minimum required data load of 8000]\n", g.UI._alertLabel.text);
+		Assert.False(g.UI._mDesignExitBtn.isEnabled);
+		Assert.False(g.UI._alertLockBtns[0].isEnabled);
+
+		Garage.Prefab("models/parts/main/J14_01")._etc = 400;
+		g.Machine._partsCode = Garage.Machine1;
+		g.Design.initBuild();
+		Assert.True(g.Rebuilt());
+		EngineLoop.Step();
+
+		Assert.Equal(14600f, g.Status._currentWeight);
+		Assert.Equal("[Data Load exceeds maximum limit]\n", g.UI._alertLabel.text);
+		Assert.True(g.UI._mDesignExitBtn.isEnabled);
+		Assert.False(g.UI._alertLockBtns[0].isEnabled);
+	}
+
+	[Fact]
+	public void CodesItCannotReadBuildWhatCanBeRead()
+	{
+		Garage g = Open();
+
+		g.Machine._partsCode = Garage.Code("EDAL", (0, "X0000201MVPR"), (1, "A0000201MVPR"));
+		g.WepL._partsCode = "C3LDE0000101MVCDC1";
+		g.WepR._partsCode = "barrac gamers";
+		g.Machine._rebuildSw = true;
+		g.WepL._rebuildSw = true;
+		g.WepR._rebuildSw = true;
+		Assert.True(g.Rebuilt());
+
+		Assert.Equal(0, g.Machine._leftLegConnector[0].transform.childCount);
+		Assert.Equal("A02_01", g.Machine._leftLegConnector[1].transform.GetChild(0).name);
+		Assert.Equal("head01", machineDesign._currentSelectHead);
+		Assert.Equal(1, g.Status._winPose);
+		Assert.Equal(new[] { "core", "E01_01" }, g.WepL.ModelDataList.Select(p => p.name));
+		Assert.Single(g.WepR.ModelDataList);
+		Assert.Equal(0f, g.WepR._wepSys._wepWeight);
+	}
+
+	[Fact]
+	public void APartPickedInTheMenuIsHeldAndALockedGradeOrAPresetIsNot()
+	{
+		Garage g = Open();
+		g.UI.currentlyMachineDesign();
+		g.Menu.loadMachineArmor();
+		Transform thumbnails = g.Menu._scrollview.transform;
+		partsSelectBtn armor = thumbnails.Find("A02_01").GetComponent<partsSelectBtn>();
+		partsSelectBtn locked = thumbnails.Find("A20_27").GetComponent<partsSelectBtn>();
+
+		Assert.Equal("UNLOCK GRADE\n36", locked._unlockLabel.text);
+		locked.selectParts();
+		EngineLoop.Run(10);
+		Assert.Equal(string.Empty, commonVariables._currentSelectPartsName);
+
+		armor.selectParts();
+		EngineLoop.Run(10);
+		partsData held = UnityEngine.Object.FindObjectsOfType<partsData>().Single(p => p.transform.parent == null);
+		Assert.Equal("A02_01", held.name);
+		Assert.Equal("A02_01", commonVariables._currentSelectPartsName);
+		Assert.True(commonVariables._markerReady);
+		Assert.False(commonVariables._partsCollisionEnable);
+
+		Input.PressKey(KeyCode.R);
+		EngineLoop.Run(2);
+		Assert.True(held == null);
+		Assert.Equal(string.Empty, commonVariables._currentSelectPartsName);
+
+		g.Menu.loadMachinePreset();
+		EngineLoop.Step();
+		thumbnails.Find("preset001").GetComponent<partsSelectBtn>().selectParts();
+		EngineLoop.Run(5);
+		Assert.Equal("001", machineDesign._presetLoadName);
+		Assert.True(g.Design._presetConfirmTw.enabled);
+	}
+
+	[Fact]
+	public void LockedPartsAreNotOfferedAndAreBuiltAsTheStandardPart()
+	{
+		Garage g = Open();
+		GameObject special = new GameObject("J50_05");
+		special.SetActive(false);
+		special.AddComponent<partsData>()._armor = 500;
+		ModPartManagment._partBundle.Add("J50_05", special);
+		g.UI.currentlyMachineDesign();
+		g.Menu.loadMachineJointSpecial();
+		Transform thumbnails = g.Menu._scrollview.transform;
+
+		Assert.Null(thumbnails.Find("J50_05"));
+		Assert.NotNull(thumbnails.Find("M02_01"));
+		g.Machine._partsCode = Garage.Code("1201", (0, "J0005005MVPR"));
+		g.Design.initBuild();
+		Assert.True(g.Rebuilt());
+		Assert.Equal(5800, g.Status._maxHealth);
+		Assert.Equal("head01(Clone)", g.Machine._neck.transform.GetChild(0).name);
+		Assert.EndsWith("EDAL0101", ModLockedModules.BuildCodeHeadSwapper(g.Machine._partsCode));
+
+		ModEngine._modStaffMode = true;
+		ModLockedModules.PartAccessRefresh();
+		g.Menu.loadMachineJointSpecial();
+		EngineLoop.Step();
+		Assert.NotNull(thumbnails.Find("J50_05"));
+		g.Design.initBuild();
+		Assert.True(g.Rebuilt());
+		Assert.Equal(55800, g.Status._maxHealth);
+	}
+
+	[Fact]
+	public void RenamingAndSwitchingBetweenMainAndSubKeepEachMachine()
+	{
+		Garage g = Open();
+		playerParameter._partsCodeSub = Garage.Code("0101", (1, "A0000201MVPR"));
+
+		g.UI.showRenameBox();
+		Assert.True(g.UI._machineNameInput.activeSelf);
+		Assert.Equal("Main", g.UI._machineNameInputSc.value);
+		g.UI._machineNameInputLabel.text = "Falcon";
+		g.UI.submitNewName();
+		EngineLoop.Step();
+		Assert.Equal("Falcon", playerParameter._machineNameMain);
+		Assert.Equal("Falcon", g.UI._machineName.text);
+
+		g.UI.switchMainSub();
+		Assert.True(g.Rebuilt());
+		Assert.False(commonVariables._asmCurrentBuildingIsMain);
+		Assert.Equal("Sub", g.UI._machineName.text);
+		Assert.True(g.UI._mainSubIcons[1].activeSelf);
+		Assert.Equal(playerParameter._colorSub, g.Data._colorCode);
+		Assert.Equal(0, g.Machine._leftLegConnector[0].transform.childCount);
+		Assert.Equal("A02_01", g.Machine._leftLegConnector[1].transform.GetChild(0).name);
+
+		g.UI.switchMainSub();
+		Assert.True(g.Rebuilt());
+		Assert.True(commonVariables._asmCurrentBuildingIsMain);
+		Assert.Equal("Falcon", g.UI._machineName.text);
+		Assert.Equal("A02_01", g.Machine._leftLegConnector[0].transform.GetChild(0).name);
 	}
 }

@@ -105,7 +105,7 @@ namespace UnityEngine
 
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
-			if (p == _parent || p == this)
+			if (ReferenceEquals(p, _parent) || ReferenceEquals(p, this))
 			{
 				return;
 			}
