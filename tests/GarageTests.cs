@@ -419,6 +419,16 @@ public class Garage
 		return builder;
 	}
 
+	// The garage opened with the default state, once its first builds have finished.
+	public static Garage Open()
+	{
+		Defaults();
+		Garage g = new Garage();
+		Assert.True(EngineLoop.RunUntil(g.Built, 1000));
+		EngineLoop.Step();
+		return g;
+	}
+
 	public bool Built()
 	{
 		return Machine._isComplete && WepL._isComplete && WepR._isComplete && commonVariables._fleezeControl == 0;
@@ -442,11 +452,7 @@ public class GarageTests : GameTest
 {
 	private static Garage Open()
 	{
-		Garage.Defaults();
-		Garage g = new Garage();
-		Assert.True(EngineLoop.RunUntil(g.Built, 1000));
-		EngineLoop.Step();
-		return g;
+		return Garage.Open();
 	}
 
 	[Fact]
