@@ -56,6 +56,7 @@ public class Garage
 		config._language = 1;
 		config._usingDebug = false;
 		config._keepSecret = false;
+		config._usingCreativeMode = false;
 		config._isGameSaving = true;
 		ModEngine._runningMod = true;
 		ModEngine._usingDebug = false;
@@ -77,6 +78,7 @@ public class Garage
 		machineDesign._headRefresh = false;
 		ModSaveData._isCustomData = false;
 		ModSaveData._isDebugCD = false;
+		sumbnailLoaderSvld._currentSelectSlot = 0;
 		playerParameter._partsCodeMain = Machine1;
 		playerParameter._partsCodeSub = Code("0101");
 		playerParameter._wepLCodeMain = Wep;
@@ -318,7 +320,7 @@ public class Garage
 		UI._moduleLimitAlertTexts = new[] { GameTestChild(vanish, "limitMachine"), GameTestChild(vanish, "limitWeapon") };
 		UI._currentAnimEnabledMarker = new GameObject[0];
 		UI._motionCondition = Enumerable.Range(0, 8).Select(i => new machineBuilderUI.MotionCondition { motionName = "motion" + i, animTime = 4 }).ToArray();
-		UI._cameraSettingPanel = GameTestChild(uiRoot, "currentCamSetting");
+		UI._cameraSettingPanel = Hidden(uiRoot, "currentCamSetting");
 		UI._mainCam = Camera.main;
 		UI._machineNameInput = Hidden(vanish, "nameInput");
 		UI._wepNameInput = Hidden(vanish, "wepNameInput");

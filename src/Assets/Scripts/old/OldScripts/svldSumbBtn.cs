@@ -67,11 +67,11 @@ public class svldSumbBtn : MonoBehaviour {
         {
             if (commonVariables._currentPlace >= 4)
             {
-                _partsName = ModSaveData.GetStringCustomWeapon("wepSlot_" + ModSaveData._customDataSlot + "_name");
+                _partsName = ModSaveData.GetStringCustomWeapon("wepSlot_" + ModSaveData._customDataSlot + "_name", null);
             }
             else
             {
-                _partsName = ModSaveData.GetStringCustomMachine("slot_" + ModSaveData._customDataSlot + "_name");
+                _partsName = ModSaveData.GetStringCustomMachine("slot_" + ModSaveData._customDataSlot + "_name", null);
             }
         }
         else
