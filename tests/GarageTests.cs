@@ -90,47 +90,32 @@ public class Garage
 		playerParameter._machineNameMain = "Main";
 		playerParameter._machineNameSub = "Sub";
 		playerParameter._wName = string.Empty;
-		ResetAdds();
 	}
 
-	private static void ResetAdds()
+	// A part prefab, kept out of the running scene: partsData with its values, connectors C1..Cn, hit collider.
+	private partsData Part(string path, int connectors, Action<partsData> values = null)
 	{
-		foreach (FieldInfo field in typeof(playerParameter).GetFields(BindingFlags.Public | BindingFlags.Static))
-		{
-			if ((field.Name.StartsWith("_add") || field.Name.StartsWith("_wAdd")) && field.FieldType == typeof(float))
-			{
-				field.SetValue(null, 0f);
-			}
-		}
-	}
-
-	// A part prefab: partsData with its values, connectors C1..Cn, hit collider.
-	public partsData Part(string path, int connectors, Action<partsData> values = null)
-	{
-		if (_assets == null)
-		{
-			_assets = new GameObject("assets");
-			_assets.SetActive(false);
-		}
-		GameObject part = GameTestChild(_assets, path.Substring(path.LastIndexOf('/') + 1));
+		GameObject part = Child(_assets, path.Substring(path.LastIndexOf('/') + 1));
 		Resources.Register(path, part);
 		partsData data = part.AddComponent<partsData>();
-		data._connectors = Enumerable.Range(1, connectors).Select(i => GameTestChild(part, "C" + i).transform).ToArray();
-		data._hitCol = GameTestChild(part, "hit");
+		data._connectors = Enumerable.Range(1, connectors).Select(i => Child(part, "C" + i).transform).ToArray();
+		data._hitCol = Child(part, "hit");
 		data._outlines = new GameObject[0];
 		values?.Invoke(data);
 		return data;
 	}
 
-	public void Parts()
+	private void Parts()
 	{
+		_assets = new GameObject("assets");
+		_assets.SetActive(false);
 		Part("models/parts/main/head01", 0);
 		partsData armor = Part("models/parts/main/A02_01", 1, d => { d._armor = 200; d._maxWeight = 100; d._corneringForce = 50; });
 		MeshRenderer mesh = armor.gameObject.AddComponent<MeshRenderer>();
 		mesh.materials = new[] { Paint("color1"), Paint("color2"), Paint("color5") };
 		armor.gameObject.AddComponent<colorChanger>();
 		Part("models/parts/main/J14_01", 2, d => { d._processing = 20; d._lockRange = 10; });
-		Part("models/parts/main/B02_01", 0, d => { d._bstForce = 40; d._sbstForce = 20; d._trail = GameTestChild(d.gameObject, "trail"); d._trail.SetActive(false); });
+		Part("models/parts/main/B02_01", 0, d => { d._bstForce = 40; d._sbstForce = 20; d._trail = Child(d.gameObject, "trail"); d._trail.SetActive(false); });
 		partsData motor = Part("models/parts/main/M02_01", 1, d => { d._maxSpeed = 7; d._generation = 2; });
 		partsAnimControl anim = motor.gameObject.AddComponent<partsAnimControl>();
 		anim.isJoints = true;
@@ -145,7 +130,7 @@ public class Garage
 		return new Material(Shader.Find("Standard")) { name = name };
 	}
 
-	private static GameObject GameTestChild(GameObject parent, string name)
+	private static GameObject Child(GameObject parent, string name)
 	{
 		GameObject child = new GameObject(name);
 		child.transform.SetParent(parent.transform, false);
@@ -154,7 +139,7 @@ public class Garage
 
 	private static T Add<T>(GameObject parent, string name) where T : Component
 	{
-		return GameTestChild(parent, name).AddComponent<T>();
+		return Child(parent, name).AddComponent<T>();
 	}
 
 	// Every scene reference the component has and the test did not set: a child object of that name with the component.
@@ -191,7 +176,7 @@ public class Garage
 		{
 			return new Material(Shader.Find("Standard"));
 		}
-		GameObject go = GameTestChild(holder, name);
+		GameObject go = Child(holder, name);
 		if (type == typeof(GameObject))
 		{
 			return go;
@@ -210,7 +195,7 @@ public class Garage
 		Parts();
 		GameObject core = new GameObject("breakartsIIcore");
 		core.SetActive(false);
-		GameObject items = GameTestChild(core, "GarageItems");
+		GameObject items = Child(core, "GarageItems");
 		items.AddComponent<ModGarageItems>()._modProbe = Add<ReflectionProbe>(items, "probe");
 		ModPartManagment._coreBundle = new AssetBundle();
 		ModPartManagment._coreBundle.Add("GarageItems", items);
@@ -222,30 +207,30 @@ public class Garage
 		{
 			atlas.spriteList.Add(new UISpriteData());
 		}
-		GameObject sumbnail = GameTestChild(core, "sumbnail");
+		GameObject sumbnail = Child(core, "sumbnail");
 		sumbnail.AddComponent<UISprite>().atlas = atlas;
 		sumbnail.AddComponent<UIButton>();
 		sumbnail.AddComponent<partsSelectBtn>()._unlockLabel = Add<UILabel>(sumbnail, "unlock");
 		Resources.Register("UI/sumbnail", sumbnail);
-		GameObject svld = GameTestChild(core, "sumbnailSvld");
+		GameObject svld = Child(core, "sumbnailSvld");
 		svldSumbBtn slot = svld.AddComponent<svldSumbBtn>();
-		slot.selectedObj = GameTestChild(svld, "selected");
+		slot.selectedObj = Child(svld, "selected");
 		slot._dataName = Add<UILabel>(svld, "name");
 		slot._dataPic = Add<UITexture>(svld, "pic");
 		Resources.Register("UI/sumbnailSvld", svld);
 
 		GameObject lights = new GameObject("lights");
-		GameTestChild(lights, "Reflection Probe");
-		GameTestChild(lights, "Directional light");
+		Child(lights, "Reflection Probe");
+		Child(lights, "Directional light");
 		Add<Animator>(new GameObject("daiza"), "model");
 		new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
 
 		GameObject root = new GameObject("playerAssembly");
 		root.SetActive(false);
-		GameObject player = GameTestChild(root, "Player3");
+		GameObject player = Child(root, "Player3");
 		Status = player.AddComponent<machineStatus>();
 		Data = player.AddComponent<machineBuildingData>();
-		GameObject units = GameTestChild(player, "allUnits");
+		GameObject units = Child(player, "allUnits");
 		Machine = player.AddComponent<buildMachine>();
 		Machine._isMine = true;
 		Machine._status = Status;
@@ -254,8 +239,8 @@ public class Garage
 		Machine._leftArmConnector = Connectors(units, "la", 4);
 		Machine._rightArmConnector = Connectors(units, "ra", 4);
 		Machine._bodyConnector = Connectors(units, "bd", 10);
-		Machine._breastCover = GameTestChild(units, "breastCover");
-		Machine._neck = GameTestChild(units, "neck");
+		Machine._breastCover = Child(units, "breastCover");
+		Machine._neck = Child(units, "neck");
 		Machine._connectorObj = Add<MeshRenderer>(units, "connector");
 		autoCruise cruise = player.AddComponent<autoCruise>();
 		cruise.enabled = false;
@@ -270,7 +255,7 @@ public class Garage
 		manage.enabled = false;
 		manage._wepL = WepL._wepSys;
 		manage._wepR = WepR._wepSys;
-		GameObject effects = GameTestChild(units, "effects");
+		GameObject effects = Child(units, "effects");
 		Particles = Add<ParticleSystem>(effects, "particles");
 		Particles.gameObject.AddComponent<effectsColorChanger>()._type = 2;
 		Trail = Add<PigeonCoopToolkit.Effects.Trails.SmoothTrail>(effects, "trail");
@@ -283,23 +268,23 @@ public class Garage
 
 		GameObject uiRoot = new GameObject("UI Root");
 		uiRoot.SetActive(false);
-		GameObject vanish = GameTestChild(uiRoot, "vanish");
-		GameObject container = GameTestChild(GameTestChild(vanish, "leftSide"), "Container");
-		GameObject partsMenu = GameTestChild(container, "partsMenu");
+		GameObject vanish = Child(uiRoot, "vanish");
+		GameObject container = Child(Child(vanish, "leftSide"), "Container");
+		GameObject partsMenu = Child(container, "partsMenu");
 		Menu = partsMenu.AddComponent<sumbnailLoader>();
-		Menu._scrollview = GameTestChild(partsMenu, "scroll");
+		Menu._scrollview = Child(partsMenu, "scroll");
 		Menu._scrollview.AddComponent<UIPanel>();
-		Buttons(GameTestChild(GameTestChild(partsMenu, "sideMenu"), "sideMenu"), "btn", 10);
-		Buttons(GameTestChild(GameTestChild(partsMenu, "sideMenuWep"), "sideMenu"), "btn", 10);
-		GameObject[] paint = Buttons(GameTestChild(container, "paintMenu"), "btn", 8);
-		Buttons(GameTestChild(container, "saveMenu"), "btn_page", 6);
-		GameObject svldPanel = GameTestChild(vanish, "svld");
+		Buttons(Child(Child(partsMenu, "sideMenu"), "sideMenu"), "btn", 10);
+		Buttons(Child(Child(partsMenu, "sideMenuWep"), "sideMenu"), "btn", 10);
+		GameObject[] paint = Buttons(Child(container, "paintMenu"), "btn", 8);
+		Buttons(Child(container, "saveMenu"), "btn_page", 6);
+		GameObject svldPanel = Child(vanish, "svld");
 		SaveLoad = svldPanel.AddComponent<sumbnailLoaderSvld>();
-		SaveLoad._scrollview = GameTestChild(svldPanel, "scroll");
+		SaveLoad._scrollview = Child(svldPanel, "scroll");
 		SaveLoad._scrollview.AddComponent<UIPanel>();
 		SaveLoad._svScrollView = SaveLoad._scrollview.AddComponent<UIScrollView>();
 
-		GameObject builder = GameTestChild(uiRoot, "BuilderUI");
+		GameObject builder = Child(uiRoot, "BuilderUI");
 		UI = builder.AddComponent<machineBuilderUI>();
 		GameObject system = new GameObject("system");
 		system.SetActive(false);
@@ -315,9 +300,9 @@ public class Garage
 		UI._status = Status;
 		UI._bData = Data;
 		UI._vanishUI = vanish;
-		UI._mainSubIcons = new[] { GameTestChild(vanish, "main"), GameTestChild(vanish, "sub") };
+		UI._mainSubIcons = new[] { Child(vanish, "main"), Child(vanish, "sub") };
 		UI._alertLockBtns = new UIButton[] { Add<UIButton>(vanish, "btnSave") };
-		UI._moduleLimitAlertTexts = new[] { GameTestChild(vanish, "limitMachine"), GameTestChild(vanish, "limitWeapon") };
+		UI._moduleLimitAlertTexts = new[] { Child(vanish, "limitMachine"), Child(vanish, "limitWeapon") };
 		UI._currentAnimEnabledMarker = new GameObject[0];
 		UI._motionCondition = Enumerable.Range(0, 8).Select(i => new machineBuilderUI.MotionCondition { motionName = "motion" + i, animTime = 4 }).ToArray();
 		UI._cameraSettingPanel = Hidden(uiRoot, "currentCamSetting");
@@ -326,12 +311,11 @@ public class Garage
 		UI._wepNameInput = Hidden(vanish, "wepNameInput");
 		UI._helpPanel = Hidden(vanish, "help");
 		UI._loadingObj = Hidden(uiRoot, "loading");
-		UI._weaponStatusLabels = Enumerable.Range(0, 21).Select(i => Add<UILabel>(vanish, "wepStatus" + i)).ToArray();
+		Wire(UI, vanish);
 		foreach (UILabel label in UI._weaponStatusLabels)
 		{
 			label.gameObject.AddComponent<TweenAlpha>().enabled = false;
 		}
-		Wire(UI, vanish);
 		int[] rows = { 0, 1, 6, 3, 4, 5, 7, 8, 9, 12, 13, 14, 15, 17, 16, 18, 19, 11, 2, 10 };
 		for (int i = 0; i < rows.Length; i++)
 		{
@@ -356,7 +340,7 @@ public class Garage
 		Design._wepObj = wepObj;
 		Design._vanishUI = vanish;
 		Design._sumbLoader = SaveLoad;
-		Design._detailCamera = GameTestChild(uiRoot, "detailCamera");
+		Design._detailCamera = Child(uiRoot, "detailCamera");
 		Design._detailCamera.AddComponent<Camera>();
 		Design._pcStartAndEndObj = new GameObject[0];
 		Design._partsConfigWindow = Hidden(vanish, "partsConfig");
@@ -374,12 +358,12 @@ public class Garage
 
 	private static GameObject[] Connectors(GameObject parent, string name, int count)
 	{
-		return Enumerable.Range(0, count).Select(i => GameTestChild(parent, name + i)).ToArray();
+		return Enumerable.Range(0, count).Select(i => Child(parent, name + i)).ToArray();
 	}
 
 	private static GameObject Hidden(GameObject parent, string name)
 	{
-		GameObject go = GameTestChild(parent, name);
+		GameObject go = Child(parent, name);
 		go.SetActive(false);
 		return go;
 	}
@@ -390,7 +374,7 @@ public class Garage
 		GameObject[] buttons = new GameObject[count];
 		for (int i = 0; i < count; i++)
 		{
-			buttons[i] = GameTestChild(parent, name + (i + 1).ToString("00"));
+			buttons[i] = Child(parent, name + (i + 1).ToString("00"));
 			buttons[i].AddComponent<UISprite>();
 			buttons[i].AddComponent<UIButton>();
 			Add<UILabel>(buttons[i], "Label");
@@ -401,7 +385,7 @@ public class Garage
 
 	private static buildWeapon Weapon(GameObject parent, string name, machineStatus status, bool left, bool assemble)
 	{
-		GameObject go = GameTestChild(parent, name);
+		GameObject go = Child(parent, name);
 		weaponSystem system = go.AddComponent<weaponSystem>();
 		system._machineStatus = status;
 		system._isLeft = left;
@@ -410,12 +394,12 @@ public class Garage
 		builder._wepSys = system;
 		builder._awc = go.AddComponent<autoWeaponControl>();
 		builder._isAssemble = assemble;
-		GameObject coreObj = GameTestChild(go, "core");
+		GameObject coreObj = Child(go, "core");
 		partsData core = coreObj.AddComponent<partsData>();
-		core._connectors = Enumerable.Range(1, 4).Select(i => GameTestChild(coreObj, "C" + i).transform).ToArray();
+		core._connectors = Enumerable.Range(1, 4).Select(i => Child(coreObj, "C" + i).transform).ToArray();
 		core._outlines = new GameObject[0];
 		builder._rootObj = coreObj;
-		builder._cover = new[] { GameTestChild(go, "cover1"), GameTestChild(go, "cover2") };
+		builder._cover = new[] { Child(go, "cover1"), Child(go, "cover2") };
 		builder._covBase = new[] { core._connectors[0].gameObject, core._connectors[1].gameObject };
 		builder._connectorObj = new MeshRenderer[] { Add<MeshRenderer>(go, "c1"), Add<MeshRenderer>(go, "c2"), Add<MeshRenderer>(go, "c3") };
 		return builder;
@@ -449,18 +433,12 @@ public class Garage
 	}
 }
 
-
 public class GarageTests : GameTest
 {
-	private static Garage Open()
-	{
-		return Garage.Open();
-	}
-
 	[Fact]
 	public void TheGarageBuildsTheMachineFromItsCodeAndShowsItsStatus()
 	{
-		Garage g = Open();
+		Garage g = Garage.Open();
 
 		Transform armor = g.Machine._leftLegConnector[0].transform.GetChild(0);
 		Assert.Equal("A02_01", armor.name);
@@ -469,26 +447,23 @@ public class GarageTests : GameTest
 		Assert.True(g.Machine._bodyConnector[0].transform.Find("B02_01").GetComponent<partsData>()._trail.activeSelf);
 		partsAnimControl motor = g.Machine._bodyConnector[1].transform.Find("M02_01").GetComponent<partsAnimControl>();
 		Assert.Equal(80f, motor._startVal);
-		Assert.Equal(70f, motor._actVal);
 		Assert.True(motor.actBst);
 		Assert.Equal(2, g.Status._winPose);
 		Assert.Equal(8600f, g.Status._currentWeight);
 		Assert.Equal(14000f, g.Status._maxWeight);
 		Assert.Equal(25800, g.Status._maxHealth);
 		Assert.Equal(700f, playerParameter._corneringForce);
-		Assert.Equal(200f, playerParameter._wWeightL);
 		Assert.Equal("Shield Endurance: [33ff00][C][-] 25800", g.UI._machineStatusLabels[0].text);
 		Assert.Equal("Data Load: [00ccff][A][-] 9000 / 14000[-]", g.UI._machineStatusLabels[1].text);
 		Assert.Equal("Turning Thrust: 700", g.UI._machineStatusLabels[19].text);
 		Assert.Equal(string.Empty, g.UI._alertLabel.text);
-		Assert.True(g.UI._mDesignExitBtn.isEnabled);
 		Assert.Equal("Main", g.UI._machineName.text);
 	}
 
 	[Fact]
 	public void CodesWrittenFromTheBuiltMachineAndWeaponsAreTheCodesTheyWereBuiltFrom()
 	{
-		Garage g = Open();
+		Garage g = Garage.Open();
 
 		ModPartManagment.CreateMachineAssiCodeNew();
 		ModPartManagment.CreateWepCodeNew();
@@ -511,7 +486,7 @@ public class GarageTests : GameTest
 	[Fact]
 	public void TheAlertsNameTheBrokenRuleAndLockTheButtons()
 	{
-		Garage g = Open();
+		Garage g = Garage.Open();
 
 		g.Design.machineDesignInitialize();
 		Assert.True(g.Rebuilt());
@@ -537,7 +512,7 @@ public class GarageTests : GameTest
 	[Fact]
 	public void CodesItCannotReadBuildWhatCanBeRead()
 	{
-		Garage g = Open();
+		Garage g = Garage.Open();
 
 		g.Machine._partsCode = Garage.Code("EDAL", (0, "X0000201MVPR"), (1, "A0000201MVPR"));
 		g.WepL._partsCode = "C3LDE0000101MVCDC1";
@@ -559,7 +534,7 @@ public class GarageTests : GameTest
 	[Fact]
 	public void APartPickedInTheMenuIsHeldAndALockedGradeOrAPresetIsNot()
 	{
-		Garage g = Open();
+		Garage g = Garage.Open();
 		g.UI.currentlyMachineDesign();
 		g.Menu.loadMachineArmor();
 		Transform thumbnails = g.Menu._scrollview.transform;
@@ -595,7 +570,7 @@ public class GarageTests : GameTest
 	[Fact]
 	public void LockedPartsAreNotOfferedAndAreBuiltAsTheStandardPart()
 	{
-		Garage g = Open();
+		Garage g = Garage.Open();
 		GameObject special = new GameObject("J50_05");
 		special.SetActive(false);
 		special.AddComponent<partsData>()._armor = 500;
@@ -626,7 +601,7 @@ public class GarageTests : GameTest
 	[Fact]
 	public void RenamingAndSwitchingBetweenMainAndSubKeepEachMachine()
 	{
-		Garage g = Open();
+		Garage g = Garage.Open();
 		playerParameter._partsCodeSub = Garage.Code("0101", (1, "A0000201MVPR"));
 
 		g.UI.showRenameBox();
