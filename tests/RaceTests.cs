@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -46,6 +47,8 @@ public class RaceTests : GameTest, IDisposable
 		ModEngine._ExperimentalMechLoader = false;
 		PhotonNetwork.offlineMode = true;
 		PlayerPrefs.DeleteAll();
+		Directory.CreateDirectory(Application.persistentDataPath + "/save");//the folders the start makes
+		Directory.CreateDirectory(Application.persistentDataPath + "/screenshot");
 		commonVariables._raceMode = 2;
 		commonVariables._isOnline = false;
 		commonVariables._currentCourseNumber = 1;
