@@ -67,6 +67,7 @@ public class RaceTests : GameTest, IDisposable
 		commonVariables._playerGpPoints = new int[6];
 		playerParameter._networkName = "Rowan";
 		playerParameter._currentMoney = 1000;
+		playerParameter._currentHealth = 1;
 		ModTrackManager._beginMachineInstantiation = false;
 		ModTrackManager._refreshCruiseTargetsOnce = false;
 		ModTrackManager._forceReloadTrigger = false;
@@ -515,6 +516,7 @@ public class RaceTests : GameTest, IDisposable
 		commonVariables._maxRaceCount = 2;
 		commonVariables._basePrize = 3500;
 		commonVariables._gpPlayerRanks = new[] { 1, 0, 3 };
+		SaveData.SetInt("gp_1_1", 0);
 		GameObject machine = Assets();
 		machineBuildingData codes = machine.GetComponent<machineBuildingData>();
 		string[] names = { "0Rowan", "1Rival", "2Ace", "3Bolt" };
