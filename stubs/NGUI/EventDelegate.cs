@@ -36,16 +36,6 @@ public class EventDelegate
 		Set(target, methodName);
 	}
 
-	public MonoBehaviour target
-	{
-		get { return mTarget; }
-	}
-
-	public string methodName
-	{
-		get { return mMethodName; }
-	}
-
 	public bool isValid
 	{
 		get

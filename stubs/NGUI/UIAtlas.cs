@@ -17,14 +17,6 @@ public class UISpriteData
 
 	public int height;
 
-	public int borderLeft;
-
-	public int borderRight;
-
-	public int borderTop;
-
-	public int borderBottom;
-
 	public int paddingLeft;
 
 	public int paddingRight;
@@ -41,13 +33,6 @@ public class UISpriteData
 		paddingTop = top;
 	}
 
-	public void SetBorder(int left, int bottom, int right, int top)
-	{
-		borderLeft = left;
-		borderBottom = bottom;
-		borderRight = right;
-		borderTop = top;
-	}
 }
 
 public class UIAtlas : MonoBehaviour

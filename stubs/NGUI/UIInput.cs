@@ -9,8 +9,6 @@ public class UIInput : MonoBehaviour
 
 	public UILabel label;
 
-	public List<EventDelegate> onSubmit = new List<EventDelegate>();
-
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 
 	[SerializeField]
@@ -84,13 +82,4 @@ public class UIInput : MonoBehaviour
 		}
 	}
 
-	public void Submit()
-	{
-		if (current == null)
-		{
-			current = this;
-			EventDelegate.Execute(onSubmit);
-			current = null;
-		}
-	}
 }

@@ -33,18 +33,6 @@ public class UIPanel : UIRect
 		set { mAlpha = Mathf.Clamp01(value); }
 	}
 
-	public UIDrawCall.Clipping clipping
-	{
-		get { return mClipping; }
-		set { mClipping = value; }
-	}
-
-	public Vector4 baseClipRegion
-	{
-		get { return mClipRange; }
-		set { mClipRange = value; }
-	}
-
 	public Vector2 clipOffset
 	{
 		get { return mClipOffset; }

@@ -144,16 +144,6 @@ public abstract class UITweener : MonoBehaviour
 		}
 	}
 
-	public void SetOnFinished(EventDelegate.Callback del)
-	{
-		EventDelegate.Set(onFinished, del);
-	}
-
-	public void AddOnFinished(EventDelegate.Callback del)
-	{
-		EventDelegate.Add(onFinished, del);
-	}
-
 	public void Sample(float factor, bool isFinished)
 	{
 		OnUpdate(Mathf.Clamp01(factor), isFinished);
@@ -182,13 +172,6 @@ public abstract class UITweener : MonoBehaviour
 			mStarted = false;
 		}
 		Update();
-	}
-
-	public void ResetToBeginning()
-	{
-		mStarted = false;
-		mFactor = amountPerDelta < 0f ? 1f : 0f;
-		Sample(mFactor, false);
 	}
 
 	protected abstract void OnUpdate(float factor, bool isFinished);

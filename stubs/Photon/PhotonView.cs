@@ -125,12 +125,6 @@ public class PhotonStream
 
 	private readonly Queue<object> _data;
 
-	public PhotonStream(bool write, object[] incomingData)
-	{
-		_write = write;
-		_data = incomingData == null ? new Queue<object>() : new Queue<object>(incomingData);
-	}
-
 	public bool isWriting => _write;
 
 	public void SendNext(object obj)

@@ -13,12 +13,6 @@ namespace UnityEngine
 
 		public float normalizedTime { get; internal set; }
 
-		public float length => Animator.StateLength;
-
-		public bool IsName(string stateName)
-		{
-			return name == stateName;
-		}
 	}
 
 	public partial class Animator : Behaviour
@@ -43,8 +37,6 @@ namespace UnityEngine
 
 		private readonly Dictionary<string, int> _ints = new Dictionary<string, int>();
 
-		private readonly HashSet<string> _triggers = new HashSet<string>();
-
 		private readonly Dictionary<int, float> _layerWeights = new Dictionary<int, float>();
 
 		private readonly Dictionary<int, LayerState> _layers = new Dictionary<int, LayerState>();
@@ -67,11 +59,6 @@ namespace UnityEngine
 			_bools[name] = value;
 		}
 
-		public bool GetBool(string name)
-		{
-			return _bools.TryGetValue(name, out bool v) ? v : _triggers.Contains(name);
-		}
-
 		public void SetFloat(string name, float value)
 		{
 			_floats[name] = value;
@@ -92,16 +79,6 @@ namespace UnityEngine
 			return _ints.TryGetValue(name, out int v) ? v : 0;
 		}
 
-		public void SetTrigger(string name)
-		{
-			_triggers.Add(name);
-		}
-
-		public void ResetTrigger(string name)
-		{
-			_triggers.Remove(name);
-		}
-
 		public void SetLayerWeight(int layerIndex, float weight)
 		{
 			_layerWeights[layerIndex] = weight;
@@ -110,16 +87,6 @@ namespace UnityEngine
 		public float GetLayerWeight(int layerIndex)
 		{
 			return _layerWeights.TryGetValue(layerIndex, out float w) ? w : (layerIndex == 0 ? 1f : 0f);
-		}
-
-		public void Play(string stateName)
-		{
-			Play(stateName, -1, float.NegativeInfinity);
-		}
-
-		public void Play(string stateName, int layer)
-		{
-			Play(stateName, layer, float.NegativeInfinity);
 		}
 
 		public void Play(string stateName, int layer, float normalizedTime)
@@ -136,16 +103,6 @@ namespace UnityEngine
 			}
 			state.Name = stateName;
 			state.NormalizedTime = normalizedTime;
-		}
-
-		public void CrossFade(string stateName, float transitionDuration)
-		{
-			CrossFade(stateName, transitionDuration, -1, float.NegativeInfinity);
-		}
-
-		public void CrossFade(string stateName, float transitionDuration, int layer)
-		{
-			CrossFade(stateName, transitionDuration, layer, float.NegativeInfinity);
 		}
 
 		public void CrossFade(string stateName, float transitionDuration, int layer, float normalizedTime)

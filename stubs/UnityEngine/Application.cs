@@ -13,19 +13,12 @@ using System.Text.Json.Serialization.Metadata;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
 
 	public enum SystemLanguage { Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Hugarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown, Hungarian = 18 }
-
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
 	public static partial class Application
 	{
 		public static SystemLanguage systemLanguage = SystemLanguage.English;//the host may set the machine's language
-
-		public static int targetFrameRate = -1;
-
-		public static bool runInBackground;
 
 		public static string OpenedURL;
 
@@ -44,8 +37,6 @@ namespace UnityEngine
 
 		public static string streamingAssetsPath => Folder("BreakArtsII_Data/StreamingAssets");
 
-		public static string temporaryCachePath => Folder("cache");
-
 		private static string Folder(string sub)
 		{
 			string path = Path.Combine(Root, sub).Replace('\\', '/');
@@ -53,25 +44,9 @@ namespace UnityEngine
 			return path;
 		}
 
-		public static bool isPlaying => true;
-
 		public static bool isEditor => false;
 
-		public static bool isFocused => true;
-
-		public static bool isMobilePlatform => false;
-
-		public static RuntimePlatform platform => RuntimePlatform.WindowsPlayer;
-
-		public static string version => "1.4.2";
-
 		public static string unityVersion => "2017.4.0f1";
-
-		public static string productName => "BreakArts II";
-
-		public static string companyName => "Bit Fox";
-
-		public static NetworkReachability internetReachability => NetworkReachability.NotReachable;
 
 		public static string loadedLevelName => SceneManagement.SceneManager.GetActiveScene().name;
 
@@ -118,8 +93,6 @@ namespace UnityEngine
 		}
 	}
 
-	public enum FullScreenMode { ExclusiveFullScreen, FullScreenWindow, MaximizedWindow, Windowed }
-
 	public static partial class Screen
 	{
 		public static int width = 1920;
@@ -128,13 +101,7 @@ namespace UnityEngine
 
 		public static bool fullScreen;
 
-		public static float dpi = 96f;
-
-		public static int sleepTimeout;
-
 		public static Resolution currentResolution = new Resolution { width = 1920, height = 1080, refreshRate = 60 };
-
-		public static Resolution[] resolutions => new[] { new Resolution { width = 1280, height = 720, refreshRate = 60 }, currentResolution };
 
 		public static void SetResolution(int w, int h, bool fullscreen)
 		{
@@ -143,10 +110,6 @@ namespace UnityEngine
 			fullScreen = fullscreen;
 		}
 
-		public static void SetResolution(int w, int h, bool fullscreen, int preferredRefreshRate)
-		{
-			SetResolution(w, h, fullscreen);
-		}
 	}
 
 	internal static partial class Png
@@ -327,36 +290,6 @@ namespace UnityEngine
 			return type.IsInstanceOfType(o) ? o : null;
 		}
 
-		public static T[] LoadAll<T>(string path) where T : Object
-		{
-			return LoadAll(path, typeof(T)).Cast<T>().ToArray();
-		}
-
-		public static Object[] LoadAll(string path)
-		{
-			return LoadAll(path, typeof(Object));
-		}
-
-		public static Object[] LoadAll(string path, Type type)
-		{
-			string prefix = path.TrimEnd('/') + "/";
-			return _assets.Where(kv => (kv.Key.Equals(path, StringComparison.OrdinalIgnoreCase) || kv.Key.StartsWith(prefix, StringComparison.OrdinalIgnoreCase)) && type.IsInstanceOfType(kv.Value)).Select(kv => kv.Value).ToArray();
-		}
-
-		public static ResourceRequest LoadAsync(string path)
-		{
-			ResourceRequest r = new ResourceRequest { asset = Load(path) };
-			r.Complete();
-			return r;
-		}
-
-		public static ResourceRequest LoadAsync<T>(string path) where T : Object
-		{
-			ResourceRequest r = new ResourceRequest { asset = Load<T>(path) };
-			r.Complete();
-			return r;
-		}
-
 		public static AsyncOperation UnloadUnusedAssets()
 		{
 			AsyncOperation op = new AsyncOperation();
@@ -364,26 +297,6 @@ namespace UnityEngine
 			return op;
 		}
 
-		public static void UnloadAsset(Object assetToUnload)
-		{
-		}
-	}
-
-	public partial class ResourceRequest : AsyncOperation
-	{
-		public Object asset;
-	}
-
-	public partial class AssetBundleRequest : AsyncOperation
-	{
-		public Object asset;
-
-		public Object[] allAssets;
-	}
-
-	public partial class AssetBundleCreateRequest : AsyncOperation
-	{
-		public AssetBundle assetBundle;
 	}
 
 	public partial class AssetBundle : Object
@@ -393,11 +306,6 @@ namespace UnityEngine
 		private readonly Dictionary<string, Object> _assets = new Dictionary<string, Object>(StringComparer.OrdinalIgnoreCase);
 
 		private readonly List<string> _scenes = new List<string>();
-
-		public static void Register(string path, AssetBundle bundle)
-		{
-			_bundles[Path.GetFullPath(path)] = bundle;
-		}
 
 		public static void ClearRegistered()
 		{
@@ -409,24 +317,10 @@ namespace UnityEngine
 			_assets[assetName] = asset;
 		}
 
-		public void AddScene(string scenePath)
-		{
-			_scenes.Add(scenePath);
-		}
-
 		public static AssetBundle LoadFromFile(string path)
 		{
 			return _bundles.TryGetValue(Path.GetFullPath(path), out AssetBundle b) && b ? b : null;
 		}
-
-		public static AssetBundleCreateRequest LoadFromFileAsync(string path)
-		{
-			AssetBundleCreateRequest r = new AssetBundleCreateRequest { assetBundle = LoadFromFile(path) };
-			r.Complete();
-			return r;
-		}
-
-		public bool Contains(string assetName) => _assets.ContainsKey(assetName);
 
 		public Object LoadAsset(string assetName)
 		{
@@ -453,34 +347,8 @@ namespace UnityEngine
 			return _assets.Values.OfType<T>().ToArray();
 		}
 
-		public Object[] LoadAllAssets()
-		{
-			return _assets.Values.ToArray();
-		}
-
-		public Object[] LoadAllAssets(Type type)
-		{
-			return _assets.Values.Where(type.IsInstanceOfType).ToArray();
-		}
-
-		public AssetBundleRequest LoadAssetAsync<T>(string assetName) where T : Object
-		{
-			AssetBundleRequest r = new AssetBundleRequest { asset = LoadAsset<T>(assetName) };
-			r.Complete();
-			return r;
-		}
-
-		public string[] GetAllAssetNames() => _assets.Keys.ToArray();
-
 		public string[] GetAllScenePaths() => _scenes.ToArray();
 
-		public void Unload(bool unloadAllLoadedObjects)
-		{
-		}
-
-		public static void UnloadAllAssetBundles(bool unloadAllObjects)
-		{
-		}
 	}
 
 	public static partial class JsonUtility
@@ -554,20 +422,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static void FromJsonOverwrite(string json, object objectToOverwrite)
-		{
-			object read = FromJson(json, objectToOverwrite.GetType());
-			for (Type t = objectToOverwrite.GetType(); t != null && t != typeof(object); t = t.BaseType)
-			{
-				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				{
-					if (f.IsPublic || f.IsDefined(typeof(SerializeField), true))
-					{
-						f.SetValue(objectToOverwrite, f.GetValue(read));
-					}
-				}
-			}
-		}
 	}
 }
 
@@ -585,8 +439,6 @@ namespace UnityEngine.SceneManagement
 
 		public bool IsValid() => name != null;
 
-		public string path => name;
-
 		public GameObject[] GetRootGameObjects()
 		{
 			return EngineLoop.Objects.Where(go => go.transform.parent == null).ToArray();
@@ -598,10 +450,6 @@ namespace UnityEngine.SceneManagement
 		private static Scene _active = new Scene { name = "", buildIndex = 0 };
 
 		public static event UnityEngine.Events.UnityAction<Scene, LoadSceneMode> sceneLoaded;
-
-		public static int sceneCount => 1;
-
-		public static int sceneCountInBuildSettings => 0;
 
 		public static Scene GetActiveScene() => _active;
 
@@ -618,11 +466,6 @@ namespace UnityEngine.SceneManagement
 		public static void LoadScene(string sceneName, LoadSceneMode mode)
 		{
 			EngineLoop.RequestScene(sceneName, mode == LoadSceneMode.Additive);
-		}
-
-		public static void LoadScene(int sceneBuildIndex)
-		{
-			EngineLoop.RequestScene("#" + sceneBuildIndex);
 		}
 
 		public static AsyncOperation LoadSceneAsync(string sceneName)
@@ -677,56 +520,10 @@ namespace UnityEngine.SceneManagement
 			sceneLoaded = null;
 		}
 
-		public static void SetActiveSceneName(string name)
-		{
-			_active = new Scene { name = name };
-		}
 	}
 }
 
 namespace UnityEngine.Events
 {
-	public delegate void UnityAction();
-
-	public delegate void UnityAction<T0>(T0 arg0);
-
 	public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
-
-	public partial class UnityEvent
-	{
-		private readonly List<UnityAction> _listeners = new List<UnityAction>();
-
-		public void AddListener(UnityAction call) => _listeners.Add(call);
-
-		public void RemoveListener(UnityAction call) => _listeners.Remove(call);
-
-		public void RemoveAllListeners() => _listeners.Clear();
-
-		public void Invoke()
-		{
-			foreach (UnityAction a in _listeners.ToArray())
-			{
-				a();
-			}
-		}
-	}
-
-	public partial class UnityEvent<T0>
-	{
-		private readonly List<UnityAction<T0>> _listeners = new List<UnityAction<T0>>();
-
-		public void AddListener(UnityAction<T0> call) => _listeners.Add(call);
-
-		public void RemoveListener(UnityAction<T0> call) => _listeners.Remove(call);
-
-		public void RemoveAllListeners() => _listeners.Clear();
-
-		public void Invoke(T0 arg0)
-		{
-			foreach (UnityAction<T0> a in _listeners.ToArray())
-			{
-				a(arg0);
-			}
-		}
-	}
 }

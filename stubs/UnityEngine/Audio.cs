@@ -56,23 +56,6 @@ namespace UnityEngine
 			_length = clip == null ? 0f : clip.length;
 		}
 
-		public void PlayOneShot(AudioClip oneShot)
-		{
-			PlayOneShot(oneShot, 1f);
-		}
-
-		public void PlayOneShot(AudioClip oneShot, float volumeScale)
-		{
-			//a one-shot plays beside the source's own clip; the source counts as playing while it sounds
-			_playing = true;
-			_startedAt = Time.time;
-			_length = oneShot == null ? 0f : oneShot.length;
-		}
-
-		public void Stop()
-		{
-			_playing = false;
-		}
 	}
 
 	public partial class AudioListener : Behaviour

@@ -13,8 +13,6 @@ namespace UnityEngine
 
 	public enum ShadowResolution { Low = 0, Medium = 1, High = 2, VeryHigh = 3 }
 
-	public enum CursorLockMode { None = 0, Locked = 1, Confined = 2 }
-
 	public partial class Camera : Behaviour
 	{
 		public float fieldOfView = 60f;
@@ -32,8 +30,6 @@ namespace UnityEngine
 		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
 
 		public float depth;
-
-		public int cullingMask = -1;
 
 		public Rect rect = new Rect(0f, 0f, 1f, 1f);
 
@@ -55,10 +51,6 @@ namespace UnityEngine
 				return new Rect(x0, y0, x1 - x0, y1 - y0);
 			}
 		}
-
-		public int pixelWidth => (int)pixelRect.width;
-
-		public int pixelHeight => (int)pixelRect.height;
 
 		public float aspect => pixelRect.height <= 0f ? 1f : pixelRect.width / pixelRect.height;
 
@@ -199,7 +191,6 @@ namespace UnityEngine
 	{
 		public static bool visible = true;
 
-		public static CursorLockMode lockState = CursorLockMode.None;
 	}
 }
 

@@ -109,7 +109,6 @@ namespace UnityEngine
 			{
 				Time.StepFixed();
 				CallAll(list, "FixedUpdate");
-				Resume(c => c.Waiting is WaitForFixedUpdate);
 			}
 			CallAll(list, "Update");
 			Resume(UpdateReady);
@@ -356,7 +355,6 @@ namespace UnityEngine
 			switch (c.Waiting)
 			{
 				case WaitForEndOfFrame _:
-				case WaitForFixedUpdate _:
 					return false;
 				case WaitForSeconds _:
 					return Time.time + 0.0001f >= c.WaitUntilTime;
@@ -382,19 +380,9 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void AddInvoke(MonoBehaviour owner, string method, float delay, float repeat)
-		{
-			_invokes.Add(new Invocation { Owner = owner, Method = method, Time = Time.time + delay, Repeat = repeat });
-		}
-
 		internal static void CancelInvoke(MonoBehaviour owner, string method)
 		{
 			_invokes.RemoveAll(i => i.Owner == (object)owner && (method == null || i.Method == method));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour owner, string method)
-		{
-			return _invokes.Any(i => i.Owner == (object)owner && (method == null || i.Method == method));
 		}
 
 		private static void RunInvokes()
@@ -487,10 +475,6 @@ namespace UnityEngine
 	{
 	}
 
-	public sealed partial class WaitForFixedUpdate : YieldInstruction
-	{
-	}
-
 	public abstract partial class CustomYieldInstruction : IEnumerator
 	{
 		public abstract bool keepWaiting { get; }
@@ -531,37 +515,9 @@ namespace UnityEngine
 		}
 	}
 
-	public sealed partial class WaitUntil : CustomYieldInstruction
-	{
-		private readonly Func<bool> _predicate;
-
-		public WaitUntil(Func<bool> predicate)
-		{
-			_predicate = predicate;
-		}
-
-		public override bool keepWaiting => !_predicate();
-	}
-
-	public sealed partial class WaitWhile : CustomYieldInstruction
-	{
-		private readonly Func<bool> _predicate;
-
-		public WaitWhile(Func<bool> predicate)
-		{
-			_predicate = predicate;
-		}
-
-		public override bool keepWaiting => _predicate();
-	}
-
 	public partial class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get; internal set; }
-
-		public float progress => isDone ? 1f : 0.9f;
-
-		public bool allowSceneActivation = true;
 
 		public int priority;
 
@@ -584,27 +540,15 @@ namespace UnityEngine
 
 		public static float unscaledDeltaTime { get; private set; }
 
-		public static float smoothDeltaTime => deltaTime;
-
 		public static float fixedTime { get; private set; }
 
-		public static float fixedUnscaledTime => fixedTime;
-
 		public static float fixedDeltaTime = 0.02f;
-
-		public static float maximumDeltaTime = 0.3333333f;
 
 		public static float timeScale = 1f;
 
 		public static int frameCount { get; private set; }
 
-		public static int renderedFrameCount => frameCount;
-
-		public static int captureFramerate;
-
 		public static float realtimeSinceStartup { get; private set; }
-
-		public static float timeSinceLevelLoad => time - _levelLoadTime;
 
 		private static float _levelLoadTime;
 
@@ -644,29 +588,15 @@ namespace UnityEngine
 		}
 	}
 
-	public enum LogType { Error, Assert, Warning, Log, Exception }
-
 	public static partial class Debug
 	{
 		public static System.IO.TextWriter Writer;//where Debug.Log lines go; null keeps them quiet
 
 		public static bool isDebugBuild => false;
 
-		public static bool developerConsoleVisible;
-
 		public static void Log(object message)
 		{
 			Writer?.WriteLine(message);
-		}
-
-		public static void Log(object message, Object context)
-		{
-			Log(message);
-		}
-
-		public static void LogFormat(string format, params object[] args)
-		{
-			Log(string.Format(format, args));
 		}
 
 		public static void LogWarning(object message)
@@ -674,56 +604,15 @@ namespace UnityEngine
 			Writer?.WriteLine("Warning: " + message);
 		}
 
-		public static void LogWarning(object message, Object context)
-		{
-			LogWarning(message);
-		}
-
-		public static void LogWarningFormat(string format, params object[] args)
-		{
-			LogWarning(string.Format(format, args));
-		}
-
 		public static void LogError(object message)
 		{
 			Writer?.WriteLine("Error: " + message);
-		}
-
-		public static void LogError(object message, Object context)
-		{
-			LogError(message);
-		}
-
-		public static void LogErrorFormat(string format, params object[] args)
-		{
-			LogError(string.Format(format, args));
 		}
 
 		public static void LogException(Exception exception)
 		{
 			EngineLoop.Exceptions.Add(exception);
 			Console.Error.WriteLine(exception);
-		}
-
-		public static void LogException(Exception exception, Object context)
-		{
-			LogException(exception);
-		}
-
-		public static void Assert(bool condition)
-		{
-			if (!condition)
-			{
-				LogError("Assertion failed");
-			}
-		}
-
-		public static void Assert(bool condition, object message)
-		{
-			if (!condition)
-			{
-				LogError(message);
-			}
 		}
 
 		public static void DrawLine(Vector3 start, Vector3 end, Color color = default(Color), float duration = 0f, bool depthTest = true)
@@ -734,9 +623,6 @@ namespace UnityEngine
 		{
 		}
 
-		public static void Break()
-		{
-		}
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]
@@ -744,20 +630,9 @@ namespace UnityEngine
 	{
 	}
 
-	public sealed partial class HideInInspector : Attribute
-	{
-	}
-
 	public sealed partial class HeaderAttribute : Attribute
 	{
 		public HeaderAttribute(string header)
-		{
-		}
-	}
-
-	public sealed partial class TooltipAttribute : Attribute
-	{
-		public TooltipAttribute(string tooltip)
 		{
 		}
 	}
@@ -780,17 +655,6 @@ namespace UnityEngine
 		}
 	}
 
-	public sealed partial class TextAreaAttribute : Attribute
-	{
-		public TextAreaAttribute()
-		{
-		}
-
-		public TextAreaAttribute(int minLines, int maxLines)
-		{
-		}
-	}
-
 	public sealed partial class MultilineAttribute : Attribute
 	{
 		public MultilineAttribute()
@@ -802,32 +666,6 @@ namespace UnityEngine
 		}
 	}
 
-	public sealed partial class RequireComponent : Attribute
-	{
-		public RequireComponent(Type type)
-		{
-		}
-
-		public RequireComponent(Type type, Type type2)
-		{
-		}
-	}
-
-	public sealed partial class ExecuteInEditMode : Attribute
-	{
-	}
-
-	public sealed partial class DisallowMultipleComponent : Attribute
-	{
-	}
-
-	public sealed partial class AddComponentMenu : Attribute
-	{
-		public AddComponentMenu(string menuName)
-		{
-		}
-	}
-
 	public sealed partial class ContextMenu : Attribute
 	{
 		public ContextMenu(string itemName)
@@ -835,11 +673,4 @@ namespace UnityEngine
 		}
 	}
 
-	public sealed partial class ImageEffectOpaque : Attribute
-	{
-	}
-
-	public sealed partial class ImageEffectTransformsToLDR : Attribute
-	{
-	}
 }

@@ -6,18 +6,6 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-
-	public partial struct Touch
-	{
-		public int fingerId;
-
-		public Vector2 position;
-
-		public Vector2 deltaPosition;
-
-		public TouchPhase phase;
-	}
 
 	public static partial class Input
 	{
@@ -41,26 +29,6 @@ namespace UnityEngine
 
 		public static Vector3 mousePosition { get; private set; }
 
-		public static Vector2 mouseScrollDelta => new Vector2(0f, GetAxis("Mouse ScrollWheel"));
-
-		public static bool mousePresent => true;
-
-		public static bool multiTouchEnabled;
-
-		public static bool imeIsSelected => false;
-
-		public static int touchCount => 0;
-
-		public static Touch[] touches => new Touch[0];
-
-		public static Vector3 acceleration => Vector3.zero;
-
-		public static string inputString => _typed;
-
-		public static bool anyKey => _held.Count > 0;
-
-		public static bool anyKeyDown => _down.Count > 0;
-
 		public static void PressKey(KeyCode key)
 		{
 			_pressQueue.Add(key);
@@ -80,19 +48,9 @@ namespace UnityEngine
 			}
 		}
 
-		public static void TypeText(string text)
-		{
-			_typedQueue += text;
-		}
-
 		public static void SetAxis(string axisName, float value)
 		{
 			_axes[axisName] = value;
-		}
-
-		public static void SetMousePosition(Vector3 position)
-		{
-			mousePosition = position;
 		}
 
 		internal static void Reset()
@@ -148,40 +106,9 @@ namespace UnityEngine
 
 		public static bool GetKeyDown(KeyCode key) => _down.Contains(key);
 
-		public static bool GetKeyUp(KeyCode key) => _up.Contains(key);
-
-		public static bool GetKey(string name) => GetKey(KeyFromName(name));
-
-		public static bool GetKeyDown(string name) => GetKeyDown(KeyFromName(name));
-
-		public static bool GetKeyUp(string name) => GetKeyUp(KeyFromName(name));
-
 		public static bool GetMouseButton(int button) => GetKey(KeyCode.Mouse0 + button);
 
 		public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
-
-		public static bool GetMouseButtonUp(int button) => GetKeyUp(KeyCode.Mouse0 + button);
-
-		private static readonly Dictionary<string, KeyCode[]> _buttons = new Dictionary<string, KeyCode[]>
-		{
-			{ "Fire1", new[] { KeyCode.LeftControl, KeyCode.Mouse0 } },
-			{ "Fire2", new[] { KeyCode.LeftAlt, KeyCode.Mouse1 } },
-			{ "Fire3", new[] { KeyCode.LeftShift, KeyCode.Mouse2 } },
-			{ "Jump", new[] { KeyCode.Space } },
-			{ "Submit", new[] { KeyCode.Return, KeyCode.KeypadEnter } },
-			{ "Cancel", new[] { KeyCode.Escape } }
-		};
-
-		public static bool GetButton(string buttonName) => Button(buttonName, _held);
-
-		public static bool GetButtonDown(string buttonName) => Button(buttonName, _down);
-
-		public static bool GetButtonUp(string buttonName) => Button(buttonName, _up);
-
-		private static bool Button(string name, HashSet<KeyCode> set)
-		{
-			return _buttons.TryGetValue(name, out KeyCode[] keys) && keys.Any(set.Contains);
-		}
 
 		public static float GetAxis(string axisName)
 		{
@@ -201,16 +128,6 @@ namespace UnityEngine
 		}
 
 		public static float GetAxisRaw(string axisName) => GetAxis(axisName);
-
-		public static string[] GetJoystickNames() => new string[0];
-
-		public static Touch GetTouch(int index) => default(Touch);
-
-		public static void ResetInputAxes()
-		{
-			_axes.Clear();
-			_held.Clear();
-		}
 
 		public static KeyCode KeyFromName(string name)
 		{

@@ -13,8 +13,6 @@ namespace UnityEngine
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
-	public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
-
 	public enum Space { World, Self }
 
 	public partial class Object
@@ -45,11 +43,6 @@ namespace UnityEngine
 		internal virtual void SetName(string value)
 		{
 			_name = value;
-		}
-
-		public int GetInstanceID()
-		{
-			return _id;
 		}
 
 		public override string ToString()
@@ -185,11 +178,6 @@ namespace UnityEngine
 			return (T)Instantiate((Object)original, parent, false);
 		}
 
-		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-		{
-			return (T)Instantiate((Object)original, parent, worldPositionStays);
-		}
-
 		private static Transform TransformOf(Object o)
 		{
 			if (o is GameObject go)
@@ -215,29 +203,6 @@ namespace UnityEngine
 				return;
 			}
 			EngineLoop.QueueDestroy(obj, Time.time + t);
-		}
-
-		public static void DestroyImmediate(Object obj)
-		{
-			if (!IsNull(obj))
-			{
-				obj.DestroyNow();
-			}
-		}
-
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
-		{
-			DestroyImmediate(obj);
-		}
-
-		public static void DestroyObject(Object obj)
-		{
-			Destroy(obj);
-		}
-
-		public static void DestroyObject(Object obj, float t)
-		{
-			Destroy(obj, t);
 		}
 
 		public static void DontDestroyOnLoad(Object target)
@@ -320,14 +285,6 @@ namespace UnityEngine
 			EngineLoop.Register(this);
 		}
 
-		public GameObject(string name, params Type[] components) : this(name)
-		{
-			foreach (Type type in components)
-			{
-				AddComponent(type);
-			}
-		}
-
 		public GameObject gameObject => this;
 
 		public string tag
@@ -356,8 +313,6 @@ namespace UnityEngine
 				return parent == null || parent.gameObject.activeInHierarchy;
 			}
 		}
-
-		public SceneManagement.Scene scene => SceneManagement.SceneManager.GetActiveScene();
 
 		public void SetActive(bool value)
 		{
@@ -411,24 +366,6 @@ namespace UnityEngine
 			return c == null ? default(T) : (T)(object)c;
 		}
 
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in _components)
-			{
-				if (c.GetType().Name == type)
-				{
-					return c;
-				}
-			}
-			return null;
-		}
-
-		public bool TryGetComponent<T>(out T component)
-		{
-			component = GetComponent<T>();
-			return component != null;
-		}
-
 		public Component[] GetComponents(Type type)
 		{
 			return _components.Where(type.IsInstanceOfType).ToArray();
@@ -437,17 +374,6 @@ namespace UnityEngine
 		public T[] GetComponents<T>()
 		{
 			return _components.Where(c => c is T).Cast<T>().ToArray();
-		}
-
-		public void GetComponents<T>(List<T> results)
-		{
-			results.Clear();
-			results.AddRange(GetComponents<T>());
-		}
-
-		public Component GetComponentInChildren(Type type)
-		{
-			return GetComponentInChildren(type, false);
 		}
 
 		public Component GetComponentInChildren(Type type, bool includeInactive)
@@ -464,11 +390,6 @@ namespace UnityEngine
 		{
 			Component c = GetComponentInChildren(typeof(T), includeInactive);
 			return c == null ? default(T) : (T)(object)c;
-		}
-
-		public Component[] GetComponentsInChildren(Type type)
-		{
-			return GetComponentsInChildren(type, false);
 		}
 
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
@@ -501,17 +422,6 @@ namespace UnityEngine
 			return GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray();
 		}
 
-		public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
-		{
-			results.Clear();
-			results.AddRange(GetComponentsInChildren<T>(includeInactive));
-		}
-
-		public void GetComponentsInChildren<T>(List<T> results)
-		{
-			GetComponentsInChildren(false, results);
-		}
-
 		public Component GetComponentInParent(Type type)
 		{
 			return GetComponentsInParent(type, false).FirstOrDefault();
@@ -534,16 +444,6 @@ namespace UnityEngine
 				}
 			}
 			return found.ToArray();
-		}
-
-		public T[] GetComponentsInParent<T>()
-		{
-			return GetComponentsInParent<T>(false);
-		}
-
-		public T[] GetComponentsInParent<T>(bool includeInactive)
-		{
-			return GetComponentsInParent(typeof(T), includeInactive).Cast<T>().ToArray();
 		}
 
 		public T AddComponent<T>() where T : Component
@@ -576,11 +476,6 @@ namespace UnityEngine
 			SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
 		}
 
-		public void SendMessage(string methodName, SendMessageOptions options)
-		{
-			SendMessage(methodName, null, options);
-		}
-
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
 			bool received = false;
@@ -595,29 +490,6 @@ namespace UnityEngine
 			{
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 			}
-		}
-
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			for (Transform t = transform; t != null; t = t.parent)
-			{
-				t.gameObject.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-			}
-		}
-
-		public void BroadcastMessage(string methodName)
-		{
-			BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		}
-
-		public void BroadcastMessage(string methodName, object parameter)
-		{
-			BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
-		}
-
-		public void BroadcastMessage(string methodName, SendMessageOptions options)
-		{
-			BroadcastMessage(methodName, null, options);
 		}
 
 		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
@@ -736,61 +608,19 @@ namespace UnityEngine
 
 		public T GetComponent<T>() => _gameObject.GetComponent<T>();
 
-		public Component GetComponent(string type) => _gameObject.GetComponent(type);
-
-		public bool TryGetComponent<T>(out T component) => _gameObject.TryGetComponent(out component);
-
-		public Component[] GetComponents(Type type) => _gameObject.GetComponents(type);
-
 		public T[] GetComponents<T>() => _gameObject.GetComponents<T>();
-
-		public void GetComponents<T>(List<T> results) => _gameObject.GetComponents(results);
-
-		public Component GetComponentInChildren(Type t) => _gameObject.GetComponentInChildren(t);
-
-		public Component GetComponentInChildren(Type t, bool includeInactive) => _gameObject.GetComponentInChildren(t, includeInactive);
 
 		public T GetComponentInChildren<T>() => _gameObject.GetComponentInChildren<T>();
 
 		public T GetComponentInChildren<T>(bool includeInactive) => _gameObject.GetComponentInChildren<T>(includeInactive);
 
-		public Component[] GetComponentsInChildren(Type t) => _gameObject.GetComponentsInChildren(t);
-
-		public Component[] GetComponentsInChildren(Type t, bool includeInactive) => _gameObject.GetComponentsInChildren(t, includeInactive);
-
 		public T[] GetComponentsInChildren<T>() => _gameObject.GetComponentsInChildren<T>();
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive) => _gameObject.GetComponentsInChildren<T>(includeInactive);
 
-		public void GetComponentsInChildren<T>(List<T> results) => _gameObject.GetComponentsInChildren(results);
-
-		public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) => _gameObject.GetComponentsInChildren(includeInactive, results);
-
-		public Component GetComponentInParent(Type t) => _gameObject.GetComponentInParent(t);
-
 		public T GetComponentInParent<T>() => _gameObject.GetComponentInParent<T>();
 
-		public T[] GetComponentsInParent<T>() => _gameObject.GetComponentsInParent<T>();
-
-		public T[] GetComponentsInParent<T>(bool includeInactive) => _gameObject.GetComponentsInParent<T>(includeInactive);
-
-		public Component[] GetComponentsInParent(Type t, bool includeInactive = false) => _gameObject.GetComponentsInParent(t, includeInactive);
-
 		public void SendMessage(string methodName) => _gameObject.SendMessage(methodName);
-
-		public void SendMessage(string methodName, object value) => _gameObject.SendMessage(methodName, value);
-
-		public void SendMessage(string methodName, SendMessageOptions options) => _gameObject.SendMessage(methodName, options);
-
-		public void SendMessage(string methodName, object value, SendMessageOptions options) => _gameObject.SendMessage(methodName, value, options);
-
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => _gameObject.SendMessageUpwards(methodName, value, options);
-
-		public void BroadcastMessage(string methodName) => _gameObject.BroadcastMessage(methodName);
-
-		public void BroadcastMessage(string methodName, object parameter) => _gameObject.BroadcastMessage(methodName, parameter);
-
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) => _gameObject.BroadcastMessage(methodName, parameter, options);
 
 		internal override Object CloneObject()
 		{
@@ -852,8 +682,6 @@ namespace UnityEngine
 
 		internal bool _onEnabled;
 
-		public bool useGUILayout = true;
-
 		public static void print(object message)
 		{
 			Debug.Log(message);
@@ -881,11 +709,6 @@ namespace UnityEngine
 			return EngineLoop.StartCoroutine(this, routine, methodName);
 		}
 
-		public Coroutine StartCoroutine_Auto(IEnumerator routine)
-		{
-			return StartCoroutine(routine);
-		}
-
 		public void StopCoroutine(IEnumerator routine)
 		{
 			EngineLoop.StopCoroutines(this, c => c.Routine == routine);
@@ -896,45 +719,6 @@ namespace UnityEngine
 			EngineLoop.StopCoroutines(this, c => c == routine);
 		}
 
-		public void StopCoroutine(string methodName)
-		{
-			EngineLoop.StopCoroutines(this, c => c.MethodName == methodName);
-		}
-
-		public void StopAllCoroutines()
-		{
-			EngineLoop.StopCoroutines(this, c => true);
-		}
-
-		public void Invoke(string methodName, float time)
-		{
-			EngineLoop.AddInvoke(this, methodName, time, -1f);
-		}
-
-		public void InvokeRepeating(string methodName, float time, float repeatRate)
-		{
-			EngineLoop.AddInvoke(this, methodName, time, repeatRate);
-		}
-
-		public void CancelInvoke()
-		{
-			EngineLoop.CancelInvoke(this, null);
-		}
-
-		public void CancelInvoke(string methodName)
-		{
-			EngineLoop.CancelInvoke(this, methodName);
-		}
-
-		public bool IsInvoking()
-		{
-			return EngineLoop.IsInvoking(this, null);
-		}
-
-		public bool IsInvoking(string methodName)
-		{
-			return EngineLoop.IsInvoking(this, methodName);
-		}
 	}
 
 	public partial class ScriptableObject : Object
@@ -987,11 +771,6 @@ namespace UnityEngine
 			}
 			Call(target, m, arg);
 			return true;
-		}
-
-		public static bool Has(object target, string name)
-		{
-			return Find(target.GetType(), name, 1) != null;
 		}
 
 		public static void Call(object target, MethodInfo m, object arg)

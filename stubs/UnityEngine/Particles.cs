@@ -27,23 +27,12 @@ namespace UnityEngine
 				constantMax = constant;
 			}
 
-			public MinMaxCurve(float min, float max)
-			{
-				mode = ParticleSystemCurveMode.TwoConstants;
-				constantMin = min;
-				constantMax = max;
-			}
-
 			public float constant
 			{
 				get { return constantMax; }
 				set { constantMax = value; }
 			}
 
-			public static implicit operator MinMaxCurve(float constant)
-			{
-				return new MinMaxCurve(constant);
-			}
 		}
 
 		public partial struct MinMaxGradient
@@ -74,10 +63,6 @@ namespace UnityEngine
 				set { colorMax = value; }
 			}
 
-			public static implicit operator MinMaxGradient(Color color)
-			{
-				return new MinMaxGradient(color);
-			}
 		}
 
 		public partial struct MainModule
@@ -95,33 +80,10 @@ namespace UnityEngine
 				set { _system._startColor = value; }
 			}
 
-			public MinMaxCurve startLifetime
-			{
-				get { return _system._startLifetime; }
-				set { _system._startLifetime = value; }
-			}
 		}
 
 		public partial struct EmissionModule
 		{
-			private readonly ParticleSystem _system;
-
-			internal EmissionModule(ParticleSystem system)
-			{
-				_system = system;
-			}
-
-			public bool enabled
-			{
-				get { return _system._emissionEnabled; }
-				set { _system._emissionEnabled = value; }
-			}
-
-			public MinMaxCurve rateOverTime
-			{
-				get { return _system._rateOverTime; }
-				set { _system._rateOverTime = value; }
-			}
 		}
 
 		private MinMaxGradient _startColor = new MinMaxGradient(Color.white);
@@ -144,8 +106,6 @@ namespace UnityEngine
 
 		public MainModule main => new MainModule(this);
 
-		public EmissionModule emission => new EmissionModule(this);
-
 		public float emissionRate
 		{
 			get { return _rateOverTime.constant; }
@@ -159,10 +119,6 @@ namespace UnityEngine
 		}
 
 		public bool isPlaying => _playing;
-
-		public bool isPaused => _paused;
-
-		public bool isStopped => !_playing && !_paused && particleCount == 0;
 
 		public int particleCount
 		{
@@ -193,50 +149,6 @@ namespace UnityEngine
 			}
 		}
 
-		public void Stop()
-		{
-			Stop(true);
-		}
-
-		public void Stop(bool withChildren)
-		{
-			foreach (ParticleSystem ps in Systems(withChildren))
-			{
-				ps._playing = false;
-				ps._paused = false;
-			}
-		}
-
-		public void Pause()
-		{
-			Pause(true);
-		}
-
-		public void Pause(bool withChildren)
-		{
-			foreach (ParticleSystem ps in Systems(withChildren))
-			{
-				if (ps._playing)
-				{
-					ps._playing = false;
-					ps._paused = true;
-				}
-			}
-		}
-
-		public void Clear()
-		{
-			Clear(true);
-		}
-
-		public void Clear(bool withChildren)
-		{
-			foreach (ParticleSystem ps in Systems(withChildren))
-			{
-				ps._emitted.Clear();
-			}
-		}
-
 		public void Emit(int count)
 		{
 			if (count > 0)
@@ -255,8 +167,5 @@ namespace UnityEngine
 	{
 		public float time = 5f;
 
-		public float startWidth = 1f;
-
-		public float endWidth = 1f;
 	}
 }

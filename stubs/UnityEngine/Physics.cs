@@ -38,12 +38,6 @@ namespace UnityEngine
 			set { transform.position = value; }
 		}
 
-		public Quaternion rotation
-		{
-			get { return transform.rotation; }
-			set { transform.rotation = value; }
-		}
-
 		//the change of velocity that a force of the given mode makes over one fixed step
 		private Vector3 VelocityChange(Vector3 force, ForceMode mode)
 		{
@@ -72,11 +66,6 @@ namespace UnityEngine
 			{
 				velocity += VelocityChange(force, mode);
 			}
-		}
-
-		public void AddRelativeForce(Vector3 force)
-		{
-			AddRelativeForce(force, ForceMode.Force);
 		}
 
 		public void AddRelativeForce(Vector3 force, ForceMode mode)
@@ -120,8 +109,6 @@ namespace UnityEngine
 
 	public partial class Collider : Component
 	{
-		public bool enabled = true;
-
 		public bool isTrigger;
 
 		public PhysicMaterial material;
@@ -131,9 +118,6 @@ namespace UnityEngine
 
 	public partial class BoxCollider : Collider
 	{
-		public Vector3 center;
-
-		public Vector3 size = Vector3.one;
 	}
 
 	public partial class SphereCollider : Collider
@@ -141,14 +125,6 @@ namespace UnityEngine
 		public Vector3 center;
 
 		public float radius = 0.5f;
-	}
-
-	public partial class CapsuleCollider : Collider
-	{
-	}
-
-	public partial class MeshCollider : Collider
-	{
 	}
 
 	public partial class Collider2D : Behaviour
@@ -159,26 +135,9 @@ namespace UnityEngine
 	{
 	}
 
-	public partial struct ContactPoint
-	{
-		public Vector3 point;
-
-		public Vector3 normal;
-
-		public Collider thisCollider;
-
-		public Collider otherCollider;
-	}
-
 	public partial class Collision
 	{
 		public Collider collider;
-
-		public Vector3 relativeVelocity;
-
-		public Vector3 impulse;
-
-		public ContactPoint[] contacts = new ContactPoint[0];
 
 		public Collision(Collider other)
 		{
@@ -187,8 +146,6 @@ namespace UnityEngine
 
 		//as in Unity, the object hit is the body the collider belongs to (its Rigidbody's object), else the collider's
 		public GameObject gameObject => rigidbody != null ? rigidbody.gameObject : collider == null ? null : collider.gameObject;
-
-		public Transform transform => gameObject == null ? null : gameObject.transform;
 
 		public Rigidbody rigidbody => collider == null ? null : collider.attachedRigidbody;
 	}
@@ -211,8 +168,6 @@ namespace UnityEngine
 	public static partial class Physics
 	{
 		public const int DefaultRaycastLayers = -5;
-
-		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
 		{

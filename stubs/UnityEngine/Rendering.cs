@@ -75,27 +75,10 @@ namespace UnityEngine
 			set { SetTexture("_MainTex", value); }
 		}
 
-		public Vector2 mainTextureOffset
-		{
-			get { return GetTextureOffset("_MainTex"); }
-			set { SetTextureOffset("_MainTex", value); }
-		}
-
 		public int renderQueue
 		{
 			get { return _renderQueue >= 0 || _shader == null ? _renderQueue : _shader.renderQueue; }
 			set { _renderQueue = value; }
-		}
-
-		public string[] shaderKeywords
-		{
-			get { return _keywords.ToArray(); }
-			set { _keywords = value == null ? new List<string>() : value.Distinct().ToList(); }
-		}
-
-		public bool HasProperty(string propertyName)
-		{
-			return _floats.ContainsKey(propertyName) || _colors.ContainsKey(propertyName) || _vectors.ContainsKey(propertyName) || _textures.ContainsKey(propertyName);
 		}
 
 		public void SetFloat(string propertyName, float value)
@@ -113,11 +96,6 @@ namespace UnityEngine
 			_floats[propertyName] = value;
 		}
 
-		public int GetInt(string propertyName)
-		{
-			return (int)GetFloat(propertyName);
-		}
-
 		public void SetColor(string propertyName, Color value)
 		{
 			_colors[propertyName] = value;
@@ -130,20 +108,6 @@ namespace UnityEngine
 				return c;
 			}
 			return _vectors.TryGetValue(propertyName, out Vector4 v) ? new Color(v.x, v.y, v.z, v.w) : default(Color);
-		}
-
-		public void SetVector(string propertyName, Vector4 value)
-		{
-			_vectors[propertyName] = value;
-		}
-
-		public Vector4 GetVector(string propertyName)
-		{
-			if (_vectors.TryGetValue(propertyName, out Vector4 v))
-			{
-				return v;
-			}
-			return _colors.TryGetValue(propertyName, out Color c) ? new Vector4(c.r, c.g, c.b, c.a) : Vector4.zero;
 		}
 
 		public void SetTexture(string propertyName, Texture value)
@@ -177,18 +141,6 @@ namespace UnityEngine
 		public void DisableKeyword(string keyword)
 		{
 			_keywords.Remove(keyword);
-		}
-
-		public bool IsKeywordEnabled(string keyword)
-		{
-			return _keywords.Contains(keyword);
-		}
-
-		public void CopyPropertiesFromMaterial(Material source)
-		{
-			Shader keep = _shader;
-			CopyFrom(source);
-			_shader = keep;
 		}
 
 		private void CopyFrom(Material source)
@@ -345,14 +297,6 @@ namespace UnityEngine
 	}
 
 	public partial class SkinnedMeshRenderer : Renderer
-	{
-	}
-
-	public partial class LineRenderer : Renderer
-	{
-	}
-
-	public partial class ParticleSystemRenderer : Renderer
 	{
 	}
 

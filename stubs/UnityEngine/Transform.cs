@@ -82,25 +82,10 @@ namespace UnityEngine
 			set { rotation = Quaternion.LookRotation(value); }
 		}
 
-		public Vector3 right
-		{
-			get { return rotation * Vector3.right; }
-			set { rotation = Quaternion.FromToRotation(Vector3.right, value); }
-		}
-
 		public Vector3 up
 		{
 			get { return rotation * Vector3.up; }
 			set { rotation = Quaternion.FromToRotation(Vector3.up, value); }
-		}
-
-		public Matrix4x4 localToWorldMatrix => Matrix4x4.TRS(position, rotation, lossyScale);
-
-		public Matrix4x4 worldToLocalMatrix => localToWorldMatrix.inverse;
-
-		public void SetParent(Transform p)
-		{
-			SetParent(p, true);
 		}
 
 		public void SetParent(Transform p, bool worldPositionStays)
@@ -136,12 +121,6 @@ namespace UnityEngine
 			}
 		}
 
-		public void SetPositionAndRotation(Vector3 pos, Quaternion rot)
-		{
-			position = pos;
-			rotation = rot;
-		}
-
 		public Transform GetChild(int index)
 		{
 			if (index < 0 || index >= _children.Count)
@@ -149,31 +128,6 @@ namespace UnityEngine
 				throw new UnityException("Transform child out of bounds");
 			}
 			return _children[index];
-		}
-
-		public int GetSiblingIndex()
-		{
-			return _parent == null ? 0 : _parent._children.IndexOf(this);
-		}
-
-		public void SetSiblingIndex(int index)
-		{
-			if (_parent == null)
-			{
-				return;
-			}
-			_parent._children.Remove(this);
-			_parent._children.Insert(Mathf.Clamp(index, 0, _parent._children.Count), this);
-		}
-
-		public void SetAsFirstSibling()
-		{
-			SetSiblingIndex(0);
-		}
-
-		public void SetAsLastSibling()
-		{
-			SetSiblingIndex(int.MaxValue);
 		}
 
 		public Transform Find(string n)
@@ -207,21 +161,11 @@ namespace UnityEngine
 			return false;
 		}
 
-		public void DetachChildren()
-		{
-			foreach (Transform child in _children.ToArray())
-			{
-				child.SetParent(null, true);
-			}
-		}
-
 		public Vector3 TransformPoint(Vector3 p)
 		{
 			Vector3 local = _localPosition + _localRotation * Vector3.Scale(_localScale, p);
 			return _parent == null ? local : _parent.TransformPoint(local);
 		}
-
-		public Vector3 TransformPoint(float x, float y, float z) => TransformPoint(new Vector3(x, y, z));
 
 		public Vector3 InverseTransformPoint(Vector3 p)
 		{
@@ -230,8 +174,6 @@ namespace UnityEngine
 			return new Vector3(Div(v.x, _localScale.x), Div(v.y, _localScale.y), Div(v.z, _localScale.z));
 		}
 
-		public Vector3 InverseTransformPoint(float x, float y, float z) => InverseTransformPoint(new Vector3(x, y, z));
-
 		private static float Div(float a, float b)
 		{
 			return b == 0f ? 0f : a / b;
@@ -239,44 +181,11 @@ namespace UnityEngine
 
 		public Vector3 TransformDirection(Vector3 d) => rotation * d;
 
-		public Vector3 TransformDirection(float x, float y, float z) => TransformDirection(new Vector3(x, y, z));
-
 		public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
-
-		public Vector3 InverseTransformDirection(float x, float y, float z) => InverseTransformDirection(new Vector3(x, y, z));
-
-		public Vector3 TransformVector(Vector3 v) => TransformPoint(v) - TransformPoint(Vector3.zero);
-
-		public Vector3 InverseTransformVector(Vector3 v) => InverseTransformPoint(v) - InverseTransformPoint(Vector3.zero);
-
-		public void Translate(Vector3 translation)
-		{
-			Translate(translation, Space.Self);
-		}
 
 		public void Translate(Vector3 translation, Space relativeTo)
 		{
 			position += relativeTo == Space.World ? translation : TransformDirection(translation);
-		}
-
-		public void Translate(float x, float y, float z)
-		{
-			Translate(new Vector3(x, y, z), Space.Self);
-		}
-
-		public void Translate(float x, float y, float z, Space relativeTo)
-		{
-			Translate(new Vector3(x, y, z), relativeTo);
-		}
-
-		public void Translate(Vector3 translation, Transform relativeTo)
-		{
-			position += relativeTo == null ? translation : relativeTo.TransformDirection(translation);
-		}
-
-		public void Rotate(Vector3 eulers)
-		{
-			Rotate(eulers, Space.Self);
 		}
 
 		public void Rotate(Vector3 eulers, Space relativeTo)
@@ -292,21 +201,6 @@ namespace UnityEngine
 			}
 		}
 
-		public void Rotate(float x, float y, float z)
-		{
-			Rotate(new Vector3(x, y, z), Space.Self);
-		}
-
-		public void Rotate(float x, float y, float z, Space relativeTo)
-		{
-			Rotate(new Vector3(x, y, z), relativeTo);
-		}
-
-		public void Rotate(Vector3 axis, float angle)
-		{
-			Rotate(axis, angle, Space.Self);
-		}
-
 		public void Rotate(Vector3 axis, float angle, Space relativeTo)
 		{
 			if (relativeTo == Space.Self)
@@ -319,37 +213,6 @@ namespace UnityEngine
 			}
 		}
 
-		public void RotateAround(Vector3 point, Vector3 axis, float angle)
-		{
-			Quaternion q = Quaternion.AngleAxis(angle, axis);
-			position = point + q * (position - point);
-			rotation = q * rotation;
-		}
-
-		public void LookAt(Transform target)
-		{
-			LookAt(target.position, Vector3.up);
-		}
-
-		public void LookAt(Transform target, Vector3 worldUp)
-		{
-			LookAt(target.position, worldUp);
-		}
-
-		public void LookAt(Vector3 worldPosition)
-		{
-			LookAt(worldPosition, Vector3.up);
-		}
-
-		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
-		{
-			Vector3 dir = worldPosition - position;
-			if (dir.sqrMagnitude > 0f)
-			{
-				rotation = Quaternion.LookRotation(dir, worldUp);
-			}
-		}
-
 		public IEnumerator GetEnumerator()
 		{
 			return _children.ToList().GetEnumerator();
@@ -358,17 +221,6 @@ namespace UnityEngine
 
 	public partial class RectTransform : Transform
 	{
-		public Vector2 anchoredPosition;
-
-		public Vector2 sizeDelta;
-
-		public Vector2 anchorMin;
-
-		public Vector2 anchorMax;
-
-		public Vector2 pivot = new Vector2(0.5f, 0.5f);
-
-		public Rect rect => new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y);
 	}
 
 	internal static partial class Cloner
