@@ -31,7 +31,14 @@ public static class Program
 		{
 			while (lines.TryDequeue(out string line))
 			{
-				Input.PressKey(line.Trim() == "" ? KeyCode.Return : Input.KeyFromName(line));
+				try
+				{
+					Input.PressKey(line.Trim() == "" ? KeyCode.Return : Input.KeyFromName(line));
+				}
+				catch (ArgumentException e)
+				{
+					Console.WriteLine(e.Message);
+				}
 			}
 			EngineLoop.Step();
 			foreach (UILabel label in UnityEngine.Object.FindObjectsOfType<UILabel>())
