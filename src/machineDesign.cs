@@ -142,7 +142,7 @@ public partial class machineDesign : MonoBehaviour {
 		yield break;
 	}
 
-	string codeGenerateSupporter(int _hierarchy, string _name, int _connectorNumber, float _agl, GameObject _tObject){
+	public string codeGenerateSupporter(int _hierarchy, string _name, int _connectorNumber, float _agl, GameObject _tObject){
 		string _code = _name.Substring(0, 1);
 		string _aglTmp = Mathf.RoundToInt(_agl).ToString();
 		if(_aglTmp.Length == 1) _aglTmp = "00" + _aglTmp;
@@ -218,7 +218,7 @@ public partial class machineDesign : MonoBehaviour {
 		return _ninecode;
 	}
 
-	string codeGenerateSupporterWep(int _hierarchy, string _name, int _connectorNumber, float _agl, GameObject _tObject){
+	public string codeGenerateSupporterWep(int _hierarchy, string _name, int _connectorNumber, float _agl, GameObject _tObject){
 		string _code = _name.Substring(0, 1);
 		string _aglTmp = Mathf.RoundToInt(_agl).ToString();
 		if(_aglTmp.Length == 1) _aglTmp = "00" + _aglTmp;

@@ -784,9 +784,9 @@ public class ModPartManagment
         {
             return;
         }
-        WriteMachineCode(design._buildMachine);
+        WriteMachineCode(design, design._buildMachine);
         //the garage destroys a removed part only after asking for the code: read it again once the part is gone
-        design.StartCoroutine(MachineCodeRefresh(design._buildMachine));
+        design.StartCoroutine(MachineCodeRefresh(design, design._buildMachine));
     }
 
     //Writes the codes of the weapons in the garage to the machine being built and their builders, then raises _wepCodeRebuilded
@@ -826,18 +826,18 @@ public class ModPartManagment
         string code = string.Empty;
         if (list != null && start >= 0 && start < list.Count && list[start] != null)
         {
-            ChildCode(list[start], 0, false, list, target, ref code);
+            ChildCode(UnityEngine.Object.FindObjectOfType<machineDesign>(), list[start], 0, false, list, target, ref code);
         }
         return code + "EDAL";
     }
 
-    private static void WriteMachineCode(buildMachine builder)
+    private static void WriteMachineCode(machineDesign design, buildMachine builder)
     {
         if (builder == null || !builder._isComplete)
         {
             return;
         }
-        string code = MachineCodeCreator(builder);
+        string code = MachineCodeCreator(design, builder);
         if (commonVariables._asmCurrentBuildingIsMain)
         {
             playerParameter._partsCodeMain = code;
@@ -849,10 +849,10 @@ public class ModPartManagment
         builder._partsCode = code;
     }
 
-    private static System.Collections.IEnumerator MachineCodeRefresh(buildMachine builder)
+    private static System.Collections.IEnumerator MachineCodeRefresh(machineDesign design, buildMachine builder)
     {
         yield return null;
-        WriteMachineCode(builder);
+        WriteMachineCode(design, builder);
     }
 
     private static void WriteWepCode(buildWeapon builder, bool isLeft)
@@ -876,7 +876,7 @@ public class ModPartManagment
     }
 
     //38 bases (left leg 10, right leg 10, left arm 4, right arm 4, body 10) each closed by EDAL, then the head and its pose
-    private static string MachineCodeCreator(buildMachine builder)
+    private static string MachineCodeCreator(machineDesign design, buildMachine builder)
     {
         string code = string.Empty;
         for (int i = 0; i < 38; i++)
@@ -893,8 +893,8 @@ public class ModPartManagment
                 partsData part = connector.transform.GetChild(j).GetComponent<partsData>();
                 if (part != null)
                 {
-                    code += PartCode(part, 0, true);
-                    ChildCode(part, 1, true, null, null, ref code);
+                    code += PartCode(design, part, 0, true);
+                    ChildCode(design, part, 1, true, null, null, ref code);
                     break;
                 }
             }
@@ -915,7 +915,7 @@ public class ModPartManagment
     }
 
     //The parts hanging on parent, as the garage's code generators write them: MVCD before the first, Cn connector moves, MVPR back up
-    private static void ChildCode(partsData parent, int hierarchy, bool isMachine, System.Collections.Generic.List<partsData> list, GameObject target, ref string code)
+    private static void ChildCode(machineDesign design, partsData parent, int hierarchy, bool isMachine, System.Collections.Generic.List<partsData> list, GameObject target, ref string code)
     {
         int count = 0;
         for (int c = 0; c < parent._connectors.Length; c++)
@@ -945,8 +945,8 @@ public class ModPartManagment
                 {
                     code = code.Substring(0, code.Length - 4);
                 }
-                code += PartCode(child, connectorNumber, isMachine);
-                ChildCode(child, hierarchy + 1, isMachine, list, target, ref code);
+                code += PartCode(design, child, connectorNumber, isMachine);
+                ChildCode(design, child, hierarchy + 1, isMachine, list, target, ref code);
                 count++;
             }
         }
@@ -956,63 +956,14 @@ public class ModPartManagment
         }
     }
 
-    //Letter, 3-digit Z angle, part number; motors add start, condition, speed and end, void trails their switch, usable assists their key
-    private static string PartCode(partsData part, int connectorNumber, bool isMachine)
+    //The part's code as the garage's own code generators write it
+    private static string PartCode(machineDesign design, partsData part, int connectorNumber, bool isMachine)
     {
-        string name = part.gameObject.name;
-        string angle = Mathf.RoundToInt(part.transform.localRotation.eulerAngles.z).ToString();
-        while (angle.Length < 3)
+        float angle = part.transform.localRotation.eulerAngles.z;
+        if (isMachine)
         {
-            angle = "0" + angle;
+            return design.codeGenerateSupporter(0, part.gameObject.name, connectorNumber, angle, part.gameObject);
         }
-        string number = name.Substring(1, 2);
-        if (name.Length > 3) number += name.Substring(4);
-        else number += "00";
-        string code = name.Substring(0, 1) + angle + number;
-
-        if (name.Substring(0, 1) == "M")
-        {
-            partsAnimControl pac = part.GetComponent<partsAnimControl>();
-            string startCond = Mathf.RoundToInt(pac._startVal).ToString();
-            while (startCond.Length < 3)
-            {
-                startCond = "0" + startCond;
-            }
-            string endCond = Mathf.RoundToInt(pac._actVal).ToString();
-            while (endCond.Length < 3)
-            {
-                endCond = "0" + endCond;
-            }
-            bool right = isMachine && pac.isRight;
-            string enabledType = "N";
-            if (pac.actReload) enabledType = right ? "r" : "R";
-            else if (pac.actAlways) enabledType = "A";
-            else if (pac.actBst) enabledType = "B";
-            else if (pac.actFire) enabledType = right ? "f" : "F";
-            else if (pac.actKamae) enabledType = right ? "k" : "K";
-            else if (pac.actOr) enabledType = "O";
-            else if (pac.actJkr) enabledType = "J";
-            else if (pac.actBrk) enabledType = "E";
-            string spd = Mathf.RoundToInt(pac._animationSpd).ToString();
-            if (spd.Length == 2 && spd.Substring(0, 1) == "-")
-            {
-                spd = "abcdefghi".Substring(int.Parse(spd.Substring(1)) - 1, 1);
-            }
-            code += startCond + enabledType + spd + endCond;
-        }
-        else if (isMachine && name.Substring(0, 1) == "B")
-        {
-            code += (part._trail != null && part._trail.activeInHierarchy) ? "1000" : "0000";
-        }
-        else if (isMachine && name.Substring(0, 1) == "I" && part._isUsableAst)
-        {
-            code += "key" + part.GetComponent<assistSystem>()._usingKeyNum;
-        }
-
-        if (connectorNumber > 0)
-        {
-            code = "C" + connectorNumber + "LD" + code;
-        }
-        return code;
+        return design.codeGenerateSupporterWep(0, part.gameObject.name, connectorNumber, angle, part.gameObject);
     }
 }
