@@ -47,17 +47,12 @@ public class configParams : MonoBehaviour {
 			_json.weight = playerParameter._currentWeight + playerParameter._addCurrentWeight;
 		}
 
-		string _path;
-		if (ModSaveData._isCustomData) {
-			ModSaveData.CheckCustomMachineDir ();
-			_path = ModSaveData._customMachinePath + "CustomMachine.json";
-		} else {
-			string _dir = Application.persistentDataPath + "/save/";
-			if (!Directory.Exists (_dir)) {
-				Directory.CreateDirectory (_dir);
-			}
-			_path = _dir + "slot" + commonVariables._currentSelectedSaveSlot + ".json";
+		string _dir = Application.persistentDataPath + "/save/";
+		if (!Directory.Exists (_dir)) {
+			Directory.CreateDirectory (_dir);
 		}
+		int _slot = ModSaveData._isCustomData ? ModSaveData._customDataSlot : commonVariables._currentSelectedSaveSlot;
+		string _path = _dir + "slot" + _slot + ".json";
 		File.WriteAllText (_path, JsonUtility.ToJson (_json, true));
 	}
 }
