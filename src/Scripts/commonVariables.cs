@@ -41,8 +41,6 @@ public class commonVariables
 	public static bool _alwaysRepaintMode = false;
 	public static bool _cameraActionStop = false;
 	public static bool _inShowRoom = false;
-	public static float _wepForceWorldTime = 1.0f;
-	public static float _wepBeahaviorWorldTime = 1.5f;
 
 	/* RACE SET-UP (menus, lobby) */
 	public static int _raceMode = 0;//0: test play, 1: online battle, 2: single race / GP, 3: time attack, 4: mod races
