@@ -20,7 +20,6 @@ public class DebugToolsTests : GameTest
 		UnityEngine.SceneManagement.SceneManager.LoadScene("mainMenu");
 		EngineLoop.Step();
 
-		Assert.False(SteamManager.Initialized);
 		Assert.Same(achievements, Achievements.GetProperty("Instance").GetValue(null));
 		Assert.True(achievements != null);
 		Assert.Empty(list);

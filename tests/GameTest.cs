@@ -23,7 +23,6 @@ public abstract class GameTest : IDisposable
 	{
 		EngineLoop.Reset();
 		Resources.Clear();
-		AssetBundle.ClearRegistered();
 	}
 
 	public void Dispose()

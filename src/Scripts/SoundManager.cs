@@ -1,7 +1,7 @@
 using UnityEngine;
 
 // The game's sound player, one for the whole game (kept between scenes). The clips are not in
-// this repository: it keeps what is played (BGM number, last SE, last voice) and the volumes.
+// this repository: it keeps what is played (last SE, last voice) and the volumes.
 public class SoundManager : MonoBehaviour
 {
 	public class SoundVolume
@@ -15,10 +15,7 @@ public class SoundManager : MonoBehaviour
 
 	public SoundVolume volume = new SoundVolume();
 
-	public int _currentBGM = -999;//Playing BGM: course number, -1 menu, -2 garage; -999 none
 	public int _lastSE = -1;
-	public float _lastSEVolume = 0f;//Volume the last SE was played at
-	public int _lastVoiceType = -1;//config._voiceType of the last voice
 	public int _lastVoice = -1;
 	public int _seCount = 0;//SEs played since start
 	public int _voiceCount = 0;
@@ -50,9 +47,8 @@ public class SoundManager : MonoBehaviour
 		volume.Voice = (float)config._sVOICEvol * 0.1f;
 	}
 
-	public void PlayBGM(int index)
+	public void PlayBGM(int index)//index: course number, -1 menu, -2 garage
 	{
-		_currentBGM = index;
 	}
 
 	public void PlaySE(int index)
@@ -63,13 +59,11 @@ public class SoundManager : MonoBehaviour
 	public void PlaySE(int index, int channel, float volumeScale)
 	{
 		_lastSE = index;
-		_lastSEVolume = volume.SE * volumeScale;
 		_seCount++;
 	}
 
 	public void PlayVoice(int voiceType, int index)
 	{
-		_lastVoiceType = voiceType;
 		_lastVoice = index;
 		_voiceCount++;
 	}

@@ -1,6 +1,6 @@
 // Stand-in for the Kii Cloud SDK (KiiCorp.Cloud.Storage): there is no server here, so every request
 // fails as with no network (the callback gets a NetworkException, synchronous calls throw it);
-// objects, queries and users keep their local values.
+// objects keep their local values.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -39,12 +39,12 @@ namespace KiiCorp.Cloud.Storage
 	{
 		public static KiiBucket Bucket(string bucketName)
 		{
-			return new KiiBucket(bucketName);
+			return new KiiBucket();
 		}
 
 		public static KiiServerCodeEntry ServerCodeEntry(string entryName)
 		{
-			return new KiiServerCodeEntry(entryName);
+			return new KiiServerCodeEntry();
 		}
 	}
 
@@ -52,29 +52,15 @@ namespace KiiCorp.Cloud.Storage
 	{
 		public sealed class Builder
 		{
-			private readonly string _userName;
-
-			internal Builder(string userName)
-			{
-				_userName = userName;
-			}
-
 			public KiiUser Build()
 			{
-				return new KiiUser(_userName);
+				return new KiiUser();
 			}
-		}
-
-		private readonly string _userName;
-
-		private KiiUser(string userName)
-		{
-			_userName = userName;
 		}
 
 		public static Builder BuilderWithName(string userName)
 		{
-			return new Builder(userName);
+			return new Builder();
 		}
 
 		public void Register(string password, KiiUserCallback callback)
@@ -90,16 +76,13 @@ namespace KiiCorp.Cloud.Storage
 
 	public class KiiBucket
 	{
-		private readonly string _name;
-
-		internal KiiBucket(string name)
+		internal KiiBucket()
 		{
-			_name = name;
 		}
 
 		public KiiObject NewKiiObject()
 		{
-			return new KiiObject(this);
+			return new KiiObject();
 		}
 
 		public void Query(KiiQuery query, KiiQueryCallback<KiiObject> callback)
@@ -117,11 +100,8 @@ namespace KiiCorp.Cloud.Storage
 	{
 		private readonly JsonObject _values = new JsonObject();
 
-		private readonly KiiBucket _bucket;
-
-		internal KiiObject(KiiBucket bucket)
+		internal KiiObject()
 		{
-			_bucket = bucket;
 		}
 
 		public object this[string key]
@@ -148,55 +128,37 @@ namespace KiiCorp.Cloud.Storage
 
 	public class KiiClause
 	{
-		private readonly string _text;
-
-		private KiiClause(string text)
-		{
-			_text = text;
-		}
-
 		public static KiiClause Equals(string key, object value)
 		{
-			return new KiiClause(key + " = " + value);
+			return new KiiClause();
 		}
 
 		public static KiiClause GreaterThan(string key, object value)
 		{
-			return new KiiClause(key + " > " + value);
+			return new KiiClause();
 		}
 
 		public static KiiClause LessThanOrEqual(string key, object value)
 		{
-			return new KiiClause(key + " <= " + value);
+			return new KiiClause();
 		}
 
 		public static KiiClause And(params KiiClause[] clauses)
 		{
-			return new KiiClause("(" + string.Join(" AND ", Array.ConvertAll(clauses, c => c._text)) + ")");
-		}
-
-		public override string ToString()
-		{
-			return _text;
+			return new KiiClause();
 		}
 	}
 
 	public class KiiQuery
 	{
-		private readonly KiiClause _clause;
-
 		public int Limit { get; set; }
-
-		private string _sortKey;
 
 		public KiiQuery(KiiClause clause)
 		{
-			_clause = clause;
 		}
 
 		public void SortByAsc(string key)
 		{
-			_sortKey = key;
 		}
 	}
 
@@ -206,16 +168,9 @@ namespace KiiCorp.Cloud.Storage
 
 	public class KiiServerCodeEntryArgument
 	{
-		private readonly JsonObject _args;
-
-		private KiiServerCodeEntryArgument(JsonObject args)
-		{
-			_args = args;
-		}
-
 		public static KiiServerCodeEntryArgument NewArgument(JsonObject args)
 		{
-			return new KiiServerCodeEntryArgument(args);
+			return new KiiServerCodeEntryArgument();
 		}
 	}
 
@@ -226,11 +181,8 @@ namespace KiiCorp.Cloud.Storage
 
 	public class KiiServerCodeEntry
 	{
-		private readonly string _entryName;
-
-		internal KiiServerCodeEntry(string entryName)
+		internal KiiServerCodeEntry()
 		{
-			_entryName = entryName;
 		}
 
 		public void Execute(KiiServerCodeEntryArgument argument, KiiServerCodeEntryCallback callback)

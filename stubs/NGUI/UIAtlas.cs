@@ -1,5 +1,6 @@
 // Stand-in for NGUI's UIAtlas and UISpriteData: an atlas is a component holding the material of its
-// texture and the list of its sprites (each a named rectangle with borders and paddings).
+// texture and the list of its sprites (each a named rectangle; paddings only
+// shape how a sprite is drawn, and nothing is drawn here).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -17,20 +18,8 @@ public class UISpriteData
 
 	public int height;
 
-	public int paddingLeft;
-
-	public int paddingRight;
-
-	public int paddingTop;
-
-	public int paddingBottom;
-
 	public void SetPadding(int left, int bottom, int right, int top)
 	{
-		paddingLeft = left;
-		paddingBottom = bottom;
-		paddingRight = right;
-		paddingTop = top;
 	}
 
 }

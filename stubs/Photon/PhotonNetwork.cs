@@ -484,7 +484,6 @@ public static class PhotonNetwork
 		if (_handlerObject == null)
 		{
 			_handlerObject = new GameObject("PhotonMono");
-			_handlerObject.hideFlags = HideFlags.HideInHierarchy;
 			_handlerObject.AddComponent<PhotonHandler>();
 			Object.DontDestroyOnLoad(_handlerObject);
 		}

@@ -119,31 +119,19 @@ public struct PhotonMessageInfo
 	}
 }
 
+// The stream of OnPhotonSerializeView, which photonSender's handler takes: offline, no view is
+// serialised to other players, so none is made.
 public class PhotonStream
 {
-	private readonly bool _write;
-
-	private readonly Queue<object> _data;
-
-	public bool isWriting => _write;
+	public bool isWriting { get; }
 
 	public void SendNext(object obj)
 	{
-		if (!_write)
-		{
-			Debug.LogError("Error: you cannot write/send to a stream that's not marked as write!");
-			return;
-		}
-		_data.Enqueue(obj);
 	}
 
 	public object ReceiveNext()
 	{
-		if (_write)
-		{
-			Debug.LogError("Error: you cannot read this stream that you are writing!");
-			return null;
-		}
-		return _data.Dequeue();
+		return null;
 	}
 }
+

@@ -1,7 +1,8 @@
 // Stand-in for Unity's Application, Screen, PlayerPrefs, SceneManager, Resources, AssetBundle and
 // JsonUtility: part of the UnityEngine stand-in, no engine here. Files live under one root folder,
-// $UNITY_STANDIN_ROOT (default: BreakArtsII in the system temp folder). Assets are what the host
-// registers (Resources.Register, AssetBundle.Register); the game's own bundles are not here.
+// $UNITY_STANDIN_ROOT (default: BreakArtsII in the system temp folder). Resources holds what the
+// host registers (Resources.Register); the game's own bundle files are not here, so none loads from
+// a file, and a bundle holds the assets the host adds to it.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -19,8 +20,6 @@ namespace UnityEngine
 	public static partial class Application
 	{
 		public static SystemLanguage systemLanguage = SystemLanguage.English;//the host may set the machine's language
-
-		public static string OpenedURL;
 
 		public static string Root
 		{
@@ -55,9 +54,8 @@ namespace UnityEngine
 			EngineLoop.QuitRequested = true;
 		}
 
-		public static void OpenURL(string url)
+		public static void OpenURL(string url)//no browser here
 		{
-			OpenedURL = url;
 		}
 
 		public static void LoadLevel(string name)
@@ -301,16 +299,7 @@ namespace UnityEngine
 
 	public partial class AssetBundle : Object
 	{
-		private static readonly Dictionary<string, AssetBundle> _bundles = new Dictionary<string, AssetBundle>();
-
 		private readonly Dictionary<string, Object> _assets = new Dictionary<string, Object>(StringComparer.OrdinalIgnoreCase);
-
-		private readonly List<string> _scenes = new List<string>();
-
-		public static void ClearRegistered()
-		{
-			_bundles.Clear();
-		}
 
 		public void Add(string assetName, Object asset)
 		{
@@ -319,7 +308,7 @@ namespace UnityEngine
 
 		public static AssetBundle LoadFromFile(string path)
 		{
-			return _bundles.TryGetValue(Path.GetFullPath(path), out AssetBundle b) && b ? b : null;
+			return null;
 		}
 
 		public Object LoadAsset(string assetName)
@@ -347,7 +336,7 @@ namespace UnityEngine
 			return _assets.Values.OfType<T>().ToArray();
 		}
 
-		public string[] GetAllScenePaths() => _scenes.ToArray();
+		public string[] GetAllScenePaths() => new string[0];
 
 	}
 
@@ -433,8 +422,6 @@ namespace UnityEngine.SceneManagement
 	{
 		public string name { get; internal set; }
 
-		public int buildIndex { get; internal set; }
-
 		public bool isLoaded => name != null;
 
 		public bool IsValid() => name != null;
@@ -447,7 +434,7 @@ namespace UnityEngine.SceneManagement
 
 	public static partial class SceneManager
 	{
-		private static Scene _active = new Scene { name = "", buildIndex = 0 };
+		private static Scene _active = new Scene { name = "" };
 
 		public static event UnityEngine.Events.UnityAction<Scene, LoadSceneMode> sceneLoaded;
 

@@ -179,11 +179,8 @@ namespace UnityEngine
 
 	public static partial class DynamicGI
 	{
-		public static int environmentUpdates;//how many times the game asked for the environment lighting to be updated
-
-		public static void UpdateEnvironment()
+		public static void UpdateEnvironment()//no lighting is computed here
 		{
-			environmentUpdates++;
 		}
 	}
 

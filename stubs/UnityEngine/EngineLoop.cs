@@ -1,5 +1,5 @@
 // Stand-in for Unity's player loop: the frame loop that calls Awake/OnEnable/Start/FixedUpdate/
-// Update/LateUpdate, runs coroutines and Invoke timers, destroys objects and loads scenes.
+// Update/LateUpdate, runs coroutines, destroys objects and loads scenes.
 // EngineLoop is the stand-in's own public entry for the host (player/ and tests/).
 using System;
 using System.Collections;
@@ -23,22 +23,9 @@ namespace UnityEngine
 
 		private static readonly List<Coroutine> _coroutines = new List<Coroutine>();
 
-		private static readonly List<Invocation> _invokes = new List<Invocation>();
-
 		private static readonly List<(Object obj, float time)> _destroyQueue = new List<(Object, float)>();
 
 		private static readonly List<(string scene, bool additive)> _pendingScenes = new List<(string, bool)>();
-
-		private sealed class Invocation
-		{
-			public MonoBehaviour Owner;
-
-			public string Method;
-
-			public float Time;
-
-			public float Repeat;
-		}
 
 		public static void Reset()
 		{
@@ -52,7 +39,6 @@ namespace UnityEngine
 			Objects.Clear();
 			_behaviours.Clear();
 			_coroutines.Clear();
-			_invokes.Clear();
 			_destroyQueue.Clear();
 			_pendingScenes.Clear();
 			QuitRequested = false;
@@ -112,7 +98,6 @@ namespace UnityEngine
 			}
 			CallAll(list, "Update");
 			Resume(UpdateReady);
-			RunInvokes();
 			CallAll(list, "LateUpdate");
 			Resume(c => c.Waiting is WaitForEndOfFrame);
 			RunDestroys();
@@ -256,7 +241,6 @@ namespace UnityEngine
 					Call(mb, "OnDestroy");
 				}
 				StopCoroutines(mb, x => true);
-				CancelInvoke(mb, null);
 				_behaviours.Remove(mb);
 			}
 		}
@@ -380,39 +364,6 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void CancelInvoke(MonoBehaviour owner, string method)
-		{
-			_invokes.RemoveAll(i => i.Owner == (object)owner && (method == null || i.Method == method));
-		}
-
-		private static void RunInvokes()
-		{
-			foreach (Invocation i in _invokes.ToArray())
-			{
-				if (i.Time > Time.time + 0.0001f || !_invokes.Contains(i))
-				{
-					continue;
-				}
-				if (!Live(i.Owner))
-				{
-					_invokes.Remove(i);
-					continue;
-				}
-				if (i.Repeat > 0f)
-				{
-					i.Time += i.Repeat;
-				}
-				else
-				{
-					_invokes.Remove(i);
-				}
-				if (i.Owner._gameObject.activeInHierarchy)
-				{
-					Call(i.Owner, i.Method);
-				}
-			}
-		}
-
 		internal static void RequestScene(string scene, bool additive = false)
 		{
 			_pendingScenes.Add((scene, additive));
@@ -521,12 +472,9 @@ namespace UnityEngine
 
 		public int priority;
 
-		public event Action<AsyncOperation> completed;
-
 		internal void Complete()
 		{
 			isDone = true;
-			completed?.Invoke(this);
 		}
 	}
 

@@ -9,8 +9,6 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
-
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
 	public enum Space { World, Self }
@@ -26,8 +24,6 @@ namespace UnityEngine
 		internal bool _destroyed;
 
 		internal bool _keepOnLoad;
-
-		public HideFlags hideFlags;
 
 		public string name
 		{
@@ -268,8 +264,6 @@ namespace UnityEngine
 
 		public int layer;
 
-		public bool isStatic;
-
 		public Transform transform { get; }
 
 		public GameObject() : this("New Game Object")
@@ -332,15 +326,6 @@ namespace UnityEngine
 		internal void SetActiveQuietly(bool value)
 		{
 			_activeSelf = value;
-		}
-
-		public void SetActiveRecursively(bool state)
-		{
-			SetActive(state);
-			foreach (Transform child in transform)
-			{
-				child.gameObject.SetActiveRecursively(state);
-			}
 		}
 
 		public bool CompareTag(string tag)
@@ -489,19 +474,6 @@ namespace UnityEngine
 			if (!received && options == SendMessageOptions.RequireReceiver)
 			{
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-			}
-		}
-
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-		{
-			if (!activeInHierarchy)
-			{
-				return;
-			}
-			SendMessage(methodName, parameter, SendMessageOptions.DontRequireReceiver);
-			foreach (Transform child in transform._children.ToArray())
-			{
-				child.gameObject.BroadcastMessage(methodName, parameter, SendMessageOptions.DontRequireReceiver);
 			}
 		}
 

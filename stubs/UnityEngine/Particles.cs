@@ -97,9 +97,6 @@ namespace UnityEngine
 		[NonSerialized]
 		private bool _playing;
 
-		[NonSerialized]
-		private bool _paused;
-
 		//particles made by Emit: when and how many
 		[NonSerialized]
 		private List<(float time, int count)> _emitted = new List<(float, int)>();
@@ -145,7 +142,6 @@ namespace UnityEngine
 			foreach (ParticleSystem ps in Systems(withChildren))
 			{
 				ps._playing = true;
-				ps._paused = false;
 			}
 		}
 

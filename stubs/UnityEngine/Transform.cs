@@ -20,8 +20,6 @@ namespace UnityEngine
 
 		private Vector3 _localScale = Vector3.one;
 
-		public bool hasChanged = true;
-
 		public Transform parent
 		{
 			get { return _parent; }
@@ -35,19 +33,19 @@ namespace UnityEngine
 		public Vector3 localPosition
 		{
 			get { return _localPosition; }
-			set { _localPosition = value; hasChanged = true; }
+			set { _localPosition = value; }
 		}
 
 		public Quaternion localRotation
 		{
 			get { return _localRotation; }
-			set { _localRotation = value; hasChanged = true; }
+			set { _localRotation = value; }
 		}
 
 		public Vector3 localScale
 		{
 			get { return _localScale; }
-			set { _localScale = value; hasChanged = true; }
+			set { _localScale = value; }
 		}
 
 		public Vector3 localEulerAngles
@@ -114,7 +112,6 @@ namespace UnityEngine
 				Vector3 ps = _parent == null ? Vector3.one : _parent.lossyScale;
 				localScale = new Vector3(ps.x == 0f ? scale.x : scale.x / ps.x, ps.y == 0f ? scale.y : scale.y / ps.y, ps.z == 0f ? scale.z : scale.z / ps.z);
 			}
-			hasChanged = true;
 			if (gameObject != null && !gameObject._destroyed && wasActive != gameObject.activeInHierarchy)
 			{
 				EngineLoop.HierarchyActivated(gameObject, !wasActive);
@@ -251,7 +248,6 @@ namespace UnityEngine
 			clone.SetActiveQuietly(original.activeSelf);
 			clone.tag = original.tag;
 			clone.layer = original.layer;
-			clone.isStatic = original.isStatic;
 			Transform t = clone.transform;
 			t.localPosition = original.transform.localPosition;
 			t.localRotation = original.transform.localRotation;

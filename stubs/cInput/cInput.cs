@@ -67,7 +67,6 @@ public static class cInput
 		if (_runner == null)
 		{
 			GameObject go = new GameObject("cInput");
-			go.hideFlags = HideFlags.HideInHierarchy;
 			UnityEngine.Object.DontDestroyOnLoad(go);
 			_runner = go.AddComponent<cInputRunner>();
 		}

@@ -1,7 +1,5 @@
+// Loader namespace for ModEngine's .mechAsset files (ModEngine._ExperimentalMechLoader), which
+// ModPartManagment takes with `using BA2MFLoader;`.
 namespace BA2MFLoader
 {
-	// Loader namespace for ModEngine's .mechAsset files (ModEngine._ExperimentalMechLoader).
-	public static class MechAssetLoader
-	{
-	}
 }
