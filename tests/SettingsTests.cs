@@ -1,4 +1,5 @@
 using System.Reflection;
+using System.Runtime.Loader;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -36,13 +37,16 @@ public class SettingsTests : GameTest
 		return settings;
 	}
 
+	// config as a fresh install starts it: the scripts loaded anew
+	private static readonly System.Type FreshInstall = new AssemblyLoadContext("fresh", true).LoadFromAssemblyPath(typeof(config).Assembly.Location).GetType("config");
+
 	private static void DefaultSettings()
 	{
 		PlayerPrefs.DeleteAll();
 		config._usingDebug = false;
 		config._language = 1;
 		config._voiceType = 0;
-		config._uiType = 1;
+		config._uiType = (int)FreshInstall.GetField("_uiType").GetValue(null);
 		config._gBaseQuality = 1;
 		config._gMotionBlur = 1;
 		config._gShadow = 1;
@@ -74,8 +78,10 @@ public class SettingsTests : GameTest
 		EngineLoop.Step();
 		Assert.Equal("Good", settings._gT01C01value.text);
 		Assert.Equal("8", settings._sC01value.text);
+		Assert.Equal("type-01(Small)", settings._mC03value.text);
 
 		settings.mC01left();
+		settings.mC03right();
 		EngineLoop.Step();
 		settings.gT01C01right();
 		EngineLoop.Step();
@@ -91,6 +97,7 @@ public class SettingsTests : GameTest
 		Assert.Equal(2, PlayerPrefs.GetInt("cfgShadow"));
 		Assert.Equal(1, PlayerPrefs.GetInt("cfgSsao"));
 		Assert.Equal(9, PlayerPrefs.GetInt("cfgBgm"));
+		Assert.Equal(2, PlayerPrefs.GetInt("cfgUi"));
 		Assert.Equal(0.3f, PlayerPrefs.GetFloat("cfgStSens"), 4);
 		Assert.Equal("Japanese", Localization.language);
 		Assert.Equal(4, QualitySettings.GetQualityLevel());

@@ -16,7 +16,7 @@ public class config
 	/* SETTINGS (PlayerPrefs "cfg*") */
 	public static int _language = 1;//0: Japanese, 1: English, 2: ChinaT, 3: ChinaS, 4: Korean
 	public static int _voiceType = 0;
-	public static int _uiType = 0;
+	public static int _uiType = 1;//1: type-01, 2: type-02 (the UI type row of the settings)
 	public static int _gBaseQuality = 1;//0..2
 	public static int _gMotionBlur = 1;//0: off, 1: camera blur, 2: object blur
 	public static int _gShadow = 1;//0..2
