@@ -211,5 +211,18 @@ public class SaveLoadTests : GameTest
 		Assert.Equal("A02_01", g.Machine._leftLegConnector[1].transform.GetChild(0).name);
 		Assert.Equal("E01_01", g.WepL._rootObj.GetComponent<partsData>()._connectors[0].GetChild(0).name);
 		Assert.Equal(code, SaveData.GetString("pPartsCodeSub"));
+
+		ModSaveData._isCustomData = true;
+		ModSaveData.SetStringCustomMachine("slot_301_machine", Garage.Machine1);
+		ModSaveData.SetStringCustomMachine("slot_301_color", playerParameter._colorMain);
+		ModSaveData.SetStringCustomMachine("slot_301_name", "Custom");
+		ModSaveData.SaveCustomMachine();
+		loader.loadMachineDataSub();
+		Finish();
+		ModSaveData._isCustomData = false;
+
+		Assert.Equal(Garage.Machine1, playerParameter._partsCodeSub);
+		Assert.Equal("Custom", playerParameter._machineNameSub);
+		Assert.Equal("A02_01", g.Machine._leftLegConnector[0].transform.GetChild(0).name);
 	}
 }

@@ -92,6 +92,13 @@ public class dataloadStandalone : MonoBehaviour{
         SoundManager.Instance.PlaySE(0, -1, 1f);
     }
 
+    //A value of the selected save slot, or of the custom data slot when custom data is used
+    string loadSlot(string key){
+        if (ModSaveData._isCustomData)
+            return ModSaveData.GetStringCustomMachine ("slot_" + ModSaveData._customDataSlot + key, string.Empty);
+        return SaveData.GetString ("slot_" + commonVariables._currentSelectedSaveSlot + key, string.Empty);
+    }
+
     IEnumerator loadMD(bool _isMain){
         Debug.Log ("fCtrl: " + commonVariables._fleezeControl);
         yield return new WaitForSeconds(0.2f);
@@ -103,8 +110,7 @@ public class dataloadStandalone : MonoBehaviour{
         commonVariables._fleezeControl = 0;
         commonVariables._fleezeControl++;
         yield return new WaitForSeconds(0.2f);
-        string machinePartsEquip = "slot_" + commonVariables._currentSelectedSaveSlot + "_machine"; 
-        _buildMachine._partsCode = SaveData.GetString(machinePartsEquip, string.Empty);
+        _buildMachine._partsCode = loadSlot ("_machine");
 
         if (_isMain)
             playerParameter._partsCodeMain = ModLockedModules.BuildCodeHeadSwapper (_buildMachine._partsCode);
@@ -113,8 +119,7 @@ public class dataloadStandalone : MonoBehaviour{
 
         yield return null;
 
-        string colorMachine = "slot_" + commonVariables._currentSelectedSaveSlot + "_color"; 
-        _buildData._colorCode = SaveData.GetString(colorMachine, string.Empty);
+        _buildData._colorCode = loadSlot ("_color");
 
         if (_isMain)
             playerParameter._colorMain = _buildData._colorCode;
@@ -124,7 +129,7 @@ public class dataloadStandalone : MonoBehaviour{
         Debug.Log ("ld: " + _buildData._colorCode);
         yield return null;
 
-        string wepL = SaveData.GetString ("slot_" + commonVariables._currentSelectedSaveSlot + "_Lwep", string.Empty);
+        string wepL = loadSlot ("_Lwep");
 
         if (wepL != string.Empty) {
             _buildWepL._partsCode = wepL;
@@ -137,7 +142,7 @@ public class dataloadStandalone : MonoBehaviour{
 
         yield return null;
 
-        string wepR = SaveData.GetString ("slot_" + commonVariables._currentSelectedSaveSlot + "_Rwep", string.Empty);
+        string wepR = loadSlot ("_Rwep");
 
         if (wepR != string.Empty) {
             _buildWepR._partsCode = wepR;
@@ -150,12 +155,10 @@ public class dataloadStandalone : MonoBehaviour{
 
         yield return null;
 
-        string machineName = "slot_" + commonVariables._currentSelectedSaveSlot + "_name";
-
         if (_isMain)
-            playerParameter._machineNameMain = SaveData.GetString (machineName, string.Empty);
+            playerParameter._machineNameMain = loadSlot ("_name");
         else
-            playerParameter._machineNameSub = SaveData.GetString (machineName, string.Empty);
+            playerParameter._machineNameSub = loadSlot ("_name");
         
         _buildMachine._rebuildSw = true;
         _buildWepL._rebuildSw = true;
