@@ -92,7 +92,7 @@ public class Garage
 		playerParameter._wName = string.Empty;
 	}
 
-	// A part prefab, kept out of the running scene: partsData with its values, connectors C1..Cn, hit collider.
+	// A part prefab, kept out of the running scene: partsData with its values, connectors C1..Cn, hit collider with its check.
 	private partsData Part(string path, int connectors, Action<partsData> values = null)
 	{
 		GameObject part = Child(_assets, path.Substring(path.LastIndexOf('/') + 1));
@@ -100,6 +100,8 @@ public class Garage
 		partsData data = part.AddComponent<partsData>();
 		data._connectors = Enumerable.Range(1, connectors).Select(i => Child(part, "C" + i).transform).ToArray();
 		data._hitCol = Child(part, "hit");
+		data._hitCol.AddComponent<BoxCollider>().isTrigger = true;
+		data._hitCol.AddComponent<partsHitCheck>();
 		data._outlines = new GameObject[0];
 		values?.Invoke(data);
 		return data;
@@ -487,6 +489,22 @@ public class GarageTests : GameTest
 	public void TheAlertsNameTheBrokenRuleAndLockTheButtons()
 	{
 		Garage g = Garage.Open();
+		Transform armor = g.Machine._leftLegConnector[0].transform.GetChild(0);
+		Collider armorHit = armor.Find("hit").GetComponent<Collider>();
+		Collider jointHit = armor.GetComponent<partsData>()._connectors[0].GetChild(0).Find("hit").GetComponent<Collider>();
+		armorHit.gameObject.SendMessage("OnTriggerEnter", jointHit);
+		jointHit.gameObject.SendMessage("OnTriggerEnter", armorHit);
+		EngineLoop.Step();
+
+		Assert.True(g.UI._alertList[0]);
+		Assert.False(g.UI._mDesignExitBtn.isEnabled);
+
+		armorHit.gameObject.SendMessage("OnTriggerExit", jointHit);
+		jointHit.gameObject.SendMessage("OnTriggerExit", armorHit);
+		EngineLoop.Step();
+
+		Assert.False(g.UI._alertList[0]);
+		Assert.True(g.UI._mDesignExitBtn.isEnabled);
 
 		g.Design.machineDesignInitialize();
 		Assert.True(g.Rebuilt());
