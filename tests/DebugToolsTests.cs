@@ -65,7 +65,7 @@ public class DebugToolsTests : GameTest
 	}
 
 	[Fact]
-	public void TestSceneStartsAnOfflineRaceAndTheFrameRateIsShown()
+	public void TestSceneStartsAnOfflineRaceAndTheFrameRateAndTransformsAreShown()
 	{
 		PhotonNetwork.offlineMode = false;
 		config._debugRaceMode = false;
@@ -83,6 +83,9 @@ public class DebugToolsTests : GameTest
 		fps.dbgText = Child(canvas, "fps").AddComponent<UnityEngine.UI.Text>();
 		machineDebug debug = canvas.AddComponent<machineDebug>();
 		debug._showTransform = canvas.transform;
+		canvas.transform.position = new Vector3(1f, 2f, 3f);
+		System.IO.StringWriter log = new System.IO.StringWriter();
+		Debug.Writer = log;
 		EngineLoop.Run(24);
 
 		Assert.Equal("", fps.dbgText.text);
@@ -90,6 +93,8 @@ public class DebugToolsTests : GameTest
 		Assert.StartsWith("FPS: ", fps.dbgText.text);
 		Assert.Equal(50f, float.Parse(fps.dbgText.text.Substring(5)), 1);
 		EngineLoop.RunFor(3f);
+		Debug.Writer = null;
+		Assert.Contains("Canvas pos: (1.0, 2.0, 3.0) rot: (0.0, 0.0, 0.0)", log.ToString());
 		PhotonNetwork.offlineMode = false;
 		config._debugRaceMode = false;
 	}

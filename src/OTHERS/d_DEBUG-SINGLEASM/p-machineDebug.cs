@@ -12,9 +12,15 @@ public class machineDebug : MonoBehaviour {
 		if (_retryTimer > 2f) {
 			_retryTimer = 0f;
 			if (_showTransform != null) {
+				showTransform (_showTransform);
 			}
 			if (_showTransform2 != null) {
+				showTransform (_showTransform2);
 			}
 		}
+	}
+
+	void showTransform (Transform _t) {
+		Debug.Log (_t.name + " pos: " + _t.position + " rot: " + _t.eulerAngles);
 	}
 }
