@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -7,27 +6,11 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-public class RaceTests : GameTest, IDisposable
+public class RaceTests : GameTest
 {
-	private const string CpuAi = "48011600901";//accuracy 4, boost from 80% energy, priority 1.1, side boost from 60%, brake 0.9, no override, character 1
-
 	private static readonly string[] MachineParts = { "T01_01", "T01_02", "T02_04", "T03_01", "T04_02", "T06_01", "T06_02", "A02_01", "A02_02", "A02_03", "A02_04", "A02_05", "S02_01", "S04_01", "J08_01", "J14_01", "B02_01", "B02_03", "B03_01", "M04_01", "head01" };
 
 	private static readonly string[] WeaponParts = { "E01_01", "A01_01", "A01_02", "A01_03", "A02_01", "F01_01", "G01_01", "G05_01", "S01_01" };
-
-	private readonly Dictionary<(string[,], int), string[]> _presetRows = new Dictionary<(string[,], int), string[]>();
-
-	void IDisposable.Dispose()
-	{
-		foreach (KeyValuePair<(string[,] list, int row), string[]> kept in _presetRows)
-		{
-			for (int i = 0; i < kept.Value.Length; i++)
-			{
-				kept.Key.list[kept.Key.row, i] = kept.Value[i];
-			}
-		}
-		Dispose();
-	}
 
 	// A single race set up as the single play menu leaves it: course 1, two laps, the player and one CPU
 	// (the CPU list names three), a record and a prize to win.
@@ -299,28 +282,13 @@ public class RaceTests : GameTest, IDisposable
 		return meters;
 	}
 
-	// A machine of the CPU lists (a row of presets): AI values, weapon and machine codes, colour and name.
-	private void Preset(string[,] list, int row, string name)
-	{
-		machineBuildingData codes = ((GameObject)Resources.Load("Player3")).GetComponent<machineBuildingData>();
-		_presetRows[(list, row)] = Enumerable.Range(0, 7).Select(i => list[row, i]).ToArray();
-		string[] entry = { CpuAi, codes._wepLCodeMain, codes._wepRCodeMain, codes._partsCodeMain, codes._colorSub, "0" + name };
-		for (int i = 0; i < entry.Length; i++)
-		{
-			list[row, i + 1] = entry[i];
-		}
-	}
-
-	// The race's input: the parts, the machine prefab, the CPU list and the player's codes, the mod's bundles.
+	// The race's input: the parts, the machine prefab and the player's codes, the mod's bundles.
 	private GameObject Assets()
 	{
 		GameObject assets = new GameObject("assets");
 		assets.SetActive(false);
 		RegisterParts(assets);
 		machineBuildingData codes = Machine(assets).GetComponent<machineBuildingData>();
-		Preset(presets.presetN, 1, "Rival");
-		Preset(presets.presetN, 2, "Ace");
-		Preset(presets.presetN, 3, "Bolt");
 		playerParameter._partsCodeMain = playerParameter._partsCodeSub = codes._partsCodeMain;
 		playerParameter._wepLCodeMain = playerParameter._wepLCodeSub = codes._wepLCodeMain;
 		playerParameter._wepRCodeMain = playerParameter._wepRCodeSub = codes._wepRCodeMain;
@@ -373,7 +341,7 @@ public class RaceTests : GameTest, IDisposable
 		GameObject rival = commonVariables._otherPlayers[1];
 		Assert.Same(me, commonVariables._otherPlayers[0]);
 		Assert.Equal("0Rowan", me.name);
-		Assert.Equal("1Rival", rival.name);
+		Assert.Equal("1Water", rival.name);
 		Assert.Equal(1200f, playerParameter._maxEnergy);
 		Assert.Equal(8500, playerParameter._maxHealth);
 		Assert.Equal(1200f, rival.GetComponent<machineStatus>()._maxEnergy);
@@ -408,7 +376,7 @@ public class RaceTests : GameTest, IDisposable
 
 		Assert.True(EngineLoop.RunUntil(() => ui._resultUI.activeSelf, 1500));
 		racingSystem race = GameObject.Find("gameSystem").GetComponent<racingSystem>();
-		Assert.Equal(new[] { "Rowan", "Rival" }, race._resultPlayerNames.Take(2).Select(l => l.text));
+		Assert.Equal(new[] { "Rowan", "Water" }, race._resultPlayerNames.Take(2).Select(l => l.text));
 		Assert.Equal(race._wpPos[1].position, rival.transform.position);
 		Assert.Equal("YOUR RECORD - 1st", ui._resultRankLabel.text);
 		Assert.Equal("Capital: +1500", ui._resultExpLabel.text);
@@ -467,15 +435,20 @@ public class RaceTests : GameTest, IDisposable
 	public void GrandPrixRaceRanksFinishersByTimeBeforeTheOthersAndGivesPoints()
 	{
 		Defaults();
-		commonVariables._currentCourseNumber = 3;
-		commonVariables._courseNumbers = new[] { 3, 1, 0, 0, 0, 0, 0, 0, 0 };
-		commonVariables._maxRaceCount = 2;
-		commonVariables._currentRacingPlayerNumbers = 4;
+		GameObject menu = new GameObject("singlePlay");
+		menu.SetActive(false);
+		singleData._currentSelectRace = 1;
+		menu.AddComponent<singleData>().startGp();
 		Race();
 		Assert.True(EngineLoop.RunUntil(() => commonVariables._cv_raceStatus == 2, 2000));
 		Assert.Equal(1, commonVariables._maxLap);
 		Assert.Equal(9, commonVariables._maxChkPoints);
 		GameObject me = commonVariables._myPlayer;
+		GameObject[] cpus = commonVariables._otherPlayers.Skip(1).ToArray();
+		Assert.Equal(new[] { "1Heat", "2Pathfire", "3Burn Harmer", "4Water", "5Emanation Calamity" }, cpus.Select(c => c.name));
+		Assert.All(cpus, c => Assert.Equal(38, c.GetComponentsInChildren<partsData>().Count(p => MachineParts.Contains(p.name) && p.GetComponentInParent<buildWeapon>() == null)));
+		Assert.All(cpus, c => Assert.All(c.GetComponentsInChildren<buildWeapon>(), w => Assert.Equal(11, w.ModelDataList.Count)));
+		Assert.All(cpus, c => Assert.True(c.GetComponent<aiMaster>().enabled && c.GetComponent<autoCruise>()._enebledAutocruise));
 
 		Lap(commonVariables._otherPlayers[1]);
 		Assert.Equal(3, commonVariables._cv_raceStatus);
@@ -498,7 +471,7 @@ public class RaceTests : GameTest, IDisposable
 		Assert.Equal("YOUR RECORD - 2nd", ui._resultRankLabel.text);
 		Assert.Equal(string.Empty, ui._resultExpLabel.text);
 		Assert.True(ui._gpScoreObj.activeSelf);
-		Assert.Equal(new[] { "Rival 25pts", "Rowan 15pts", "Bolt 10pts", "Ace 0pts" }, Enumerable.Range(0, 4).Select(i => ui._gpPlayerName[i].text + " " + ui._gpPlayerScore[i].text));
+		Assert.Equal(new[] { "Heat 25pts", "Rowan 15pts", "Burn Harmer 10pts", "Pathfire 0pts" }, Enumerable.Range(0, 4).Select(i => ui._gpPlayerName[i].text + " " + ui._gpPlayerScore[i].text));
 		Assert.Equal(1000, playerParameter._currentMoney);
 
 		ui.exitRace();
@@ -705,7 +678,7 @@ public class RaceTests : GameTest, IDisposable
 		EngineLoop.Run(3);
 		Assert.Equal(0, commonVariables._otherPlayers[1].GetComponent<machineStatus>()._currentHealth);
 		Assert.True(commonVariables._uiHit);
-		Assert.Equal("Rival has broken down!", ui._mesLabel.text);
+		Assert.Equal("Water has broken down!", ui._mesLabel.text);
 	}
 
 	[Fact]
@@ -798,9 +771,6 @@ public class RaceTests : GameTest, IDisposable
 		commonVariables._basePrize = 1000;
 		playerParameter._currentGrade = 3;
 		Race();
-		Preset(presets.presetN, 0, "Trial");
-		Preset(presets.presetS, 0, "Target");
-		Preset(presets.presetS, 1, "Target");
 		GameObject me = Started();
 		GameObject target = commonVariables._otherPlayers[1];
 		racingUI ui = UI;
