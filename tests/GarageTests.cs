@@ -120,9 +120,18 @@ public class Garage
 		partsAnimControl anim = motor.gameObject.AddComponent<partsAnimControl>();
 		anim.isJoints = true;
 		anim._animator = motor.gameObject.AddComponent<Animator>();
-		Part("models/parts/weapon/E01_01", 1, d => { d._wPow = 600; d._wSpd = 100; d._wCapacity = 2; d._wGeneration = 3; d._wUsage = 5; d._isEmitter = true; });
+		Part("models/parts/weapon/E01_01", 4, d => { d._wPow = 600; d._wSpd = 100; d._wCapacity = 2; d._wGeneration = 3; d._wUsage = 5; d._isEmitter = true; });
 		Part("models/parts/weapon/A01_01", 0, d => { d._wArmor = 4; d._wCooling = 1; });
 		Part("models/parts/weapon/J07_02", 1);
+		// The other parts of the game's default machine and weapon codes, which the presets build.
+		foreach (string name in "T01_01 T01_02 T02_04 T03_01 T04_02 T06_01 T06_02 A02_02 A02_03 A02_04 A02_05 S02_01 S04_01 J08_01 B02_03 B03_01 M04_01".Split(' '))
+		{
+			Part("models/parts/main/" + name, 5, d => d._trail = Child(d.gameObject, "trail")).gameObject.AddComponent<partsAnimControl>();
+		}
+		foreach (string name in "A01_02 A01_03 A02_01 F01_01 G01_01 G05_01 S01_01".Split(' '))
+		{
+			Part("models/parts/weapon/" + name, 5);
+		}
 	}
 
 	private static Material Paint(string name)
@@ -212,6 +221,7 @@ public class Garage
 		sumbnail.AddComponent<UIButton>();
 		sumbnail.AddComponent<partsSelectBtn>()._unlockLabel = Add<UILabel>(sumbnail, "unlock");
 		Resources.Register("UI/sumbnail", sumbnail);
+		Resources.Register("UI/sumbnailWep", sumbnail);
 		GameObject svld = Child(core, "sumbnailSvld");
 		svldSumbBtn slot = svld.AddComponent<svldSumbBtn>();
 		slot.selectedObj = Child(svld, "selected");
@@ -532,7 +542,7 @@ public class GarageTests : GameTest
 	}
 
 	[Fact]
-	public void APartPickedInTheMenuIsHeldAndALockedGradeOrAPresetIsNot()
+	public void APartPickedInTheMenuIsHeldAndALockedGradeIsNot()
 	{
 		Garage g = Garage.Open();
 		g.UI.currentlyMachineDesign();
@@ -558,13 +568,32 @@ public class GarageTests : GameTest
 		EngineLoop.Run(2);
 		Assert.True(held == null);
 		Assert.Equal(string.Empty, commonVariables._currentSelectPartsName);
+	}
 
+	[Fact]
+	public void APresetConfirmedFromThePartsMenuRebuildsTheMachineAndAWeaponPresetTheWeapon()
+	{
+		Garage g = Garage.Open();
+		g.UI.currentlyMachineDesign();
 		g.Menu.loadMachinePreset();
 		EngineLoop.Step();
-		thumbnails.Find("preset001").GetComponent<partsSelectBtn>().selectParts();
+		g.Menu._scrollview.transform.Find("preset001").GetComponent<partsSelectBtn>().selectParts();
 		EngineLoop.Run(5);
-		Assert.Equal("001", machineDesign._presetLoadName);
 		Assert.True(g.Design._presetConfirmTw.enabled);
+
+		g.Design.designPresetSwitch();
+		Assert.True(g.Rebuilt());
+		Assert.Equal("Heat", playerParameter._machineNameMain);
+		Assert.Equal("T03_01", g.Machine._leftLegConnector[0].transform.GetChild(0).name);
+
+		g.UI.currentlyWeaponDesignL();
+		Assert.True(EngineLoop.RunUntil(() => commonVariables._currentPlace == 4 && commonVariables._fleezeControl == 0, 500));
+		g.Menu.loadWepPreset();
+		EngineLoop.Step();
+		g.Menu._scrollview.transform.Find("preset01").GetComponent<partsSelectBtn>().selectParts();
+		EngineLoop.Run(5);
+		g.Design.designPresetSwitch();
+		Assert.True(EngineLoop.RunUntil(() => g.Design._buildWepEdit.ModelDataList.Count == 11 && commonVariables._fleezeControl == 0, 500));
 	}
 
 	[Fact]
