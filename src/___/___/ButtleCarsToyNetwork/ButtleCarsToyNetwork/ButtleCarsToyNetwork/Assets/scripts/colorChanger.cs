@@ -4,11 +4,6 @@ using UnityEngine;
 public partial class colorChanger : MonoBehaviour
 {
 
-	public IEnumerator Start()
-	{
-		return prepareMaterials(true);
-	}
-
 	public IEnumerator applyTransparency()
 	{
 		return prepareMaterials(false);
@@ -55,11 +50,6 @@ public partial class colorChanger : MonoBehaviour
 		{
 			_renderer2.materials = _defaultMaterials;
 		}
-	}
-
-	public IEnumerator refreshColor()
-	{
-		return refreshColorCore(new Color(100f, 0f, 0f), new Color(1.8f, 0f, 0f));
 	}
 
 	public IEnumerator refreshColor2()
