@@ -1,6 +1,7 @@
 //Places of commonVariables._currentPlace that the garage tells apart
 public enum places
 {
+	mainGround = 1,
 	asmMachine = 3
 }
 

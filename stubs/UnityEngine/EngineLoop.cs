@@ -142,7 +142,7 @@ namespace UnityEngine
 		internal static void Call(MonoBehaviour mb, string message)
 		{
 			MethodInfo m = Messages.Find(mb.GetType(), message, 0);
-			if (m != null)
+			if (m != null && (message == "Start" || m.ReturnType != typeof(IEnumerator)))//Of these messages Unity runs only Start as a coroutine
 			{
 				Messages.Call(mb, m, null);
 			}

@@ -556,21 +556,17 @@ public partial class colorChanger : MonoBehaviour {
         }
     }
 
-    private sealed partial class fy : IEnumerator<object>, System.Collections.IEnumerator, IDisposable {
-        private int edz;
+    private sealed partial class fu : IEnumerator<object>, System.Collections.IEnumerator, IDisposable {
+        private int edj;
 
-        private object eea;
+        private object edk;
 
-        public colorChanger eeb;
-        private int eec;
-
-        [System.Diagnostics.DebuggerHidden]
-        public fy(int initialState) {
-            this.edz = initialState;
-        }
+        public colorChanger edl;
+        private int edm;
 
         [System.Diagnostics.DebuggerHidden]
-        void IDisposable.Dispose() {
+        public fu(int initialState) {
+            this.edj = initialState;
         }
     }
 }

@@ -112,7 +112,7 @@ public partial class colorChanger : MonoBehaviour
 		}
 
 		// ライトを発光するコルーチン
-		if(commonVariables._currentPlace == (int)place._index.garage  &&  _status._myNumber == 0  &&  config._debugRaceMode == false  &&  commonVariables._cv_raceStatus < (int)commonVariables._car_raceStatus.setintire)
+		if(commonVariables._currentPlace == (int)places.mainGround  &&  _status._myNumber == 0  &&  config._debugRaceMode == false  &&  commonVariables._cv_raceStatus < 2)
 		{
 			StartCoroutine("lightEmittion");
 		}
@@ -235,7 +235,7 @@ public partial class colorChanger : MonoBehaviour
 		}
 		
 		// ライトを発光するコルーチン
-		if(commonVariables._currentPlace == (int)place._index.garage  &&  _status._myNumber == 0  &&  config._debugRaceMode == false  &&  commonVariables._cv_raceStatus < (int)commonVariables._car_raceStatus.setintire)
+		if(commonVariables._currentPlace == (int)places.mainGround  &&  _status._myNumber == 0  &&  config._debugRaceMode == false  &&  commonVariables._cv_raceStatus < 2)
 		{
 			StartCoroutine("lightEmittion");
 		}
@@ -358,7 +358,7 @@ public partial class colorChanger : MonoBehaviour
 		}
 		
 		// ライトを発光するコルーチン
-		if(commonVariables._currentPlace == (int)place._index.garage  &&  _status._myNumber == 0  &&  config._debugRaceMode == false  &&  commonVariables._cv_raceStatus < (int)commonVariables._car_raceStatus.setintire)
+		if(commonVariables._currentPlace == (int)places.mainGround  &&  _status._myNumber == 0  &&  config._debugRaceMode == false  &&  commonVariables._cv_raceStatus < 2)
 		{
 			StartCoroutine("lightEmittion");
 		}
@@ -481,7 +481,7 @@ public partial class colorChanger : MonoBehaviour
 		}
 		
 		// ライトを発光するコルーチン
-		if(commonVariables._currentPlace == (int)place._index.garage  &&  _status._myNumber == 0  &&  config._debugRaceMode == false  &&  commonVariables._cv_raceStatus < (int)commonVariables._car_raceStatus.setintire)
+		if(commonVariables._currentPlace == (int)places.mainGround  &&  _status._myNumber == 0  &&  config._debugRaceMode == false  &&  commonVariables._cv_raceStatus < 2)
 		{
 			StartCoroutine("lightEmittion");
 		}

@@ -682,17 +682,17 @@ public partial class colorChanger : MonoBehaviour
             }
         }
     }
-    private sealed partial class dp : System.Collections.Generic.IEnumerator<object>, System.Collections.IEnumerator, System.IDisposable
+    private sealed partial class dk : System.Collections.Generic.IEnumerator<object>, System.Collections.IEnumerator, System.IDisposable
     {
-        private int dvb;
-        private object dvc;
-        public colorChanger dvd;
-        private int dve;
+        private int dul;
+        private object dum;
+        public colorChanger dun;
+        private int duo;
 
         [System.Diagnostics.DebuggerHidden]
-        public dp(int initialState)
+        public dk(int initialState)
         {
-            dvb = initialState;
+            dul = initialState;
         }
 
         [System.Diagnostics.DebuggerHidden]

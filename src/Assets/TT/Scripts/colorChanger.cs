@@ -107,7 +107,7 @@ public partial class colorChanger : MonoBehaviour {
 		else {
 			_renderer2.materials = _defaultMaterials;
 		}
-		if (commonVariables._currentPlace == (int)commonVariables.places.mainGround) {
+		if (commonVariables._currentPlace == (int)places.mainGround) {
 			if (_status._myNumber == 0 && !config._debugRaceMode) {
 				if (commonVariables._cv_raceStatus < 2) {
 					StartCoroutine ("lightEmittion");
@@ -223,7 +223,7 @@ public partial class colorChanger : MonoBehaviour {
 		else {
 			_renderer2.materials = _defaultMaterials;
 		}
-		if (commonVariables._currentPlace == (int)commonVariables.places.mainGround
+		if (commonVariables._currentPlace == (int)places.mainGround
 			&& _status._myNumber == 0 && !config._debugRaceMode && commonVariables._cv_raceStatus < 2) {
 			StartCoroutine ("lightEmittion");
 		}
@@ -338,7 +338,7 @@ public partial class colorChanger : MonoBehaviour {
 		else {
 			_renderer2.materials = _defaultMaterials;
 		}
-		if (commonVariables._currentPlace == (int)commonVariables.places.mainGround) {
+		if (commonVariables._currentPlace == (int)places.mainGround) {
 			if (_status._myNumber == 0 && !config._debugRaceMode) {
 				if (commonVariables._cv_raceStatus < 2) {
 					StartCoroutine ("lightEmittion");
