@@ -112,7 +112,7 @@ public class Garage
 		Part("models/parts/main/head01", 0);
 		partsData armor = Part("models/parts/main/A02_01", 1, d => { d._armor = 200; d._maxWeight = 100; d._corneringForce = 50; });
 		MeshRenderer mesh = armor.gameObject.AddComponent<MeshRenderer>();
-		mesh.materials = new[] { Paint("color1"), Paint("color2"), Paint("color5") };
+		mesh.materials = new[] { Paint("color1"), Paint("color2"), Paint("color5"), Paint("LCD") };
 		armor.gameObject.AddComponent<colorChanger>();
 		Part("models/parts/main/J14_01", 2, d => { d._processing = 20; d._lockRange = 10; });
 		Part("models/parts/main/B02_01", 0, d => { d._bstForce = 40; d._sbstForce = 20; d._trail = Child(d.gameObject, "trail"); d._trail.SetActive(false); });
@@ -618,7 +618,7 @@ public class GarageTests : GameTest
 		Assert.False(commonVariables._asmCurrentBuildingIsMain);
 		Assert.Equal("Sub", g.UI._machineName.text);
 		Assert.True(g.UI._mainSubIcons[1].activeSelf);
-		Assert.Equal(playerParameter._colorSub, g.Data._colorCode);
+		Assert.StartsWith(playerParameter._colorSub, g.Data._colorCode);
 		Assert.Equal(0, g.Machine._leftLegConnector[0].transform.childCount);
 		Assert.Equal("A02_01", g.Machine._leftLegConnector[1].transform.GetChild(0).name);
 

@@ -29,6 +29,12 @@ public class PaintTests : GameTest
 		g.Colors._rgbSlider[0].value = 1f;
 		g.Colors._rgbSlider[1].value = 0.5f;
 		g.Colors._rgbSlider[2].value = 0f;
+		EngineLoop.Step();
+		g.Colors.paintLCD();
+		EngineLoop.Step();
+		g.Colors._rgbSlider[0].value = 0.45f;
+		g.Colors._rgbSlider[1].value = 0.55f;
+		g.Colors._rgbSlider[2].value = 0.65f;
 		EngineLoop.RunFor(1.5f);
 
 		Assert.Equal("100100100020040060040040040100085030100050000", g.Data._colorCode.Substring(0, 45));
@@ -36,6 +42,7 @@ public class PaintTests : GameTest
 		Assert.Equal(new Color(1f, 1f, 1f), Painted(g, "color1").color);
 		Assert.Equal(new Color(1f, 0.5f, 0f), Painted(g, "color5").color);
 		Assert.Equal(new Color(1.2f, 0.6f, 0f), Painted(g, "color5").GetColor("_EmissionColor"));
+		Assert.Equal(new Color(0.45f, 0.55f, 0.65f), Painted(g, "LCD").color);
 		Assert.Equal(new Color(1f, 0.5f, 0f), g.Particles.main.startColor.color);
 		Assert.Equal(new Color(1f, 0.5f, 0f), g.Trail.TrailData.SimpleColorOverLifeStart);
 		Assert.Equal(new Color(1f, 0.5f, 0f, 0f), g.Trail.TrailData.SimpleColorOverLifeEnd);

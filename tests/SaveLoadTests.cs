@@ -62,7 +62,7 @@ public class SaveLoadTests : GameTest
 		Confirm(g);
 
 		Assert.Equal(Garage.Machine1, SaveData.GetString("slot_1_machine"));
-		Assert.Equal(playerParameter._colorMain, SaveData.GetString("slot_1_color"));
+		Assert.StartsWith(playerParameter._colorMain, SaveData.GetString("slot_1_color"));
 		Assert.Equal(Garage.Wep, SaveData.GetString("slot_1_Lwep"));
 		Assert.Equal("Main", SaveData.GetString("slot_1_name"));
 		Assert.True(File.Exists(SaveData.SavePath + "slot1.png"));

@@ -36,14 +36,14 @@ public partial class colorChanger : MonoBehaviour {
 		if(commonVariables._currentPlace<=3) {
 			if(_status!=null && !_refreshColorOnce && _status._colorRefreshSw) {
 				_refreshColorOnce=true;
-				StartCoroutine("initColor");
+				StartCoroutine("refreshColorNine");
 			}
 			if(commonVariables._alwaysRepaintMode && _buildingData!=null) {
 				_refreshTimer+=Time.deltaTime;
 				if(_refreshTimer>_alwaysRepaintDelay) {
 					_refreshTimer=0;
 					_alwaysRepaintDelay=Random.Range(0.3f,0.5f);
-					StartCoroutine("initColor");
+					StartCoroutine("refreshColorNine");
 				}
 			}
 		}
@@ -74,7 +74,7 @@ public partial class colorChanger : MonoBehaviour {
 		}
 
 		yield return null;
-		StartCoroutine("initColor");
+		StartCoroutine("refreshColorNine");
 	}
 
 
