@@ -1,4 +1,4 @@
-//Places of commonVariables._currentPlace that the garage tells apart
+//Places of commonVariables._currentPlace that the scripts name (1: the race, 3: machine assembly)
 public enum places
 {
 	mainGround = 1,
