@@ -10,6 +10,15 @@ public class PaintTests : GameTest
 		return mesh.materials.Single(m => m.name.StartsWith(name));
 	}
 
+	// The paint menu's red, green and blue sliders moved to these values.
+	private static void Sliders(Garage g, params float[] rgb)
+	{
+		for (int i = 0; i < 3; i++)
+		{
+			g.Colors._rgbSlider[i].value = rgb[i];
+		}
+	}
+
 	[Fact]
 	public void PaintingTheMachineRecoloursItsPartsAndEffects()
 	{
@@ -20,21 +29,15 @@ public class PaintTests : GameTest
 		EngineLoop.Step();
 		g.Colors.paintSub();
 		EngineLoop.Step();
-		g.Colors._rgbSlider[0].value = 0.2f;
-		g.Colors._rgbSlider[1].value = 0.4f;
-		g.Colors._rgbSlider[2].value = 0.6f;
+		Sliders(g, 0.2f, 0.4f, 0.6f);
 		EngineLoop.Step();
 		g.Colors.paintLight();
 		EngineLoop.Step();
-		g.Colors._rgbSlider[0].value = 1f;
-		g.Colors._rgbSlider[1].value = 0.5f;
-		g.Colors._rgbSlider[2].value = 0f;
+		Sliders(g, 1f, 0.5f, 0f);
 		EngineLoop.Step();
 		g.Colors.paintLCD();
 		EngineLoop.Step();
-		g.Colors._rgbSlider[0].value = 0.45f;
-		g.Colors._rgbSlider[1].value = 0.55f;
-		g.Colors._rgbSlider[2].value = 0.65f;
+		Sliders(g, 0.45f, 0.55f, 0.65f);
 		EngineLoop.RunFor(1.5f);
 
 		Assert.Equal("100100100020040060040040040100085030100050000", g.Data._colorCode.Substring(0, 45));
@@ -70,9 +73,7 @@ public class PaintTests : GameTest
 
 		g.Colors._paintBtns[8].SendMessage("OnClick");
 		EngineLoop.Step();
-		g.Colors._rgbSlider[0].value = 0.05f;
-		g.Colors._rgbSlider[1].value = 0.5f;
-		g.Colors._rgbSlider[2].value = 1f;
+		Sliders(g, 0.05f, 0.5f, 1f);
 		EngineLoop.Step();
 
 		Assert.Equal("GLASS COLOR", g.Colors._selectColorTitle.text);
