@@ -126,11 +126,11 @@ public class Garage
 		Part("models/parts/weapon/A01_01", 0, d => { d._wArmor = 4; d._wCooling = 1; });
 		Part("models/parts/weapon/J07_02", 1);
 		// The other parts of the game's default machine and weapon codes, which the presets build.
-		foreach (string name in "T01_01 T01_02 T02_04 T03_01 T04_02 T06_01 T06_02 A02_02 A02_03 A02_04 A02_05 S02_01 S04_01 J08_01 B02_03 B03_01 M04_01".Split(' '))
+		foreach (string name in GameTest.DefaultMachineParts.Where(n => Resources.Load("models/parts/main/" + n) == null))
 		{
 			Part("models/parts/main/" + name, 5, d => d._trail = Child(d.gameObject, "trail")).gameObject.AddComponent<partsAnimControl>();
 		}
-		foreach (string name in "A01_02 A01_03 A02_01 F01_01 G01_01 G05_01 S01_01".Split(' '))
+		foreach (string name in GameTest.DefaultWeaponParts.Where(n => Resources.Load("models/parts/weapon/" + n) == null))
 		{
 			Part("models/parts/weapon/" + name, 5);
 		}

@@ -54,7 +54,7 @@ public class MainMenuTests : GameTest
 	private static GameObject Part(GameObject prefabs, string path, bool painted)
 	{
 		GameObject part = Child(prefabs, path.Substring(path.LastIndexOf('/') + 1));
-		part.AddComponent<partsData>()._connectors = new Transform[0];
+		part.AddComponent<partsData>()._connectors = Enumerable.Range(1, 5).Select(i => Child(part, "C" + i).transform).ToArray();
 		if (painted)
 		{
 			Renderer(part, "color1");
@@ -181,6 +181,12 @@ public class MainMenuTests : GameTest
 		Part(prefabs, "models/parts/main/T02_01", true).GetComponent<partsData>()._armor = 10;
 		Part(prefabs, "models/parts/weapon/E01_01", false).GetComponent<partsData>()._wArmor = 5;
 		Part(prefabs, "models/parts/weapon/E02_01", false).GetComponent<partsData>()._wArmor = 10;
+		foreach (string path in DefaultMachineParts.Select(n => "models/parts/main/" + n).Concat(DefaultWeaponParts.Select(n => "models/parts/weapon/" + n)).Where(p => Resources.Load(p) == null))
+		{
+			GameObject part = Part(prefabs, path, false);
+			part.GetComponent<partsData>()._trail = Hidden(part, "trail");
+			part.AddComponent<partsAnimControl>();
+		}
 		ModPartManagment._coreBundle = new AssetBundle();
 
 		new GameObject("jkr").AddComponent<jkrMainMenuEffect>();
@@ -262,6 +268,8 @@ public class MainMenuTests : GameTest
 		menu._lvSecret01Obj = Notice(lv, "secret01");
 		menu._lvSecret02Obj = Notice(lv, "secret02");
 		menu._usingAIcontrolPanel = Tween(Child(root, "usingAIcontrol"));
+		menu._usingAIcontrol = Child(menu._usingAIcontrolPanel.gameObject, "ssaAndAfa");
+		menu._usingAIcontrolAnno = Hidden(menu._usingAIcontrolPanel.gameObject, "anno");
 		menu._titleMenuCursors = Children(first, "cursor", 7);
 		menu._garageMenuCursors = Children(root, "garageCursor", 4);
 		menu._settingMenuCursors = Children(root, "settingCursor", 4);
@@ -381,6 +389,30 @@ public class MainMenuTests : GameTest
 		Assert.Equal(10, playerParameter._currentGrade);
 		Assert.Equal(13, ModPlayerParameter._modGrade);
 		Assert.Equal(13, SaveData.GetInt("pModGrade"));
+	}
+
+	[Fact]
+	public void AcceptingTheAssistControlOfferAtGradeOneLeavesMachinesTheMenuBuilds()
+	{
+		Defaults();
+		playerParameter._currentMoney = 0;
+		playerParameter._currentGrade = 1;
+		SaveData.SetInt("pModGrade", 1);
+		SaveData.SetInt("chkAutoControl", 0);
+		_menu = Menu();
+		Assert.True(_menu._usingAIcontrolPanel.enabled);
+
+		_menu.uacSSAandAFA();
+		EngineLoop.RunFor(5f);
+		Assert.Equal(1, SaveData.GetInt("chkAutoControl"));
+		playerParameter.loadLastPlayerMachine();
+		Reopen();
+		EngineLoop.RunFor(3f);
+		Assert.Equal("T03_01", Shown().name);
+		Assert.Equal(11, _machine._buildWepL.ModelDataList.Count);
+		EngineLoop.RunFor(10f);
+		Assert.Equal("[SUB] Beta", _menu._singleRaceMachineName.text);
+		Assert.Equal("T03_01", Shown().name);
 	}
 
 	[Fact]

@@ -8,10 +8,6 @@ using Xunit;
 
 public class RaceTests : GameTest
 {
-	private static readonly string[] MachineParts = { "T01_01", "T01_02", "T02_04", "T03_01", "T04_02", "T06_01", "T06_02", "A02_01", "A02_02", "A02_03", "A02_04", "A02_05", "S02_01", "S04_01", "J08_01", "J14_01", "B02_01", "B02_03", "B03_01", "M04_01", "head01" };
-
-	private static readonly string[] WeaponParts = { "E01_01", "A01_01", "A01_02", "A01_03", "A02_01", "F01_01", "G01_01", "G05_01", "S01_01" };
-
 	// A single race set up as the single play menu leaves it: course 1, two laps, the player and one CPU
 	// (the CPU list names three), a record and a prize to win.
 	private static void Defaults()
@@ -74,7 +70,7 @@ public class RaceTests : GameTest
 	// five connectors, a trail on the boosters and the joint animation of the M parts.
 	private static void RegisterParts(GameObject holder)
 	{
-		foreach (string name in MachineParts)
+		foreach (string name in DefaultMachineParts)
 		{
 			partsData data = Part(holder, name);
 			data._armor = data._generation = data._corneringForce = data._bstForce = data._sbstForce = 1;
@@ -93,7 +89,7 @@ public class RaceTests : GameTest
 			}
 			Resources.Register("models/parts/main/" + name, data.gameObject);
 		}
-		foreach (string name in WeaponParts)
+		foreach (string name in DefaultWeaponParts)
 		{
 			partsData data = Part(holder, name);
 			data._wEtc = 3;
@@ -446,7 +442,7 @@ public class RaceTests : GameTest
 		GameObject me = commonVariables._myPlayer;
 		GameObject[] cpus = commonVariables._otherPlayers.Skip(1).ToArray();
 		Assert.Equal(new[] { "1Heat", "2Pathfire", "3Burn Harmer", "4Water", "5Emanation Calamity" }, cpus.Select(c => c.name));
-		Assert.All(cpus, c => Assert.Equal(38, c.GetComponentsInChildren<partsData>().Count(p => MachineParts.Contains(p.name) && p.GetComponentInParent<buildWeapon>() == null)));
+		Assert.All(cpus, c => Assert.Equal(38, c.GetComponentsInChildren<partsData>().Count(p => DefaultMachineParts.Contains(p.name) && p.GetComponentInParent<buildWeapon>() == null)));
 		Assert.All(cpus, c => Assert.All(c.GetComponentsInChildren<buildWeapon>(), w => Assert.Equal(11, w.ModelDataList.Count)));
 		Assert.All(cpus, c => Assert.True(c.GetComponent<aiMaster>().enabled && c.GetComponent<autoCruise>()._enebledAutocruise));
 
@@ -518,7 +514,7 @@ public class RaceTests : GameTest
 
 		Assert.Equal(new[] { "Rival", "Rowan", "Bolt" }, result._nameLabel.Take(3).Select(l => l.text));
 		Assert.True(result._Players[1].GetComponent<machineInitialize>()._isMine);
-		Assert.Equal(38, result._Players[0].GetComponentsInChildren<partsData>().Count(p => MachineParts.Contains(p.name) && p.GetComponentInParent<buildWeapon>() == null));
+		Assert.Equal(38, result._Players[0].GetComponentsInChildren<partsData>().Count(p => DefaultMachineParts.Contains(p.name) && p.GetComponentInParent<buildWeapon>() == null));
 		Assert.Equal("Capital: +8750", result._myResultLabel.text);
 		Assert.Equal("YOUR RECORD - 2nd", result._myRankLabel.text);
 		Assert.Equal(9750, SaveData.GetInt("pMoney"));

@@ -3,9 +3,10 @@ using UnityEngine;
 public partial class presets : MonoBehaviour
 {
 	// attribute, abil1, abil2, abil3, abil4, base, BoostA, max1, attrrequired, attrrequired
+	// Rows 0 and 1 (main, sub): column 2 is the weapon code and column 4 the machine code that the assist control offer gives.
 	public static readonly string [,] firstMachinePlus = {
-		{"Heat", "Dark Fire", "Flame Wave", "Wild Flam", "Raging Inferno", "0", "0", "0", "0", "0"}, 
-		{"Water", "Poisened Well", "Bubble Barrier", "Water Tempest", "Leviathan Assault", "1", "0", "0", "0", "0"}, 
+		{"Heat", "Dark Fire", _weapon, "Wild Flam", _machine, "0", "0", "0", "0", "0"}, 
+		{"Water", "Poisened Well", _weapon, "Water Tempest", _machine, "1", "0", "0", "0", "0"}, 
 		{"Smart", "Emp Shock", "shocs on Floor", "Conduvtive Net", "Megavolte Strike", "2", "0", "0", "0", "0"}, 
 		{"Cool", "Blizzard Tempt", "Snow Storm", "Spin Ice", "Typhoon Zero", "3", "0", "0", "0", "0"}, 
 		{"Strong", "Acid Spiral", "Blast Hole", "Nova Quake", "Blaze Rampart", "4", "0", "0", "0", "0"}, 
