@@ -87,8 +87,8 @@ public partial class colorChanger:MonoBehaviour
 				_defaultMaterials[mt].DisableKeyword("_ALPHAPREMULTIPLY_ON");
 				_defaultMaterials[mt].SetFloat("_SmoothnessTextureChannel",1.0f);
 				
-				_defaultMaterials[mt].SetColor("_Color", new Color (_colorCodeR[1],_colorCodeG[1],_colorCodeB[1],200));
-				_defaultMaterials[mt].SetColor ("_SpecColor",new Color (_colorCodeR[1],_colorCodeG[1],_colorCodeB[1],200));
+				_defaultMaterials[mt].SetColor("_Color", new Color (_colorCodeR[1],_colorCodeG[1],_colorCodeB[1],200/255f));
+				_defaultMaterials[mt].SetColor ("_SpecColor",new Color (_colorCodeR[1],_colorCodeG[1],_colorCodeB[1],200/255f));
 				
 				_defaultMaterials[mt].SetFloat("_SpecularHighlights", 1f);
 				_defaultMaterials[mt].SetFloat("_GlossyReflections", 1f);
@@ -207,8 +207,8 @@ public partial class colorChanger:MonoBehaviour
 				_defaultMaterials[mt].DisableKeyword("_ALPHAPREMULTIPLY_ON");
 				_defaultMaterials[mt].SetFloat("_SmoothnessTextureChannel",1.0f);
 				
-				_defaultMaterials[mt].SetColor("_Color", new Color (_colorCodeR[1],_colorCodeG[1],_colorCodeB[1],200));
-				_defaultMaterials[mt].SetColor ("_SpecColor",new Color (_colorCodeR[1],_colorCodeG[1],_colorCodeB[1],200));
+				_defaultMaterials[mt].SetColor("_Color", new Color (_colorCodeR[1],_colorCodeG[1],_colorCodeB[1],200/255f));
+				_defaultMaterials[mt].SetColor ("_SpecColor",new Color (_colorCodeR[1],_colorCodeG[1],_colorCodeB[1],200/255f));
 				
 				_defaultMaterials[mt].SetFloat("_SpecularHighlights", 1f);
 				_defaultMaterials[mt].SetFloat("_GlossyReflections", 1f);
@@ -318,8 +318,8 @@ public partial class colorChanger:MonoBehaviour
 				
 			}else if(_defaultMaterials[mt].name.IndexOf("TRSP") >= 0){
 				_defaultMaterials[mt].SetFloat("_Mode", 2);
-				_defaultMaterials[mt].SetInt("_SrcBlend", 90);
-				_defaultMaterials[mt].SetInt("_DstBlend", 100);
+				_defaultMaterials[mt].SetInt("_SrcBlend", 5);
+				_defaultMaterials[mt].SetInt("_DstBlend", 10);
 				_defaultMaterials[mt].SetInt("_ZWrite", 0);
 				_defaultMaterials[mt].DisableKeyword("_ALPHATEST_ON");
 				_defaultMaterials[mt].EnableKeyword("_ALPHABLEND_ON");
@@ -436,8 +436,8 @@ public partial class colorChanger:MonoBehaviour
 				
 			}else if(_defaultMaterials[mt].name.IndexOf("TRSP") >= 0){
 				_defaultMaterials[mt].SetFloat("_Mode", 2);
-				_defaultMaterials[mt].SetInt("_SrcBlend", 90);
-				_defaultMaterials[mt].SetInt("_DstBlend", 100);
+				_defaultMaterials[mt].SetInt("_SrcBlend", 5);
+				_defaultMaterials[mt].SetInt("_DstBlend", 10);
 				_defaultMaterials[mt].SetInt("_ZWrite", 0);
 				_defaultMaterials[mt].DisableKeyword("_ALPHATEST_ON");
 				_defaultMaterials[mt].EnableKeyword("_ALPHABLEND_ON");

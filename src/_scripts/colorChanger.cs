@@ -84,7 +84,7 @@ public partial class colorChanger : MonoBehaviour
                 _defaultMaterials[j].SetFloat("_Glossiness", 1);
                 _defaultMaterials[j].SetFloat("_SpecularHighlights", 1);
                 _defaultMaterials[j].SetFloat("_GlossyReflections", 1);
-                _defaultMaterials[j].SetFloat("_SrcBlend", 0.1f);
+                _defaultMaterials[j].SetFloat("_SrcBlend", 1f);
                 _defaultMaterials[j].SetFloat("_DstBlend", 1f);
                 _defaultMaterials[j].SetFloat("_ZWrite", 0);
                 _defaultMaterials[j].DisableKeyword("_ALPHATEST_ON");

@@ -343,7 +343,7 @@ public partial class colorChanger : MonoBehaviour {
 			_defaultMaterials [i].SetFloat ("_SpecularHighlights", 1f);
 			_defaultMaterials [i].SetFloat ("_GlossyReflections", 1f);
 			_defaultMaterials [i].SetFloat("_SrcBlend", 1.0f );
-			_defaultMaterials [i].SetFloat("_DstBlend", 0.5f );
+			_defaultMaterials [i].SetFloat("_DstBlend", 1f );
 			_defaultMaterials [i].SetInt("_ZWrite", 0 );			// ZWriteはかならず設定
 			_defaultMaterials [i].DisableKeyword("_ALPHATEST_ON");
 			_defaultMaterials [i].EnableKeyword("_ALPHABLEND_ON");
