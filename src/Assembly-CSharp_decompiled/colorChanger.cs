@@ -289,7 +289,7 @@ public partial class colorChanger : MonoBehaviour
             else if (_defaultMaterials[i].name.IndexOf("TRSP") >= 0)
             {
                 _defaultMaterials[i].SetFloat("_Mode", 2f);
-                _defaultMaterials[i].SetInt("_SrcBlend", 100);
+                _defaultMaterials[i].SetInt("_SrcBlend", 10);
                 _defaultMaterials[i].SetInt("_DstBlend", 2);
                 _defaultMaterials[i].SetInt("_ZWrite", 0);
                 _defaultMaterials[i].DisableKeyword("_ALPHATEST_ON");
@@ -396,8 +396,8 @@ public partial class colorChanger : MonoBehaviour
             else if (_defaultMaterials[i].name.IndexOf("TRSP") >= 0)
             {
                 _defaultMaterials[i].SetFloat("_Mode", 2f);
-                _defaultMaterials[i].SetInt("_SrcBlend", 5000);
-                _defaultMaterials[i].SetInt("_DstBlend", 10000);
+                _defaultMaterials[i].SetInt("_SrcBlend", 5);
+                _defaultMaterials[i].SetInt("_DstBlend", 10);
                 _defaultMaterials[i].SetInt("_ZWrite", 0);
                 _defaultMaterials[i].DisableKeyword("_ALPHATEST_ON");
                 _defaultMaterials[i].EnableKeyword("_ALPHABLEND_ON");
