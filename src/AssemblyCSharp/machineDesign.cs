@@ -381,6 +381,7 @@ public partial class machineDesign : MonoBehaviour
 				yield return new WaitForSeconds(0.5f);
 				this._captureRunning = false;
 				this._vanishUI.SetActive(true);
+				commonVariables._isSaving = false;
 				yield return null;
 				SaveData.SetString("slot_" + commonVariables._currentSelectedSaveSlot + "_machine", this._buildMachine._partsCode);
 				yield return null;
