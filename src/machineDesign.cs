@@ -31,7 +31,7 @@ public partial class machineDesign : MonoBehaviour {
         _assistDataMax = ModStatusCalc.AssistLoadCalc(playerParameter._currentWeight + playerParameter._addCurrentWeight + playerParameter._wWeightL + playerParameter._wWeightR, playerParameter._boostForce + playerParameter._addBoostForce);
         if (ModPlayerParameter._JKRmodCount > 0)
         {
-            _assistDataJKR = _assistDataMax + _assistData;
+            _assistDataJKR = _assistData - _assistDataMax;
         }else
         {
             _assistDataJKR = 0;

@@ -162,7 +162,7 @@ public class buildMachine : MonoBehaviour{
 					_status._astMaxCost = ModStatusCalc.AssistLoadCalc(_status._currentWeight + _buildWepR._wepSys._wepWeight + _buildWepL._wepSys._wepWeight, _status._boostForce);
                 
 					if(ModPlayerParameter._JKRmodCount > 0){	// 牙狼リミッター
-						_status._astCostJKR = _status._astMaxCost + _status._astCost;
+						_status._astCostJKR = _status._astCost - _status._astMaxCost;
 					}else{
 						_status._astCostJKR = 0;
 					}
