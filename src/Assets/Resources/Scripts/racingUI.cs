@@ -425,7 +425,7 @@ public class racingUI : MonoBehaviour {
 			
 		} else if( commonVariables._cv_raceStatus >= 2 ) {
 		
-			if( !commonVariables._spectatorMode ) {
+			if( !commonVariables._spectatorMode && !this._resultMenuProcessOnce ) {
 				
 				Speedometer( );
 				
