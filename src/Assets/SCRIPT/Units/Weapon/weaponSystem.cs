@@ -1135,6 +1135,10 @@ public class weaponSystem : MonoBehaviour {
 
 		// 弾の大きさ
 		float _setWepSize = _wepSize[0];
+		// スペシャルブレードの登場により投げナイフを大幅縮小
+		if(_wepType == 2 && _wepSpd[0] >= ModEngine._speedSB && _wepPow[0] <= ModEngine._damageSB) {
+			_setWepSize = 0.1f;
+		}
 		
 		// 生成した際の弾の大きさを調整
 		bullet.transform.localScale = new Vector3(_setWepSize,_setWepSize,_setWepSize);
