@@ -266,10 +266,10 @@ public class CombatTests : GameTest
 		EngineLoop.Step();
 
 		Assert.Equal("BLT_0Player", bullet.name);
-		Assert.True(bullet.transform.position == new Vector3(1f, 0f, 4f), bullet.transform.position.ToString());
+		Assert.True(bullet.transform.position == new Vector3(1f, 0f, 2f), bullet.transform.position.ToString());
 		Assert.Equal(3000, bullet._wepPow);
 		Assert.Same(rival.transform.Find("lockTarget").gameObject, bullet._targetObj);
-		Assert.True(Vector3.Angle(bullet._myRigid.velocity, new Vector3(-1f, 1f, 96f)) < 0.1f, bullet._myRigid.velocity.ToString());
+		Assert.True(Vector3.Angle(bullet._myRigid.velocity, new Vector3(-1f, 1f, 98f)) < 0.1f, bullet._myRigid.velocity.ToString());
 		Assert.NotNull(wep._mouse[0].GetComponentInChildren<effectsColorChanger>());
 		Assert.Equal(1f, commonVariables._wepCoolingVal[1], 0.01f);
 		Assert.Equal(400f / 700f, commonVariables._wepEnergyVal[1], 0.01f);

@@ -42,7 +42,7 @@ public class moveMouse : MonoBehaviour {
 			
 			yield return null;
 			
-			this.transform.localPosition = tParts._miscObj.transform.localPosition;
+			this.transform.localPosition = Vector3.zero;
 			this.transform.localRotation = Quaternion.identity;
 		}
 	}
