@@ -84,7 +84,7 @@ public class lockonSystem : MonoBehaviour {
 										tdist = distA;
 									}
 
-									forward = this.transform.TransformDirection(-Vector3.forward);
+									forward = -forward;
 									dirF = Vector3.Dot(forward, dirToTgt.normalized);
 
 									if(Mathf.Abs(dir) < 0.6f && dirF > 0)
