@@ -278,7 +278,7 @@ public partial class colorChanger : MonoBehaviour
                     material.SetFloat("_SpecularHighlights", 1f);
                     material.SetFloat("_GlossyReflections", 1f);
                     material.SetFloat("_SrcBlend", 1f);
-                    material.SetFloat("_DstBlend", 0.5f);
+                    material.SetFloat("_DstBlend", 1f);
                     material.SetInt("_ZWrite", 0);
                     material.DisableKeyword("_ALPHATEST_ON");
                     material.EnableKeyword("_ALPHABLEND_ON");
@@ -452,7 +452,7 @@ public partial class colorChanger : MonoBehaviour
                     material.SetFloat("_SpecularHighlights", 1f);
                     material.SetFloat("_GlossyReflections", 1f);
                     material.SetFloat("_SrcBlend", 1f);
-                    material.SetFloat("_DstBlend", 0.1f);
+                    material.SetFloat("_DstBlend", 1f);
                     material.SetInt("_ZWrite", 0);
                     material.DisableKeyword("_ALPHATEST_ON");
                     material.EnableKeyword("_ALPHABLEND_ON");
@@ -626,7 +626,7 @@ public partial class colorChanger : MonoBehaviour
                     material.SetFloat("_SpecularHighlights", 1f);
                     material.SetFloat("_GlossyReflections", 1f);
                     material.SetFloat("_SrcBlend", 1f);
-                    material.SetFloat("_DstBlend", 0.1f);
+                    material.SetFloat("_DstBlend", 1f);
                     material.SetFloat("_ZWrite", 0f);
                     material.DisableKeyword("_ALPHATEST_ON");
                     material.EnableKeyword("_ALPHABLEND_ON");
