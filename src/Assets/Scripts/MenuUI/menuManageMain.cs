@@ -1277,7 +1277,12 @@ public class menuManageMain : MonoBehaviour
 
             //Probe
 
-            Destroy(GameObject.Find("Reflection Probe"));
+            GameObject probeObj = _mainProbe != null ? _mainProbe : GameObject.Find("Reflection Probe");
+            if (probeObj != null)
+            {
+                ReflectionProbe probe = probeObj.GetComponent<ReflectionProbe>();
+                if (probe != null) probe.enabled = false;
+            }
 
             GameObject.Find("Directional light").GetComponent<Light>().intensity = 0;
         }
