@@ -57,7 +57,7 @@ public partial class colorChanger : MonoBehaviour
 			} else if (this._defaultMaterials [j].name.IndexOf ("TRSP") >= 0) {
 				this._defaultMaterials [j].SetFloat ("_Mode", 3f);
 				this._defaultMaterials [j].SetInt ("_SrcBlend", 1);
-				this._defaultMaterials [j].SetInt ("_DstBlend", 11);
+				this._defaultMaterials [j].SetInt ("_DstBlend", 10);
 				this._defaultMaterials [j].SetInt ("_ZWrite", 0);
 				this._defaultMaterials [j].DisableKeyword ("_ALPHATEST_ON");
 				this._defaultMaterials [j].DisableKeyword ("_ALPHABLEND_ON");
