@@ -66,7 +66,7 @@ public partial class colorChanger : MonoBehaviour {
 			_defaultMaterials [i].SetFloat ("_Glossiness", 1.0f);
 			_defaultMaterials [i].SetFloat ("_SpecularHighlights", 1f);
 			_defaultMaterials [i].SetFloat ("_GlossyReflections", 1f);
-			_defaultMaterials [i].SetInt("_SrcBlend", 20 );
+			_defaultMaterials [i].SetInt("_SrcBlend", (int)UnityEngine.Rendering.BlendMode.SrcAlpha );
 			_defaultMaterials [i].SetInt("_DstBlend", (int)UnityEngine.Rendering.BlendMode.OneMinusSrcAlpha );
 			_defaultMaterials [i].SetInt("_ZWrite", 0 );			// ZWriteはかならず設定
 			_defaultMaterials [i].DisableKeyword("_ALPHATEST_ON");
