@@ -60,8 +60,8 @@ public partial class colorChanger : MonoBehaviour {
 				_defaultMaterials[i].SetColor("_EmissionColor", new Color(1.3f,0.3f,0.3f));
 			}else if(_defaultMaterials[i].name.IndexOf("TRSP") >= 0){
 				_defaultMaterials[i].SetFloat( "_Mode", 2 );
-				_defaultMaterials[ i ].SetInt( "_SrcBlend", 5000 );
-				_defaultMaterials[ i ].SetInt( "_DstBlend", 10000 );
+				_defaultMaterials[ i ].SetInt( "_SrcBlend", (int)UnityEngine.Rendering.BlendMode.SrcAlpha );
+				_defaultMaterials[ i ].SetInt( "_DstBlend", (int)UnityEngine.Rendering.BlendMode.OneMinusSrcAlpha );
 				_defaultMaterials[ i ].SetInt( "_ZWrite", 0 );
 				_defaultMaterials[ i ].DisableKeyword( "_ALPHATEST_ON" );
 				_defaultMaterials[ i ].EnableKeyword( "_ALPHABLEND_ON" );
@@ -146,8 +146,8 @@ public partial class colorChanger : MonoBehaviour {
 				_defaultMaterials[i].SetColor("_EmissionColor", new Color(1.3f,0.3f,0.3f));
 			}else if(_defaultMaterials[i].name.IndexOf("TRSP") >= 0){
 				_defaultMaterials[i].SetFloat( "_Mode", 2 );
-				_defaultMaterials[ i ].SetInt( "_SrcBlend", 10000 );
-				_defaultMaterials[ i ].SetInt( "_DstBlend", 5000 );
+				_defaultMaterials[ i ].SetInt( "_SrcBlend", (int)UnityEngine.Rendering.BlendMode.SrcAlpha );
+				_defaultMaterials[ i ].SetInt( "_DstBlend", (int)UnityEngine.Rendering.BlendMode.OneMinusSrcAlpha );
 				_defaultMaterials[ i ].SetInt( "_ZWrite", 0 );
 				_defaultMaterials[ i ].DisableKeyword( "_ALPHATEST_ON" );
 				_defaultMaterials[ i ].EnableKeyword( "_ALPHABLEND_ON" );
