@@ -46,9 +46,9 @@ public class colorChanger : MonoBehaviour {
 	void Update () {
 		
 		if (_refreshColorOnce) {
-			paintingAll();
+			StartCoroutine(paintingAll());
 		}
-		if (commonVariables._alwaysRepaintMode)paintingAll();
+		if (commonVariables._alwaysRepaintMode)StartCoroutine(paintingAll());
 
 	}
 
