@@ -22,7 +22,7 @@ public partial class machineDesign : MonoBehaviour
         this._buildWepL._rebuildSw = true;
         this._buildWepR._rebuildSw = true;
 
-        while (!this._buildWepL._isComplete && !this._buildWepR._isComplete)
+        while (!this._buildWepL._isComplete || !this._buildWepR._isComplete)
         {
             yield return null;
         }
@@ -525,6 +525,7 @@ public partial class machineDesign : MonoBehaviour
                 yield return new WaitForSeconds(0.5f);
                 this._captureRunning = false;
                 this._vanishUI.SetActive(true);
+                commonVariables._isSaving = false;
                 yield return null;
                 SaveData.SetString("slot_" + commonVariables._currentSelectedSaveSlot + "_machine", this._buildMachine._partsCode);
                 yield return null;
