@@ -212,8 +212,8 @@ public partial class colorChanger : MonoBehaviour {
 				this._defaultMaterials [i].SetColor ("_EmissionColor", new Color(1.3f,0.3f,0.3f));
 			} else if (this._defaultMaterials [i].name.IndexOf ("TRSP") >= 0) {	// transparent
 				this._defaultMaterials [i].SetFloat ("_Mode", 2); //fade
-				this._defaultMaterials [i].SetInt ("_SrcBlend", 10);
-				this._defaultMaterials [i].SetInt ("_DstBlend", 20);
+				this._defaultMaterials [i].SetInt ("_SrcBlend", (int)UnityEngine.Rendering.BlendMode.SrcAlpha);
+				this._defaultMaterials [i].SetInt ("_DstBlend", (int)UnityEngine.Rendering.BlendMode.OneMinusSrcAlpha);
 				this._defaultMaterials [i].SetInt ("_ZWrite", 0);
 				this._defaultMaterials [i].DisableKeyword ("_ALPHATEST_ON");
 				this._defaultMaterials [i].EnableKeyword ("_ALPHABLEND_ON");
