@@ -46,7 +46,7 @@ public partial class colorChanger : MonoBehaviour
             this._colorCodeB[i] = (float)float.Parse(this._buildingData._colorCode.Substring(i * 9 + 6, 3)) / 100f;
         }
 
-        this._defaultMaterials = ModPartManagment._coreBundle.LoadAllAssets<Material>();
+        this._defaultMaterials = this._skining ? this._renderer.materials : this._renderer2.materials;
  
         for (int j = 0; j < this._defaultMaterials.Length; j++)
         {
