@@ -57,7 +57,7 @@ public partial class colorChanger : MonoBehaviour {
 				mat.SetFloat("_Glossiness",1.0f);
 				mat.SetFloat("_SpecularHighlights",1.0f);
 				mat.SetFloat("_GlossyReflections",1.0f);
-				mat.SetFloat("_SrcBlend",0.5f);
+				mat.SetFloat("_SrcBlend",1.0f);
 				mat.SetFloat("_DstBlend",1.0f);
 				mat.SetInt("_ZWrite",0);
 				mat.DisableKeyword ("_ALPHATEST_ON");
