@@ -364,6 +364,9 @@ public class sumbnailLoader : MonoBehaviour
 		foreach (GameObject _itr in _sumbnailsBack) {
 			Destroy (_itr);
 		}
+		if (_array.Length > _sumbnailsBack.Length) {
+			_sumbnailsBack = new GameObject[_array.Length];
+		}
 		_scrollview.GetComponent<UIPanel> ().clipOffset = new Vector2 (0, 2);
 		_scrollview.transform.localPosition = new Vector3 (-71, 370, 0);
 		_loadXpos = -25;
