@@ -5,13 +5,16 @@ using UnityEngine.UI;
 public partial class machineBuilderUI : MonoBehaviour
 {
 	#region Lighting and Sky
+		private Material _defaultSkyboxMat;
 		public void CycleSkybox() 
 		{
+            if(_defaultSkyboxMat == null){ _defaultSkyboxMat = RenderSettings.skybox; }
             if(_hdAssets){ _skyboxNum = 13; }else{ _skyboxNum = 10; }
 			if(!JKRunlocked && _skyboxState == 3){ _skyboxState += 2; }else{ _skyboxState++; }
 			if(_skyboxState > _skyboxNum) {_skyboxState = 0;}
 
 			if (_skyboxState == 1){_skyboxUILabel.text = "Enhanced";
+                RenderSettings.skybox = _defaultSkyboxMat;
 
                 _mainCam.clearFlags = CameraClearFlags.Skybox;
 					RenderSettings.ambientMode = UnityEngine.Rendering.AmbientMode.Trilight;
@@ -165,6 +168,7 @@ public partial class machineBuilderUI : MonoBehaviour
 					_garageItems._modProbe.clearFlags = UnityEngine.Rendering.ReflectionProbeClearFlags.SolidColor;
 
 			}else{_skyboxUILabel.text = "Original";
+				RenderSettings.skybox = _defaultSkyboxMat;
 
 				_mainCam.clearFlags = CameraClearFlags.Skybox;
 					RenderSettings.ambientMode = UnityEngine.Rendering.AmbientMode.Trilight;
