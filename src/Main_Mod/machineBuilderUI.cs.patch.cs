@@ -513,8 +513,8 @@ public partial class machineBuilderUI : MonoBehaviour
         _machineStatusLabels[14].text = _machineStatusName[12] + returnStatus + (tempAddStatusValue) + addColor + " ( " + (tempAddStatusValue - tempStatusValue) + " )";
 
         // Cornering Boost Consume
-        tempStatusValue = Mathf.RoundToInt((playerParameter._sideBoostForce) * 0.2f);
-        tempAddStatusValue = Mathf.RoundToInt((playerParameter._sideBoostForce + playerParameter._addSideBoostForce) * 0.2f);
+        tempStatusValue = Mathf.RoundToInt((playerParameter._sideBoostForce) * 0.1f);
+        tempAddStatusValue = Mathf.RoundToInt((playerParameter._sideBoostForce + playerParameter._addSideBoostForce) * 0.1f);
         playerParameter._sideBoostConsume = tempStatusValue;
         playerParameter._addSideBoostConsume = tempAddStatusValue - tempStatusValue;
         returnStatus = getStatusRank(tempAddStatusValue, 35, 140, true);
