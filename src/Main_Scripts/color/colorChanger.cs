@@ -361,8 +361,8 @@ public partial class colorChanger : MonoBehaviour {
 				target.SetColor("_EmissionColor",new Color(1.3f,0.3f,0.3f));
 			}else if(target.name.IndexOf("TRSP")>=0){
 				target.SetFloat("_Mode",(float) 2);
-				target.SetInt("_SrcBlend", 7);
-				target.SetInt("_DstBlend", 8);
+				target.SetInt("_SrcBlend", 5);
+				target.SetInt("_DstBlend", 10);
 				target.SetInt("_ZWrite", 0);
 				target.DisableKeyword("_ALPHATEST_ON");
 				target.EnableKeyword("_ALPHABLEND_ON");
