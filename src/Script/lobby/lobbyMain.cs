@@ -69,7 +69,7 @@ public class lobbyMain : Photon.PunBehaviour
     public UILabel _spectatorNumber;
     public UIButton _viewAllSpectatorsBtn;
     public GameObject _spectatorColumnRoot;
-    private GameObject[] _spectatorRows = new GameObject[30];
+    private GameObject[] _spectatorRows = new GameObject[36];
     private int _currentSpectatorNumber = 0;
     private PhotonPlayer[] _currentSpectators = new PhotonPlayer[30];
     //----------------
@@ -353,7 +353,7 @@ public class lobbyMain : Photon.PunBehaviour
                 _joinRacePlayerNumber = 0;
                 _currentSpectatorNumber = 0;
                 int _sLoopNum = 0;
-                _currentSpectators = new PhotonPlayer[30];
+                _currentSpectators = new PhotonPlayer[PhotonNetwork.playerList.Length];
                 foreach (PhotonPlayer player in PhotonNetwork.playerList)
                 {
                     if(player.NickName.Substring(0,1) != "0")
