@@ -103,6 +103,8 @@ public class SaveLoadTests : GameTest
 		Assert.True(File.Exists(ModSaveData._customMachinePath + "CustomMachine.png"));
 		Assert.Null(SaveData.GetString("slot_301_machine"));
 		Assert.Equal("Custom Data : Main", Slot(g, "301")._dataName.text);
+		ModSaveData.SetStringCustomMachine("slot_301_name", "Renamed");
+		Assert.Equal("Renamed", ModSaveData.GetStringCustomMachine("slot_301_name"));
 
 		g.Design.machineDesignInitialize();
 		Assert.True(g.Rebuilt());

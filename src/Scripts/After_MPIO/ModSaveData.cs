@@ -191,7 +191,7 @@ public class ModSaveData
     /// <returns>キーに紐づく値</returns>
     public static string GetStringCustomMachine(string key, string _default = "")
     {
-        WipeCustomDatabases();
+        if (_forceDatabaseReload == true) { WipeCustomDatabases(); _forceDatabaseReload = false; }
         if (_isDebugCD == true)
         {
             return SaveDebugMachineDatabase.GetString(key, _default);
@@ -210,7 +210,7 @@ public class ModSaveData
     /// <returns>キーに紐づく値</returns>
     public static string GetStringCustomWeapon(string key, string _default = "")
     {
-        WipeCustomDatabases();
+        if (_forceDatabaseReload == true) { WipeCustomDatabases(); _forceDatabaseReload = false; }
         if (_isDebugCD == true)
         {
             return SaveDebugWeaponDatabase.GetString(key, _default);
