@@ -826,12 +826,20 @@ public class autoCruise : MonoBehaviour
 					{
 						_savingSpdLevel = 1;
 					}
+					else
+					{
+						_savingSpdLevel = 0;
+					}
 				}
 				else if (_machineStatus._lockTargetBehind != null)
 				{
 					if (Vector3.Distance(_machineStatus._lockTargetBehind.transform.position, base.gameObject.transform.position) < _machineStatus._lockonRange * 0.6f)
 					{
 						_savingSpdLevel = 1;
+					}
+					else
+					{
+						_savingSpdLevel = 0;
 					}
 				}
 				else
