@@ -1582,7 +1582,7 @@ public partial class machineDesign : MonoBehaviour
                         ModLockedModules.Bit7Amount = 1;
                         _aIE[7] = true;
                     }
-                    _astUsingKeySlot[7] = 7;
+                    _astUsingKeySlot[0] = 7;
                     playerParameter._assistDataMain[7] = 1;
                     playerParameter._assistTypeMain[7] = _selectPartsObj.GetComponent<partsData>()._assistType;
                     break;
