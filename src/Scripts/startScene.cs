@@ -51,7 +51,7 @@ public class startScene : MonoBehaviour
 	{
 		_mainCam = GameObject.Find("Main Camera").GetComponent<Camera>();
 		_mainCam.backgroundColor = _bgcol;
-		_logo2 = Object.Instantiate(GameObject.Find("UI Root/logo"));
+		_logo2 = Object.Instantiate(GameObject.Find("UI Root/logo"), GameObject.Find("UI Root").transform);
 		_logo2.name = "logo2";
 		_logoTw2 = _logo2.GetComponent<TweenAlpha>();
 		_brasaVo2 = _logo2.transform.GetChild(1).GetComponent<UISprite>();
