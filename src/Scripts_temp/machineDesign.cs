@@ -51,7 +51,6 @@ public partial class machineDesign : MonoBehaviour {
 			float statusSum = (_detailPartsData._armor 
 				+ _detailPartsData._energyCapcity 
 				+ _detailPartsData._generation 
-				+ _detailPartsData._energyCapcity 
 				+ _detailPartsData._processing 
 				+ _detailPartsData._lockRange 
 				+ _detailPartsData._maxSpeed 
