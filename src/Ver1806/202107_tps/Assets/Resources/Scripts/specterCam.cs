@@ -126,7 +126,7 @@ public class specterCam : MonoBehaviour {
 		}
 		else
 		{
-			if(_cameraMoveType==0)
+			if(_cameraMoveType==0 || _relativeTarget == null)
 			{
 				if(commonVariables._myPlayer == null)
 				{
