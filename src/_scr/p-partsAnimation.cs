@@ -490,7 +490,9 @@ public class partsAnimControl : MonoBehaviour {
 				}
 				GameObject targetObj = this.gameObject;
 				while (_status == null) {
-					if (targetObj.transform.parent.gameObject.GetComponent<machineStatus> () == null) {
+					if (targetObj.transform.parent == null) {
+						targetObj = this.gameObject;
+					} else if (targetObj.transform.parent.gameObject.GetComponent<machineStatus> () == null) {
 						targetObj = targetObj.transform.parent.gameObject;
 					} else {
 						_status = targetObj.transform.parent.gameObject.GetComponent<machineStatus> ();	//playerAssemblyStatusができてます。
