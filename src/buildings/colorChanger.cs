@@ -118,8 +118,8 @@ public partial class colorChanger : MonoBehaviour {
 				_defaultMaterials[i].SetFloat("_SpecularHighlights",1f);
 				_defaultMaterials[i].SetFloat("_GlossyReflections",1f);
 
-				_defaultMaterials[i].SetInt("_SrcBlend",100);
-				_defaultMaterials[i].SetInt("_DstBlend",100);
+				_defaultMaterials[i].SetInt("_SrcBlend",(int)UnityEngine.Rendering.BlendMode.SrcAlpha);
+				_defaultMaterials[i].SetInt("_DstBlend",(int)UnityEngine.Rendering.BlendMode.OneMinusSrcAlpha);
 				_defaultMaterials[i].SetInt("_ZWrite",0);
 				_defaultMaterials[i].DisableKeyword("_ALPHATEST_ON");
 				_defaultMaterials[i].EnableKeyword("_ALPHABLEND_ON");
@@ -203,8 +203,8 @@ public partial class colorChanger : MonoBehaviour {
 						_defaultMaterials[i].SetFloat("_SpecularHighlights",1f);
 						_defaultMaterials[i].SetFloat("_GlossyReflections",1f);
 
-						_defaultMaterials[i].SetInt("_SrcBlend",0);
-						_defaultMaterials[i].SetInt("_DstBlend",0);
+						_defaultMaterials[i].SetInt("_SrcBlend",(int)UnityEngine.Rendering.BlendMode.SrcAlpha);
+						_defaultMaterials[i].SetInt("_DstBlend",(int)UnityEngine.Rendering.BlendMode.OneMinusSrcAlpha);
 						_defaultMaterials[i].SetInt("_ZWrite",0);
 						_defaultMaterials[i].DisableKeyword("_ALPHATEST_ON");
 						_defaultMaterials[i].EnableKeyword("_ALPHABLEND_ON");
