@@ -21,11 +21,11 @@ public partial class machineDesign : MonoBehaviour {
 				_assistNum += _inv;
                 _assistData += i._assistPrice * _inv;
 			}
-			if(_data._extraAbility == (int)ExtraAbility.BSTViral) ModPlayerParameter._virusBSTchance += ModEngine._virusBSTpercent * _inv;
-			if(_data._extraAbility == (int)ExtraAbility.DMGViral) ModPlayerParameter._virusDMGchance += ModEngine._virusDMGpercent * _inv;
-			if(_data._extraAbility == (int)ExtraAbility.ORViral) ModPlayerParameter._virusORchance += ModEngine._virusORpercent * _inv;
-			if(_data._extraAbility == (int)ExtraAbility.ManualMod) ModPlayerParameter._ManualModCount += _inv;
-            if (_data._extraAbility == (int)ExtraAbility.JKRMod) ModPlayerParameter._JKRmodCount += _inv;
+			if(i._extraAbility == (int)ExtraAbility.BSTViral) ModPlayerParameter._virusBSTchance += ModEngine._virusBSTpercent * _inv;
+			if(i._extraAbility == (int)ExtraAbility.DMGViral) ModPlayerParameter._virusDMGchance += ModEngine._virusDMGpercent * _inv;
+			if(i._extraAbility == (int)ExtraAbility.ORViral) ModPlayerParameter._virusORchance += ModEngine._virusORpercent * _inv;
+			if(i._extraAbility == (int)ExtraAbility.ManualMod) ModPlayerParameter._ManualModCount += _inv;
+            if (i._extraAbility == (int)ExtraAbility.JKRMod) ModPlayerParameter._JKRmodCount += _inv;
 		}
 		_moduleNum += _datas.Length * _inv;
         _assistDataMax = ModStatusCalc.AssistLoadCalc(playerParameter._currentWeight + playerParameter._addCurrentWeight + playerParameter._wWeightL + playerParameter._wWeightR, playerParameter._boostForce + playerParameter._addBoostForce);
