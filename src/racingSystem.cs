@@ -321,7 +321,7 @@ public class racingSystem : MonoBehaviour
 		int _tPlayer = commonVariables._currentRacingPlayerNumbers;
 		ValueForRank[] _comparisonsTmp = new ValueForRank[_tPlayer];
 		for(int _c=0;_c<_tPlayer;_c++){
-			UnityEngine.Debug.Log("Set Rank Preprocess ID "+_c+": "+ commonVariables._otherPlayers[_c].name);
+			UnityEngine.Debug.Log("Set Rank Preprocess ID "+_c+": "+ (commonVariables._otherPlayers[_c] != null ? commonVariables._otherPlayers[_c].name : "none"));
 			if(commonVariables._timePlayer[_c,0] > 0) {
 				_comparisonsTmp[_c].isClear = true;
 				_comparisonsTmp[_c].clearTime = commonVariables._timePlayer[_c,0];
@@ -527,7 +527,7 @@ public class racingSystem : MonoBehaviour
 			}
 			yield return new WaitForSeconds(1.0f);
 			target = Kii.Bucket("course3" + commonVariables._currentCourseNumber);
-			long before = long.Parse(commonVariables._serverTime) - (-1702967296L);
+			long before = long.Parse(commonVariables._serverTime) - 2592000000L;
 			UnityEngine.Debug.Log(before);
 			query = new KiiQuery(KiiClause.And(
 						KiiClause.LessThanOrEqual("time",(double)commonVariables._tatkTime),
@@ -670,7 +670,7 @@ public class racingSystem : MonoBehaviour
 				return;
 			}
 			foreach(KiiObject obj in result){
-				if(obj.GetDouble("time") > commonVariables._tatkTime || obj.GetLong("date") + (-1702967296L) < long.Parse(commonVariables._serverTime)){
+				if(obj.GetDouble("time") > commonVariables._tatkTime || obj.GetLong("date") + 2592000000L < long.Parse(commonVariables._serverTime)){
 					obj ["time"] = commonVariables._tatkTime; 
 					obj ["date"] = long.Parse(commonVariables._serverTime);
 					obj ["sid"] = _steamID;
