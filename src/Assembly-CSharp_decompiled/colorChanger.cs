@@ -75,8 +75,8 @@ public partial class colorChanger : MonoBehaviour
             else if (_defaultMaterials[i].name.IndexOf("TRSP") >= 0)
             {
                 _defaultMaterials[i].SetFloat("_Mode", 2f);
-                _defaultMaterials[i].SetInt("_SrcBlend", 2);
-                _defaultMaterials[i].SetInt("_DstBlend", 10);
+                _defaultMaterials[i].SetInt("_SrcBlend", (int)UnityEngine.Rendering.BlendMode.DstColor);
+                _defaultMaterials[i].SetInt("_DstBlend", (int)UnityEngine.Rendering.BlendMode.OneMinusSrcAlpha);
                 _defaultMaterials[i].SetInt("_ZWrite", 0);
                 _defaultMaterials[i].DisableKeyword("_ALPHATEST_ON");
                 _defaultMaterials[i].EnableKeyword("_ALPHABLEND_ON");
@@ -182,8 +182,8 @@ public partial class colorChanger : MonoBehaviour
             else if (_defaultMaterials[i].name.IndexOf("TRSP") >= 0)
             {
                 _defaultMaterials[i].SetFloat("_Mode", 2f);
-                _defaultMaterials[i].SetInt("_SrcBlend", 10);
-                _defaultMaterials[i].SetInt("_DstBlend", 2);
+                _defaultMaterials[i].SetInt("_SrcBlend", (int)UnityEngine.Rendering.BlendMode.OneMinusSrcAlpha);
+                _defaultMaterials[i].SetInt("_DstBlend", (int)UnityEngine.Rendering.BlendMode.DstColor);
                 _defaultMaterials[i].SetInt("_ZWrite", 0);
                 _defaultMaterials[i].DisableKeyword("_ALPHATEST_ON");
                 _defaultMaterials[i].EnableKeyword("_ALPHABLEND_ON");
@@ -289,8 +289,8 @@ public partial class colorChanger : MonoBehaviour
             else if (_defaultMaterials[i].name.IndexOf("TRSP") >= 0)
             {
                 _defaultMaterials[i].SetFloat("_Mode", 2f);
-                _defaultMaterials[i].SetInt("_SrcBlend", 10);
-                _defaultMaterials[i].SetInt("_DstBlend", 2);
+                _defaultMaterials[i].SetInt("_SrcBlend", (int)UnityEngine.Rendering.BlendMode.OneMinusSrcAlpha);
+                _defaultMaterials[i].SetInt("_DstBlend", (int)UnityEngine.Rendering.BlendMode.DstColor);
                 _defaultMaterials[i].SetInt("_ZWrite", 0);
                 _defaultMaterials[i].DisableKeyword("_ALPHATEST_ON");
                 _defaultMaterials[i].EnableKeyword("_ALPHABLEND_ON");
@@ -396,8 +396,8 @@ public partial class colorChanger : MonoBehaviour
             else if (_defaultMaterials[i].name.IndexOf("TRSP") >= 0)
             {
                 _defaultMaterials[i].SetFloat("_Mode", 2f);
-                _defaultMaterials[i].SetInt("_SrcBlend", 5);
-                _defaultMaterials[i].SetInt("_DstBlend", 10);
+                _defaultMaterials[i].SetInt("_SrcBlend", (int)UnityEngine.Rendering.BlendMode.SrcAlpha);
+                _defaultMaterials[i].SetInt("_DstBlend", (int)UnityEngine.Rendering.BlendMode.OneMinusSrcAlpha);
                 _defaultMaterials[i].SetInt("_ZWrite", 0);
                 _defaultMaterials[i].DisableKeyword("_ALPHATEST_ON");
                 _defaultMaterials[i].EnableKeyword("_ALPHABLEND_ON");

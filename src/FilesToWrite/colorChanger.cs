@@ -79,8 +79,8 @@ public partial class colorChanger:MonoBehaviour
 				
 			}else if(_defaultMaterials[mt].name.IndexOf("TRSP") >= 0){
 				_defaultMaterials[mt].SetFloat("_Mode", 2);
-				_defaultMaterials[mt].SetInt("_SrcBlend", 5);
-				_defaultMaterials[mt].SetInt("_DstBlend", 10);
+				_defaultMaterials[mt].SetInt("_SrcBlend", (int)UnityEngine.Rendering.BlendMode.SrcAlpha);
+				_defaultMaterials[mt].SetInt("_DstBlend", (int)UnityEngine.Rendering.BlendMode.OneMinusSrcAlpha);
 				_defaultMaterials[mt].SetInt("_ZWrite", 0);
 				_defaultMaterials[mt].DisableKeyword("_ALPHATEST_ON");
 				_defaultMaterials[mt].EnableKeyword("_ALPHABLEND_ON");
@@ -199,8 +199,8 @@ public partial class colorChanger:MonoBehaviour
 				
 			}else if(_defaultMaterials[mt].name.IndexOf("TRSP") >= 0){
 				_defaultMaterials[mt].SetFloat("_Mode", 2);
-				_defaultMaterials[mt].SetInt("_SrcBlend", 7);
-				_defaultMaterials[mt].SetInt("_DstBlend", 8);
+				_defaultMaterials[mt].SetInt("_SrcBlend", (int)UnityEngine.Rendering.BlendMode.DstAlpha);
+				_defaultMaterials[mt].SetInt("_DstBlend", (int)UnityEngine.Rendering.BlendMode.OneMinusDstAlpha);
 				_defaultMaterials[mt].SetInt("_ZWrite", 0);
 				_defaultMaterials[mt].DisableKeyword("_ALPHATEST_ON");
 				_defaultMaterials[mt].EnableKeyword("_ALPHABLEND_ON");
@@ -318,8 +318,8 @@ public partial class colorChanger:MonoBehaviour
 				
 			}else if(_defaultMaterials[mt].name.IndexOf("TRSP") >= 0){
 				_defaultMaterials[mt].SetFloat("_Mode", 2);
-				_defaultMaterials[mt].SetInt("_SrcBlend", 5);
-				_defaultMaterials[mt].SetInt("_DstBlend", 10);
+				_defaultMaterials[mt].SetInt("_SrcBlend", (int)UnityEngine.Rendering.BlendMode.SrcAlpha);
+				_defaultMaterials[mt].SetInt("_DstBlend", (int)UnityEngine.Rendering.BlendMode.OneMinusSrcAlpha);
 				_defaultMaterials[mt].SetInt("_ZWrite", 0);
 				_defaultMaterials[mt].DisableKeyword("_ALPHATEST_ON");
 				_defaultMaterials[mt].EnableKeyword("_ALPHABLEND_ON");
@@ -436,8 +436,8 @@ public partial class colorChanger:MonoBehaviour
 				
 			}else if(_defaultMaterials[mt].name.IndexOf("TRSP") >= 0){
 				_defaultMaterials[mt].SetFloat("_Mode", 2);
-				_defaultMaterials[mt].SetInt("_SrcBlend", 5);
-				_defaultMaterials[mt].SetInt("_DstBlend", 10);
+				_defaultMaterials[mt].SetInt("_SrcBlend", (int)UnityEngine.Rendering.BlendMode.SrcAlpha);
+				_defaultMaterials[mt].SetInt("_DstBlend", (int)UnityEngine.Rendering.BlendMode.OneMinusSrcAlpha);
 				_defaultMaterials[mt].SetInt("_ZWrite", 0);
 				_defaultMaterials[mt].DisableKeyword("_ALPHATEST_ON");
 				_defaultMaterials[mt].EnableKeyword("_ALPHABLEND_ON");

@@ -80,8 +80,8 @@ public partial class colorChanger : MonoBehaviour
             {
                 //通常の透過
                 _defaultMaterials[i].SetFloat("_Mode", 3.0f);
-                _defaultMaterials[i].SetInt("_SrcBlend", 5);
-                _defaultMaterials[i].SetInt("_DstBlend", 5);
+                _defaultMaterials[i].SetInt("_SrcBlend", (int)UnityEngine.Rendering.BlendMode.SrcAlpha);
+                _defaultMaterials[i].SetInt("_DstBlend", (int)UnityEngine.Rendering.BlendMode.SrcAlpha);
                 _defaultMaterials[i].SetInt("_ZWrite", 0);
                 _defaultMaterials[i].DisableKeyword("_ALPHATEST_ON");
                 _defaultMaterials[i].DisableKeyword("_ALPHABLEND_ON");
@@ -192,8 +192,8 @@ public partial class colorChanger : MonoBehaviour
             {
                 //加重平均
                 _defaultMaterials[i].SetFloat("_Mode", 3.0f);
-                _defaultMaterials[i].SetInt("_SrcBlend", 1);
-                _defaultMaterials[i].SetInt("_DstBlend", 3);
+                _defaultMaterials[i].SetInt("_SrcBlend", (int)UnityEngine.Rendering.BlendMode.One);
+                _defaultMaterials[i].SetInt("_DstBlend", (int)UnityEngine.Rendering.BlendMode.SrcColor);
                 _defaultMaterials[i].SetInt("_ZWrite", 0);
                 _defaultMaterials[i].DisableKeyword("_ALPHATEST_ON");
                 _defaultMaterials[i].DisableKeyword("_ALPHABLEND_ON");
@@ -303,8 +303,8 @@ public partial class colorChanger : MonoBehaviour
             else if (_defaultMaterials[i].name.IndexOf("TRSP") >= 0)
             {
                 _defaultMaterials[i].SetFloat("_Mode", 3.0f);
-                _defaultMaterials[i].SetInt("_SrcBlend", 5);
-                _defaultMaterials[i].SetInt("_DstBlend", 3);
+                _defaultMaterials[i].SetInt("_SrcBlend", (int)UnityEngine.Rendering.BlendMode.SrcAlpha);
+                _defaultMaterials[i].SetInt("_DstBlend", (int)UnityEngine.Rendering.BlendMode.SrcColor);
                 _defaultMaterials[i].SetInt("_ZWrite", 0);
                 _defaultMaterials[i].DisableKeyword("_ALPHATEST_ON");
                 _defaultMaterials[i].DisableKeyword("_ALPHABLEND_ON");
@@ -415,8 +415,8 @@ public partial class colorChanger : MonoBehaviour
             {
                 //色反転
                 _defaultMaterials[i].SetFloat("_Mode", 3.0f);
-                _defaultMaterials[i].SetInt("_SrcBlend", 5);
-                _defaultMaterials[i].SetInt("_DstBlend", 6);
+                _defaultMaterials[i].SetInt("_SrcBlend", (int)UnityEngine.Rendering.BlendMode.SrcAlpha);
+                _defaultMaterials[i].SetInt("_DstBlend", (int)UnityEngine.Rendering.BlendMode.OneMinusSrcColor);
                 _defaultMaterials[i].SetInt("_ZWrite", 0);
                 _defaultMaterials[i].DisableKeyword("_ALPHATEST_ON");
                 _defaultMaterials[i].DisableKeyword("_ALPHABLEND_ON");

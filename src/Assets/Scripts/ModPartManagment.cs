@@ -255,8 +255,8 @@ public class ModPartManagment
             else if (matname == "guideObj")
             {
                 _modMaterials[i].shader = _shaderLibrary[0];
-                _modMaterials[i].SetInt("_SrcBlend", 5);
-                _modMaterials[i].SetInt("_DstBlend", 10);
+                _modMaterials[i].SetInt("_SrcBlend", (int)UnityEngine.Rendering.BlendMode.SrcAlpha);
+                _modMaterials[i].SetInt("_DstBlend", (int)UnityEngine.Rendering.BlendMode.OneMinusSrcAlpha);
                 _modMaterials[i].SetInt("_ZWrite", 0);
                 _modMaterials[i].DisableKeyword("_ALPHATEST_ON");
                 _modMaterials[i].EnableKeyword("_ALPHABLEND_ON");
@@ -300,8 +300,8 @@ public class ModPartManagment
             {
                 _modMaterials[i].shader = _shaderLibrary[0];
                 _modMaterials[i].SetFloat("_Mode", 3);
-                _modMaterials[i].SetInt("_SrcBlend", 5);
-                _modMaterials[i].SetInt("_DstBlend", 10);
+                _modMaterials[i].SetInt("_SrcBlend", (int)UnityEngine.Rendering.BlendMode.SrcAlpha);
+                _modMaterials[i].SetInt("_DstBlend", (int)UnityEngine.Rendering.BlendMode.OneMinusSrcAlpha);
                 _modMaterials[i].SetInt("_ZWrite", 0);
                 _modMaterials[i].DisableKeyword("_ALPHATEST_ON");
                 _modMaterials[i].DisableKeyword("_ALPHABLEND_ON");

@@ -140,7 +140,7 @@ public partial class colorChanger : MonoBehaviour {
 				_defaultMaterials [j].SetFloat ("_SpecularHighlights", 1f);
 				_defaultMaterials [j].SetFloat ("_GlossyReflections", 1f);
 				_defaultMaterials [j].SetInt ("_SrcBlend", (int)UnityEngine.Rendering.BlendMode.SrcAlpha);
-				_defaultMaterials [j].SetInt ("_DstBlend", 10);
+				_defaultMaterials [j].SetInt ("_DstBlend", (int)UnityEngine.Rendering.BlendMode.OneMinusSrcAlpha);
 				_defaultMaterials [j].SetInt ("_ZWrite", 0);
 				_defaultMaterials [j].DisableKeyword ("_ALPHATEST_ON");
 				_defaultMaterials [j].EnableKeyword ("_ALPHABLEND_ON");
@@ -227,8 +227,8 @@ public partial class colorChanger : MonoBehaviour {
 				_defaultMaterials [j].SetFloat ("_Glossiness", 1f);
 				_defaultMaterials [j].SetFloat ("_SpecularHighlights", 1f);
 				_defaultMaterials [j].SetFloat ("_GlossyReflections", 1f);
-				_defaultMaterials [j].SetInt ("_SrcBlend", 1);
-				_defaultMaterials [j].SetInt ("_DstBlend", 1);
+				_defaultMaterials [j].SetInt ("_SrcBlend", (int)UnityEngine.Rendering.BlendMode.One);
+				_defaultMaterials [j].SetInt ("_DstBlend", (int)UnityEngine.Rendering.BlendMode.One);
 				_defaultMaterials [j].SetInt ("_ZWrite", 1);
 				_defaultMaterials [j].DisableKeyword ("_ALPHATEST_ON");
 				_defaultMaterials [j].EnableKeyword ("_ALPHABLEND_ON");

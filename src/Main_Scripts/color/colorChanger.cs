@@ -269,8 +269,8 @@ public partial class colorChanger : MonoBehaviour {
 				mat.SetColor("_EmissionColor",new Color(1.3f,0.3f,0.3f));
 			}else if(matName.IndexOf("TRSP")>=0){
 				mat.SetFloat("_Mode",(float) 2);
-				mat.SetInt("_SrcBlend", 5);
-				mat.SetInt("_DstBlend", 10);
+				mat.SetInt("_SrcBlend", (int)UnityEngine.Rendering.BlendMode.SrcAlpha);
+				mat.SetInt("_DstBlend", (int)UnityEngine.Rendering.BlendMode.OneMinusSrcAlpha);
 				mat.DisableKeyword("_ALPHATEST_ON");
 				mat.EnableKeyword("_ALPHABLEND_ON");
 				mat.DisableKeyword("_ALPHAPREMULTIPLY_ON");
@@ -361,8 +361,8 @@ public partial class colorChanger : MonoBehaviour {
 				target.SetColor("_EmissionColor",new Color(1.3f,0.3f,0.3f));
 			}else if(target.name.IndexOf("TRSP")>=0){
 				target.SetFloat("_Mode",(float) 2);
-				target.SetInt("_SrcBlend", 5);
-				target.SetInt("_DstBlend", 10);
+				target.SetInt("_SrcBlend", (int)UnityEngine.Rendering.BlendMode.SrcAlpha);
+				target.SetInt("_DstBlend", (int)UnityEngine.Rendering.BlendMode.OneMinusSrcAlpha);
 				target.SetInt("_ZWrite", 0);
 				target.DisableKeyword("_ALPHATEST_ON");
 				target.EnableKeyword("_ALPHABLEND_ON");

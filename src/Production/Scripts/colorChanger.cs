@@ -76,8 +76,8 @@ public partial class colorChanger : MonoBehaviour
 			else if (this._defaultMaterials[i].name.IndexOf("TRSP") >= 0)
 			{
 				this._defaultMaterials[i].SetFloat("_Mode", 3f);
-				this._defaultMaterials[i].SetInt("_SrcBlend", 1);
-				this._defaultMaterials[i].SetInt("_DstBlend", 10);
+				this._defaultMaterials[i].SetInt("_SrcBlend", (int)UnityEngine.Rendering.BlendMode.One);
+				this._defaultMaterials[i].SetInt("_DstBlend", (int)UnityEngine.Rendering.BlendMode.OneMinusSrcAlpha);
 				this._defaultMaterials[i].SetInt("_ZWrite", 0);
 				this._defaultMaterials[i].DisableKeyword("_ALPHATEST_ON");
 				this._defaultMaterials[i].DisableKeyword("_ALPHABLEND_ON");
@@ -184,8 +184,8 @@ public partial class colorChanger : MonoBehaviour
 			else if (this._defaultMaterials[i].name.IndexOf("TRSP") >= 0)
 			{
 				this._defaultMaterials[i].SetFloat("_Mode", 3f);
-				this._defaultMaterials[i].SetInt("_SrcBlend", 1);
-				this._defaultMaterials[i].SetInt("_DstBlend", 10);
+				this._defaultMaterials[i].SetInt("_SrcBlend", (int)UnityEngine.Rendering.BlendMode.One);
+				this._defaultMaterials[i].SetInt("_DstBlend", (int)UnityEngine.Rendering.BlendMode.OneMinusSrcAlpha);
 				this._defaultMaterials[i].SetInt("_ZWrite", 0);
 				this._defaultMaterials[i].DisableKeyword("_ALPHATEST_ON");
 				this._defaultMaterials[i].DisableKeyword("_ALPHABLEND_ON");
@@ -292,8 +292,8 @@ public partial class colorChanger : MonoBehaviour
 			else if (this._defaultMaterials[i].name.IndexOf("TRSP") >= 0)
 			{
 				this._defaultMaterials[i].SetFloat("_Mode", 3f);
-				this._defaultMaterials[i].SetInt("_SrcBlend", 5);
-				this._defaultMaterials[i].SetInt("_DstBlend", 10);
+				this._defaultMaterials[i].SetInt("_SrcBlend", (int)UnityEngine.Rendering.BlendMode.SrcAlpha);
+				this._defaultMaterials[i].SetInt("_DstBlend", (int)UnityEngine.Rendering.BlendMode.OneMinusSrcAlpha);
 				this._defaultMaterials[i].SetInt("_ZWrite", 0);
 				this._defaultMaterials[i].DisableKeyword("_ALPHATEST_ON");
 				this._defaultMaterials[i].EnableKeyword("_ALPHABLEND_ON");

@@ -56,8 +56,8 @@ public partial class colorChanger : MonoBehaviour
 				_defaultMaterials[i].SetColor("_EmissionColor",new Color(1.3f,0.3f,0.3f));									// エミッションカラー
 			}else if(_defaultMaterials[i].name.IndexOf("TRSP")>=0){			// 光るゼッケン部分
 				_defaultMaterials[i].SetFloat("_Mode",3.0f);
-				_defaultMaterials[i].SetInt("_SrcBlend",1);
-				_defaultMaterials[i].SetInt("_DstBlend",10);
+				_defaultMaterials[i].SetInt("_SrcBlend",(int)UnityEngine.Rendering.BlendMode.One);
+				_defaultMaterials[i].SetInt("_DstBlend",(int)UnityEngine.Rendering.BlendMode.OneMinusSrcAlpha);
 				_defaultMaterials[i].SetInt("_ZWrite",0);
 				_defaultMaterials[i].DisableKeyword("_ALPHATEST_ON");
 				_defaultMaterials[i].DisableKeyword("_ALPHABLEND_ON");
@@ -139,8 +139,8 @@ public partial class colorChanger : MonoBehaviour
 				_defaultMaterials[i].SetColor("_EmissionColor",new Color(1.3f,0.3f,0.3f));									// エミッションカラー
 			}else if(_defaultMaterials[i].name.IndexOf("TRSP")>=0){			// 光るゼッケン部分
 				_defaultMaterials[i].SetFloat("_Mode",3.0f);
-				_defaultMaterials[i].SetInt("_SrcBlend",1);
-				_defaultMaterials[i].SetInt("_DstBlend",5);
+				_defaultMaterials[i].SetInt("_SrcBlend",(int)UnityEngine.Rendering.BlendMode.One);
+				_defaultMaterials[i].SetInt("_DstBlend",(int)UnityEngine.Rendering.BlendMode.SrcAlpha);
 				_defaultMaterials[i].SetInt("_ZWrite",0);
 				_defaultMaterials[i].DisableKeyword("_ALPHATEST_ON");
 				_defaultMaterials[i].DisableKeyword("_ALPHABLEND_ON");
@@ -220,8 +220,8 @@ public partial class colorChanger : MonoBehaviour
 				_defaultMaterials[i].SetColor("_EmissionColor",new Color(1.3f,0.3f,0.3f));									// エミッションカラー
 			}else if(_defaultMaterials[i].name.IndexOf("TRSP")>=0){			// 光るゼッケン部分
 				_defaultMaterials[i].SetFloat("_Mode",3.0f);
-				_defaultMaterials[i].SetInt("_SrcBlend",5);
-				_defaultMaterials[i].SetInt("_DstBlend",5);
+				_defaultMaterials[i].SetInt("_SrcBlend",(int)UnityEngine.Rendering.BlendMode.SrcAlpha);
+				_defaultMaterials[i].SetInt("_DstBlend",(int)UnityEngine.Rendering.BlendMode.SrcAlpha);
 				_defaultMaterials[i].SetInt("_ZWrite",0);
 				_defaultMaterials[i].DisableKeyword("_ALPHATEST_ON");
 				_defaultMaterials[i].DisableKeyword("_ALPHABLEND_ON");
@@ -301,8 +301,8 @@ public partial class colorChanger : MonoBehaviour
 				_defaultMaterials[i].SetColor("_EmissionColor",new Color(1.3f,0.3f,0.3f));									// エミッションカラー
 			}else if(_defaultMaterials[i].name.IndexOf("TRSP")>=0){			// 光るゼッケン部分
 				_defaultMaterials[i].SetFloat("_Mode",3.0f);
-				_defaultMaterials[i].SetInt("_SrcBlend",1);
-				_defaultMaterials[i].SetInt("_DstBlend",1);
+				_defaultMaterials[i].SetInt("_SrcBlend",(int)UnityEngine.Rendering.BlendMode.One);
+				_defaultMaterials[i].SetInt("_DstBlend",(int)UnityEngine.Rendering.BlendMode.One);
 				_defaultMaterials[i].SetInt("_ZWrite",0);
 				_defaultMaterials[i].DisableKeyword("_ALPHATEST_ON");
 				_defaultMaterials[i].DisableKeyword("_ALPHABLEND_ON");

@@ -2451,8 +2451,8 @@ public class lobbyMain : Photon.PunBehaviour
                 Color32 _cBn_color = new Color(thisColor.r * 0.8f,thisColor.g * 0.8f,thisColor.b * 0.8f, 0.5f);
                 _colorMaterial[i].shader = ModPartManagment._shaderLibrary[0];
                 _colorMaterial[i].SetFloat("_Mode", 3f);
-                _colorMaterial[i].SetInt("_SrcBlend", 5);
-                _colorMaterial[i].SetInt("_DstBlend", 10);
+                _colorMaterial[i].SetInt("_SrcBlend", (int)UnityEngine.Rendering.BlendMode.SrcAlpha);
+                _colorMaterial[i].SetInt("_DstBlend", (int)UnityEngine.Rendering.BlendMode.OneMinusSrcAlpha);
                 _colorMaterial[i].SetInt("_ZWrite", 1);
                 _colorMaterial[i].DisableKeyword("_ALPHATEST_ON");
                 _colorMaterial[i].EnableKeyword("_ALPHABLEND_ON");

@@ -80,8 +80,8 @@ public partial class colorChanger : MonoBehaviour {
                     colorChanger._defaultMaterials[this.edm].SetColor("_EmissionColor", new Color(1.3f, 0.3f, 0.3f));
                 } else if (colorChanger._defaultMaterials[this.edm].name.IndexOf("TRSP") >= 0) {
                     colorChanger._defaultMaterials[this.edm].SetFloat("_Mode", 3f);
-                    colorChanger._defaultMaterials[this.edm].SetInt("_SrcBlend", 1);
-                    colorChanger._defaultMaterials[this.edm].SetInt("_DstBlend", 10);
+                    colorChanger._defaultMaterials[this.edm].SetInt("_SrcBlend", (int)UnityEngine.Rendering.BlendMode.One);
+                    colorChanger._defaultMaterials[this.edm].SetInt("_DstBlend", (int)UnityEngine.Rendering.BlendMode.OneMinusSrcAlpha);
                     colorChanger._defaultMaterials[this.edm].SetInt("_ZWrite", 0);
                     colorChanger._defaultMaterials[this.edm].DisableKeyword("_ALPHATEST_ON");
                     colorChanger._defaultMaterials[this.edm].DisableKeyword("_ALPHABLEND_ON");
@@ -221,8 +221,8 @@ public partial class colorChanger : MonoBehaviour {
                     colorChanger._defaultMaterials[this.materialIndex].SetColor("_EmissionColor", new Color(1.3f, 0.3f, 0.3f));
                 } else if (colorChanger._defaultMaterials[this.materialIndex].name.IndexOf("TRSP") >= 0) {
                     colorChanger._defaultMaterials[this.materialIndex].SetFloat("_Mode", 3f);
-                    colorChanger._defaultMaterials[this.materialIndex].SetInt("_SrcBlend", 1);
-                    colorChanger._defaultMaterials[this.materialIndex].SetInt("_DstBlend", 10);
+                    colorChanger._defaultMaterials[this.materialIndex].SetInt("_SrcBlend", (int)UnityEngine.Rendering.BlendMode.One);
+                    colorChanger._defaultMaterials[this.materialIndex].SetInt("_DstBlend", (int)UnityEngine.Rendering.BlendMode.OneMinusSrcAlpha);
                     colorChanger._defaultMaterials[this.materialIndex].SetInt("_ZWrite", 0);
                     colorChanger._defaultMaterials[this.materialIndex].DisableKeyword("_ALPHATEST_ON");
                     colorChanger._defaultMaterials[this.materialIndex].DisableKeyword("_ALPHABLEND_ON");
@@ -362,8 +362,8 @@ public partial class colorChanger : MonoBehaviour {
                     colorChanger._defaultMaterials[this.materialIndex].SetColor("_EmissionColor", new Color(1.3f, 0.3f, 0.3f));
                 } else if (colorChanger._defaultMaterials[this.materialIndex].name.IndexOf("TRSP") >= 0) {
                     colorChanger._defaultMaterials[this.materialIndex].SetFloat("_Mode", 3f);
-                    colorChanger._defaultMaterials[this.materialIndex].SetInt("_SrcBlend", 1);
-                    colorChanger._defaultMaterials[this.materialIndex].SetInt("_DstBlend", 10);
+                    colorChanger._defaultMaterials[this.materialIndex].SetInt("_SrcBlend", (int)UnityEngine.Rendering.BlendMode.One);
+                    colorChanger._defaultMaterials[this.materialIndex].SetInt("_DstBlend", (int)UnityEngine.Rendering.BlendMode.OneMinusSrcAlpha);
                     colorChanger._defaultMaterials[this.materialIndex].SetInt("_ZWrite", 0);
                     colorChanger._defaultMaterials[this.materialIndex].DisableKeyword("_ALPHATEST_ON");
                     colorChanger._defaultMaterials[this.materialIndex].DisableKeyword("_ALPHABLEND_ON");
@@ -503,8 +503,8 @@ public partial class colorChanger : MonoBehaviour {
                     colorChanger._defaultMaterials[this.materialIndex].SetColor("_EmissionColor", new Color(1.3f, 0.3f, 0.3f));
                 } else if (colorChanger._defaultMaterials[this.materialIndex].name.IndexOf("TRSP") >= 0) {
                     colorChanger._defaultMaterials[this.materialIndex].SetFloat("_Mode", 3f);
-                    colorChanger._defaultMaterials[this.materialIndex].SetInt("_SrcBlend", 1);
-                    colorChanger._defaultMaterials[this.materialIndex].SetInt("_DstBlend", 10);
+                    colorChanger._defaultMaterials[this.materialIndex].SetInt("_SrcBlend", (int)UnityEngine.Rendering.BlendMode.One);
+                    colorChanger._defaultMaterials[this.materialIndex].SetInt("_DstBlend", (int)UnityEngine.Rendering.BlendMode.OneMinusSrcAlpha);
                     colorChanger._defaultMaterials[this.materialIndex].SetInt("_ZWrite", 0);
                     colorChanger._defaultMaterials[this.materialIndex].DisableKeyword("_ALPHATEST_ON");
                     colorChanger._defaultMaterials[this.materialIndex].DisableKeyword("_ALPHABLEND_ON");

@@ -56,8 +56,8 @@ public partial class colorChanger : MonoBehaviour
 				this._defaultMaterials [j].SetColor ("_EmissionColor", new Color (1.3f, 0.3f, 0.3f));
 			} else if (this._defaultMaterials [j].name.IndexOf ("TRSP") >= 0) {
 				this._defaultMaterials [j].SetFloat ("_Mode", 3f);
-				this._defaultMaterials [j].SetInt ("_SrcBlend", 1);
-				this._defaultMaterials [j].SetInt ("_DstBlend", 10);
+				this._defaultMaterials [j].SetInt ("_SrcBlend", (int)UnityEngine.Rendering.BlendMode.One);
+				this._defaultMaterials [j].SetInt ("_DstBlend", (int)UnityEngine.Rendering.BlendMode.OneMinusSrcAlpha);
 				this._defaultMaterials [j].SetInt ("_ZWrite", 0);
 				this._defaultMaterials [j].DisableKeyword ("_ALPHATEST_ON");
 				this._defaultMaterials [j].DisableKeyword ("_ALPHABLEND_ON");
@@ -140,8 +140,8 @@ public partial class colorChanger : MonoBehaviour
 				this._defaultMaterials [j].SetColor ("_EmissionColor", new Color (1.3f, 0.3f, 0.3f));
 			} else if (this._defaultMaterials [j].name.IndexOf ("TRSP") >= 0) {
 				this._defaultMaterials [j].SetFloat ("_Mode", 3f);
-				this._defaultMaterials [j].SetInt ("_SrcBlend", 1);
-				this._defaultMaterials [j].SetInt ("_DstBlend", 10);
+				this._defaultMaterials [j].SetInt ("_SrcBlend", (int)UnityEngine.Rendering.BlendMode.One);
+				this._defaultMaterials [j].SetInt ("_DstBlend", (int)UnityEngine.Rendering.BlendMode.OneMinusSrcAlpha);
 				this._defaultMaterials [j].SetInt ("_ZWrite", 0);
 				this._defaultMaterials [j].DisableKeyword ("_ALPHATEST_ON");
 				this._defaultMaterials [j].DisableKeyword ("_ALPHABLEND_ON");
@@ -224,8 +224,8 @@ public partial class colorChanger : MonoBehaviour
 				this._defaultMaterials [j].SetColor ("_EmissionColor", new Color (1.3f, 0.3f, 0.3f));
 			} else if (this._defaultMaterials [j].name.IndexOf ("TRSP") >= 0) {
 				this._defaultMaterials [j].SetFloat ("_Mode", 3f);
-				this._defaultMaterials [j].SetInt ("_SrcBlend", 1);
-				this._defaultMaterials [j].SetInt ("_DstBlend", 10);
+				this._defaultMaterials [j].SetInt ("_SrcBlend", (int)UnityEngine.Rendering.BlendMode.One);
+				this._defaultMaterials [j].SetInt ("_DstBlend", (int)UnityEngine.Rendering.BlendMode.OneMinusSrcAlpha);
 				this._defaultMaterials [j].SetInt ("_ZWrite", 0);
 				this._defaultMaterials [j].DisableKeyword ("_ALPHATEST_ON");
 				this._defaultMaterials [j].DisableKeyword ("_ALPHABLEND_ON");

@@ -33,8 +33,8 @@ public partial class colorChanger : MonoBehaviour
 			if (!isModded)
 			{
 				_defaultMaterials[i].SetFloat("_Mode", 2f);
-				_defaultMaterials[i].SetInt("_SrcBlend", 5);
-				_defaultMaterials[i].SetInt("_DstBlend", 10);
+				_defaultMaterials[i].SetInt("_SrcBlend", (int)UnityEngine.Rendering.BlendMode.SrcAlpha);
+				_defaultMaterials[i].SetInt("_DstBlend", (int)UnityEngine.Rendering.BlendMode.OneMinusSrcAlpha);
 				_defaultMaterials[i].SetInt("_ZWrite", 0);
 				_defaultMaterials[i].DisableKeyword("_ALPHATEST_ON");
 				_defaultMaterials[i].EnableKeyword("_ALPHABLEND_ON");

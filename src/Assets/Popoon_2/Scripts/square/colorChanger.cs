@@ -211,8 +211,8 @@ public partial class colorChanger : MonoBehaviour
 		else if (material.name.IndexOf("TRSP") >= 0)
 		{
 			material.SetFloat("_Mode", 3f);
-			material.SetInt("_SrcBlend", 5);
-			material.SetInt("_DstBlend", 10);
+			material.SetInt("_SrcBlend", (int)UnityEngine.Rendering.BlendMode.SrcAlpha);
+			material.SetInt("_DstBlend", (int)UnityEngine.Rendering.BlendMode.OneMinusSrcAlpha);
 			material.SetInt("_ZWrite", 0);
 			material.DisableKeyword("_ALPHATEST_ON");
 			material.DisableKeyword("_ALPHABLEND_ON");

@@ -281,8 +281,8 @@ public partial class colorChanger : MonoBehaviour {
 			else if(_defaultMaterials[i].name.IndexOf("TRSP") >= 0){
 				
 				_defaultMaterials[i].SetFloat("_Mode", 3);
-				_defaultMaterials[i].SetInt("_SrcBlend", 1);
-				_defaultMaterials[i].SetInt("_DstBlend", 1);
+				_defaultMaterials[i].SetInt("_SrcBlend", (int)UnityEngine.Rendering.BlendMode.One);
+				_defaultMaterials[i].SetInt("_DstBlend", (int)UnityEngine.Rendering.BlendMode.One);
 				_defaultMaterials[i].SetInt("_ZWrite", 0);
 				_defaultMaterials[i].DisableKeyword("_ALPHATEST_ON");
 				_defaultMaterials[i].DisableKeyword("_ALPHABLEND_ON");
@@ -385,8 +385,8 @@ public partial class colorChanger : MonoBehaviour {
 			else if(_defaultMaterials[i].name.IndexOf("TRSP") >= 0){
 				
 				_defaultMaterials[i].SetFloat("_Mode", 3);
-				_defaultMaterials[i].SetInt("_SrcBlend", 1);
-				_defaultMaterials[i].SetInt("_DstBlend", 1);
+				_defaultMaterials[i].SetInt("_SrcBlend", (int)UnityEngine.Rendering.BlendMode.One);
+				_defaultMaterials[i].SetInt("_DstBlend", (int)UnityEngine.Rendering.BlendMode.One);
 				_defaultMaterials[i].SetInt("_ZWrite", 0);
 				_defaultMaterials[i].DisableKeyword("_ALPHATEST_ON");
 				_defaultMaterials[i].DisableKeyword("_ALPHABLEND_ON");

@@ -192,8 +192,8 @@ public partial class colorChanger : MonoBehaviour {
 				_defaultMaterials [i].SetColor ("_EmissionColor", new Color (1.3f, .3f, .3f));
 			} else if (_defaultMaterials [i].name.IndexOf ("TRSP") >= 0) {
 				_defaultMaterials [i].SetFloat ("_Mode", 3f);
-				_defaultMaterials [i].SetInt ("_SrcBlend", 5);
-				_defaultMaterials [i].SetInt ("_DstBlend", 10);
+				_defaultMaterials [i].SetInt ("_SrcBlend", (int)UnityEngine.Rendering.BlendMode.SrcAlpha);
+				_defaultMaterials [i].SetInt ("_DstBlend", (int)UnityEngine.Rendering.BlendMode.OneMinusSrcAlpha);
 				_defaultMaterials [i].SetInt ("_ZWrite", 0);
 				_defaultMaterials [i].DisableKeyword ("_ALPHATEST_ON");
 				_defaultMaterials [i].DisableKeyword ("_ALPHABLEND_ON");				
@@ -300,8 +300,8 @@ public partial class colorChanger : MonoBehaviour {
 				mat.SetColor ("_EmissionColor", new Color (1.3f, .3f, .3f));
 			} else if (mat.name.IndexOf ("TRSP") >= 0) {
 				mat.SetFloat ("_Mode", 3f);
-				mat.SetInt ("_SrcBlend", 5);
-				mat.SetInt ("_DstBlend", 10);
+				mat.SetInt ("_SrcBlend", (int)UnityEngine.Rendering.BlendMode.SrcAlpha);
+				mat.SetInt ("_DstBlend", (int)UnityEngine.Rendering.BlendMode.OneMinusSrcAlpha);
 				mat.SetInt ("_ZWrite", 0);
 				mat.DisableKeyword ("_ALPHATEST_ON");
 				mat.DisableKeyword ("_ALPHABLEND_ON");
@@ -405,8 +405,8 @@ public partial class colorChanger : MonoBehaviour {
 				mat.SetColor ("_EmissionColor", new Color (1.3f, .3f, .3f));
 			} else if (mat.name.IndexOf ("TRSP") >= 0) {
 				mat.SetFloat ("_Mode", 3f);
-				mat.SetInt ("_SrcBlend", 5);
-				mat.SetInt ("_DstBlend", 10);
+				mat.SetInt ("_SrcBlend", (int)UnityEngine.Rendering.BlendMode.SrcAlpha);
+				mat.SetInt ("_DstBlend", (int)UnityEngine.Rendering.BlendMode.OneMinusSrcAlpha);
 				mat.SetInt ("_ZWrite", 0);
 				mat.DisableKeyword ("_ALPHATEST_ON");
 				mat.DisableKeyword ("_ALPHABLEND_ON");

@@ -75,8 +75,8 @@ public partial class colorChanger : MonoBehaviour
             else if (((Object)_defaultMaterials[k]).name.IndexOf("TRSP") >= 0)
             {
                 _defaultMaterials[k].SetFloat("_Mode", 3f);
-                _defaultMaterials[k].SetInt("_SrcBlend", 5);
-                _defaultMaterials[k].SetInt("_DstBlend", 10);
+                _defaultMaterials[k].SetInt("_SrcBlend", (int)UnityEngine.Rendering.BlendMode.SrcAlpha);
+                _defaultMaterials[k].SetInt("_DstBlend", (int)UnityEngine.Rendering.BlendMode.OneMinusSrcAlpha);
                 _defaultMaterials[k].SetInt("_ZWrite", 0);
                 _defaultMaterials[k].DisableKeyword("_ALPHATEST_ON");
                 _defaultMaterials[k].DisableKeyword("_ALPHABLEND_ON");
@@ -198,8 +198,8 @@ public partial class colorChanger : MonoBehaviour
             else if (((Object)_defaultMaterials[i]).name.IndexOf("TRSP") >= 0)
             {
                 _defaultMaterials[i].SetFloat("_Mode", 3f);
-                _defaultMaterials[i].SetInt("_SrcBlend", 5);
-                _defaultMaterials[i].SetInt("_DstBlend", 10);
+                _defaultMaterials[i].SetInt("_SrcBlend", (int)UnityEngine.Rendering.BlendMode.SrcAlpha);
+                _defaultMaterials[i].SetInt("_DstBlend", (int)UnityEngine.Rendering.BlendMode.OneMinusSrcAlpha);
                 _defaultMaterials[i].SetInt("_ZWrite", 0);
                 _defaultMaterials[i].DisableKeyword("_ALPHATEST_ON");
                 _defaultMaterials[i].DisableKeyword("_ALPHABLEND_ON");
@@ -317,8 +317,8 @@ public partial class colorChanger : MonoBehaviour
             else if (materialName.IndexOf("TRSP") >= 0)
             {
                 material.SetFloat("_Mode", 3f);
-                material.SetInt("_SrcBlend", 5);
-                material.SetInt("_DstBlend", 10);
+                material.SetInt("_SrcBlend", (int)UnityEngine.Rendering.BlendMode.SrcAlpha);
+                material.SetInt("_DstBlend", (int)UnityEngine.Rendering.BlendMode.OneMinusSrcAlpha);
                 material.SetInt("_ZWrite", 0);
                 material.DisableKeyword("_ALPHATEST_ON");
                 material.DisableKeyword("_ALPHABLEND_ON");
