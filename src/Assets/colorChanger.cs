@@ -41,9 +41,9 @@ public partial class colorChanger : MonoBehaviour
 
         for (int i = 0; i < 5; i++)
         {
-            this._colorCodeR[i] = (float)float.Parse(this._buildingData._colorCode.Substring(i * 9, 3)) / 100f;
-            this._colorCodeG[i] = (float)float.Parse(this._buildingData._colorCode.Substring(i * 9 + 3, 3)) / 100f;
-            this._colorCodeB[i] = (float)float.Parse(this._buildingData._colorCode.Substring(i * 9 + 6, 3)) / 100f;
+            this._colorCodeR[i] = float.Parse(this._buildingData._colorCode.Substring(i * 9, 3)) / 100f;
+            this._colorCodeG[i] = float.Parse(this._buildingData._colorCode.Substring(i * 9 + 3, 3)) / 100f;
+            this._colorCodeB[i] = float.Parse(this._buildingData._colorCode.Substring(i * 9 + 6, 3)) / 100f;
         }
 
         this._defaultMaterials = this._skining ? this._renderer.materials : this._renderer2.materials;
@@ -108,9 +108,9 @@ public partial class colorChanger : MonoBehaviour
 				}
         for (int i = 0; i < 5; i++)
         {
-            this._colorCodeR[i] = (float)float.Parse(this._buildingData._colorCode.Substring(i * 9, 3)) / 100f;
-            this._colorCodeG[i] = (float)float.Parse(this._buildingData._colorCode.Substring(i * 9 + 3, 3)) / 100f;
-            this._colorCodeB[i] = (float)float.Parse(this._buildingData._colorCode.Substring(i * 9 + 6, 3)) / 100f;
+            this._colorCodeR[i] = float.Parse(this._buildingData._colorCode.Substring(i * 9, 3)) / 100f;
+            this._colorCodeG[i] = float.Parse(this._buildingData._colorCode.Substring(i * 9 + 3, 3)) / 100f;
+            this._colorCodeB[i] = float.Parse(this._buildingData._colorCode.Substring(i * 9 + 6, 3)) / 100f;
         }
 
         for (int j = 0; j < this._defaultMaterials.Length; j++)
@@ -173,9 +173,9 @@ public partial class colorChanger : MonoBehaviour
 				}
         for (int i = 0; i < 5; i++)
         {
-            this._colorCodeR[i] = (float)float.Parse(this._buildingData._colorCode.Substring(i * 9, 3)) / 100f;
-            this._colorCodeG[i] = (float)float.Parse(this._buildingData._colorCode.Substring(i * 9 + 3, 3)) / 100f;
-            this._colorCodeB[i] = (float)float.Parse(this._buildingData._colorCode.Substring(i * 9 + 6, 3)) / 100f;
+            this._colorCodeR[i] = float.Parse(this._buildingData._colorCode.Substring(i * 9, 3)) / 100f;
+            this._colorCodeG[i] = float.Parse(this._buildingData._colorCode.Substring(i * 9 + 3, 3)) / 100f;
+            this._colorCodeB[i] = float.Parse(this._buildingData._colorCode.Substring(i * 9 + 6, 3)) / 100f;
         }
 
         for (int j = 0; j < this._defaultMaterials.Length; j++)
@@ -242,9 +242,9 @@ public partial class colorChanger : MonoBehaviour
 				}
         for (int i = 0; i < 5; i++)
         {
-            this._colorCodeR[i] = (float)float.Parse(this._buildingData._colorCode.Substring(i * 9, 3)) / 100f;
-            this._colorCodeG[i] = (float)float.Parse(this._buildingData._colorCode.Substring(i * 9 + 3, 3)) / 100f;
-            this._colorCodeB[i] = (float)float.Parse(this._buildingData._colorCode.Substring(i * 9 + 6, 3)) / 100f;
+            this._colorCodeR[i] = float.Parse(this._buildingData._colorCode.Substring(i * 9, 3)) / 100f;
+            this._colorCodeG[i] = float.Parse(this._buildingData._colorCode.Substring(i * 9 + 3, 3)) / 100f;
+            this._colorCodeB[i] = float.Parse(this._buildingData._colorCode.Substring(i * 9 + 6, 3)) / 100f;
         }
 
         for (int j = 0; j < this._defaultMaterials.Length; j++)
@@ -327,9 +327,9 @@ public partial class colorChanger : MonoBehaviour
 				}
         for (int i = 0; i < 5; i++)
         {
-            this._colorCodeR[i] = (float)float.Parse(this._buildingData._colorCode.Substring(i * 9, 3)) / 100f;
-            this._colorCodeG[i] = (float)float.Parse(this._buildingData._colorCode.Substring(i * 9 + 3, 3)) / 100f;
-            this._colorCodeB[i] = (float)float.Parse(this._buildingData._colorCode.Substring(i * 9 + 6, 3)) / 100f;
+            this._colorCodeR[i] = float.Parse(this._buildingData._colorCode.Substring(i * 9, 3)) / 100f;
+            this._colorCodeG[i] = float.Parse(this._buildingData._colorCode.Substring(i * 9 + 3, 3)) / 100f;
+            this._colorCodeB[i] = float.Parse(this._buildingData._colorCode.Substring(i * 9 + 6, 3)) / 100f;
         }
 
         for (int j = 0; j < this._defaultMaterials.Length; j++)

@@ -29,13 +29,13 @@ public class battleSoundsController : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if(PhotonNetwork.offlineMode || _status._photonview.isMine) {
-			if((int)commonVariables._currentPlace >= 2) {
+			if(commonVariables._currentPlace >= 2) {
 				_bstLoop.volume = 0;
 				_cuizeSnd.volume = 0;
 				_brakeSnd.volume = 0;
 			}
 		}else{
-			if ((int)commonVariables._cv_raceStatus == 4) {
+			if (commonVariables._cv_raceStatus == 4) {
 				_bstLoop.volume = 0;
 				_cuizeSnd.volume = 0;
 				_brakeSnd.volume = 0;

@@ -27,19 +27,19 @@ public class chkPointReceiver : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if (!_racingEnd && (int)commonVariables._currentPlace == 1) {
-			if (((int)commonVariables._cv_raceStatus >= 2 && PhotonNetwork.offlineMode) || commonVariables._racingTimeCountStart) {
+		if (!_racingEnd && commonVariables._currentPlace == 1) {
+			if ((commonVariables._cv_raceStatus >= 2 && PhotonNetwork.offlineMode) || commonVariables._racingTimeCountStart) {
 				_racingTime += Time.deltaTime;
 			}
 			
-			if ((int)commonVariables._cv_raceStatus == 4) {
+			if (commonVariables._cv_raceStatus == 4) {
 				_racingEnd = true;
 				if (!PhotonNetwork.offlineMode) {
 					if (_sender._pv.isMine) {
 						_sender._pv.RPC ("syncEndDistance", PhotonTargets.All, _status._myNumber, Vector3.Distance (transform.position, _goalPos.position));
 					}
 				}
-			} else if ((int)commonVariables._cv_raceStatus >= 2) {
+			} else if (commonVariables._cv_raceStatus >= 2) {
 				if (_status._myNumber == 0 && commonVariables._lockRank != 0) {
 					_currentRank = commonVariables._lockRank;
 					commonVariables._currentRank = _currentRank;
@@ -122,7 +122,7 @@ public class chkPointReceiver : MonoBehaviour {
 
 					_currentLap += 1;
 					commonVariables._lapPlayer [_status._myNumber] = _currentLap;
-					if (_currentLap > commonVariables._maxLap && (int)commonVariables._cv_raceStatus != 4) { //ゴール確定条件
+					if (_currentLap > commonVariables._maxLap && commonVariables._cv_raceStatus != 4) { //ゴール確定条件
 
 						goalProcess (_tmp, _mn);
 					}
@@ -197,7 +197,7 @@ public class chkPointReceiver : MonoBehaviour {
 		Debug.Log ("#chk Goal Rank");
 		yield return new WaitForSeconds (1f);
 
-		while ((int)commonVariables._cv_raceStatus <= 3) {
+		while (commonVariables._cv_raceStatus <= 3) {
 			int _rk = 0;
 			float _goaltime = commonVariables._timePlayer [_status._myNumber, 0];
 
@@ -229,7 +229,7 @@ public class chkPointReceiver : MonoBehaviour {
 
 			if (_status._myNumber == _mn) {
 				commonVariables._goalMe = true;
-				if ((int)commonVariables._cv_raceStatus == 3) {
+				if (commonVariables._cv_raceStatus == 3) {
 					racingUI._mesNumber = 4;
 				}
 			}
@@ -238,7 +238,7 @@ public class chkPointReceiver : MonoBehaviour {
 				StartCoroutine (chkGoalRank ());
 				commonVariables._goalMe = true;
 
-				if ((int)commonVariables._cv_raceStatus == 3) {
+				if (commonVariables._cv_raceStatus == 3) {
 					racingUI._mesNumber = 4;
 				}
 			}

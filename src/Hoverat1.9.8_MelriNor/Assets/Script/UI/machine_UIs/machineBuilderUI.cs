@@ -94,7 +94,7 @@ public partial class machineBuilderUI : MonoBehaviour {
         for (int i=0; i<30; ) {
             for (int mc = 0; mc < 21; mc++) {
                 throughput[mc]+=ddvr[mc];
-                _machineStatusBars[mc].width=(int)Mathf.RoundToInt(throughput[mc]);
+                _machineStatusBars[mc].width=Mathf.RoundToInt(throughput[mc]);
                 if(_machineStatusBars[mc].width>500){
                     _machineStatusBars[mc].width=500;
                     _machineStatusBars[mc].color=new Color(1,1,1,1);
@@ -148,7 +148,7 @@ public partial class machineBuilderUI : MonoBehaviour {
         for (int i=0; i<30; ) {
             for (int mc = 0; mc < 21; mc++) {
                 throughput[mc]+=ddvr[mc];
-                _machineStatusBars[mc].width=(int)Mathf.RoundToInt(throughput[mc]);
+                _machineStatusBars[mc].width=Mathf.RoundToInt(throughput[mc]);
                 if(_machineStatusBars[mc].width>500){
                     _machineStatusBars[mc].width=500;
                     _machineStatusBars[mc].color=new Color(1,1,1,1);
@@ -202,7 +202,7 @@ public partial class machineBuilderUI : MonoBehaviour {
         for (int i=0; i<30; ) {
             for (int oc = 0; oc < 21; oc++) {
                 throughput[oc]+=ddvr[oc];
-                _weaponStatusBars[oc].width=(int)Mathf.RoundToInt(throughput[oc]);
+                _weaponStatusBars[oc].width=Mathf.RoundToInt(throughput[oc]);
                 if(_weaponStatusBars[oc].width>500){
                     _weaponStatusBars[oc].width=500;
                     _weaponStatusBars[oc].color=new Color(1,1,1,1);
