@@ -218,36 +218,36 @@ public partial class machineDesign : MonoBehaviour
 			if (ModSaveData._isCustomData)
 			{
 				ModSaveData.CheckCustomWeaponDir();
-				string text3 = ModSaveData._customWeaponPath;
+				string capturePath = ModSaveData._customWeaponPath;
 				if (ModSaveData._isDebugCD)
 				{
-					text3 = ModSaveData._debugWeaponPath;
+					capturePath = ModSaveData._debugWeaponPath;
 				}
-				Application.CaptureScreenshot(text3 + "CustomWeapon.png");
+				Application.CaptureScreenshot(capturePath + "CustomWeapon.png");
 				yield return new WaitForEndOfFrame();
 				yield return new WaitForEndOfFrame();
 				yield return new WaitForSeconds(0.5f);
 				this._vanishUI.SetActive(true);
 				this._captureRunning = false;
 				yield return null;
-				float num2;
-				string text4;
+				float wepWeight;
+				string lorSymbol;
 				if (commonVariables._currentPlace == 4)
 				{
-					num2 = playerParameter._wWeightL;
-					text4 = "[L]";
+					wepWeight = playerParameter._wWeightL;
+					lorSymbol = "[L]";
 				}
 				else
 				{
-					num2 = playerParameter._wWeightR;
-					text4 = "[R]";
+					wepWeight = playerParameter._wWeightR;
+					lorSymbol = "[R]";
 				}
 				ModSaveData.SetStringCustomWeapon("wepSlot_" + ModSaveData._customDataSlot + "_code", this._buildWepEdit._partsCode);
 				yield return null;
-				ModSaveData.SetStringCustomWeapon("wepSlot_" + ModSaveData._customDataSlot + "_name", text4 + playerParameter._wName);
+				ModSaveData.SetStringCustomWeapon("wepSlot_" + ModSaveData._customDataSlot + "_name", lorSymbol + playerParameter._wName);
 				yield return null;
-				Debug.Log(num2 + playerParameter._wAddWeight);
-				ModSaveData.SetStringCustomWeapon("wepSlot_" + ModSaveData._customDataSlot + "_weight", (num2 + playerParameter._wAddWeight).ToString("f0"));
+				Debug.Log(wepWeight + playerParameter._wAddWeight);
+				ModSaveData.SetStringCustomWeapon("wepSlot_" + ModSaveData._customDataSlot + "_weight", (wepWeight + playerParameter._wAddWeight).ToString("f0"));
 				yield return null;
 			}
 			else
@@ -259,24 +259,24 @@ public partial class machineDesign : MonoBehaviour
 				this._vanishUI.SetActive(true);
 				this._captureRunning = false;
 				yield return null;
-				float num;
-				string text;
+				float wepWeight;
+				string lorSymbol;
 				if (commonVariables._currentPlace == 4)
 				{
-					num = playerParameter._wWeightL;
-					text = "[L]";
+					wepWeight = playerParameter._wWeightL;
+					lorSymbol = "[L]";
 				}
 				else
 				{
-					num = playerParameter._wWeightR;
-					text = "[R]";
+					wepWeight = playerParameter._wWeightR;
+					lorSymbol = "[R]";
 				}
 				SaveData.SetString("wepSlot_" + commonVariables._currentSelectedSaveSlot + "_code", this._buildWepEdit._partsCode);
 				yield return null;
-				SaveData.SetString("wepSlot_" + commonVariables._currentSelectedSaveSlot + "_name", text + playerParameter._wName);
+				SaveData.SetString("wepSlot_" + commonVariables._currentSelectedSaveSlot + "_name", lorSymbol + playerParameter._wName);
 				yield return null;
-				Debug.Log(num + playerParameter._wAddWeight);
-				SaveData.SetString("wepSlot_" + commonVariables._currentSelectedSaveSlot + "_weight", (num + playerParameter._wAddWeight).ToString("f0"));
+				Debug.Log(wepWeight + playerParameter._wAddWeight);
+				SaveData.SetString("wepSlot_" + commonVariables._currentSelectedSaveSlot + "_weight", (wepWeight + playerParameter._wAddWeight).ToString("f0"));
 				yield return null;
 			}
 			if (ModSaveData._isCustomData)
@@ -297,8 +297,8 @@ public partial class machineDesign : MonoBehaviour
 		}
 		else
 		{
-			string text2 = "wepSlot_" + commonVariables._currentSelectedSaveSlot + "_code";
-			this._buildWepEdit._partsCode = SaveData.GetString(text2, string.Empty);
+			string codeKey = "wepSlot_" + commonVariables._currentSelectedSaveSlot + "_code";
+			this._buildWepEdit._partsCode = SaveData.GetString(codeKey, string.Empty);
 			yield return null;
 			playerParameter._wName = SaveData.GetString("wepSlot_" + commonVariables._currentSelectedSaveSlot + "_name", string.Empty).Substring(3);
 			yield return null;
@@ -341,12 +341,12 @@ public partial class machineDesign : MonoBehaviour
 			if (ModSaveData._isCustomData)
 			{
 				ModSaveData.CheckCustomMachineDir();
-				string text = ModSaveData._customMachinePath;
+				string capturePath = ModSaveData._customMachinePath;
 				if (ModSaveData._isDebugCD)
 				{
-					text = ModSaveData._debugMachinePath;
+					capturePath = ModSaveData._debugMachinePath;
 				}
-				Application.CaptureScreenshot(text + "CustomMachine.png");
+				Application.CaptureScreenshot(capturePath + "CustomMachine.png");
 				yield return new WaitForEndOfFrame();
 				yield return new WaitForEndOfFrame();
 				yield return new WaitForSeconds(0.5f);
@@ -362,14 +362,14 @@ public partial class machineDesign : MonoBehaviour
 				yield return null;
 				ModSaveData.SetStringCustomMachine("slot_" + ModSaveData._customDataSlot + "_Rwep", this._buildWepR._partsCode);
 				yield return null;
-				string text2 = "slot_" + ModSaveData._customDataSlot + "_name";
+				string nameKey = "slot_" + ModSaveData._customDataSlot + "_name";
 				if (commonVariables._asmCurrentBuildingIsMain)
 				{
-					ModSaveData.SetStringCustomMachine(text2, playerParameter._machineNameMain);
+					ModSaveData.SetStringCustomMachine(nameKey, playerParameter._machineNameMain);
 				}
 				else
 				{
-					ModSaveData.SetStringCustomMachine(text2, playerParameter._machineNameSub);
+					ModSaveData.SetStringCustomMachine(nameKey, playerParameter._machineNameSub);
 				}
 				yield return null;
 			}
@@ -391,14 +391,14 @@ public partial class machineDesign : MonoBehaviour
 				yield return null;
 				SaveData.SetString("slot_" + commonVariables._currentSelectedSaveSlot + "_Rwep", this._buildWepR._partsCode);
 				yield return null;
-				string text6 = "slot_" + commonVariables._currentSelectedSaveSlot + "_name";
+				string nameKey = "slot_" + commonVariables._currentSelectedSaveSlot + "_name";
 				if (commonVariables._asmCurrentBuildingIsMain)
 				{
-					SaveData.SetString(text6, playerParameter._machineNameMain);
+					SaveData.SetString(nameKey, playerParameter._machineNameMain);
 				}
 				else
 				{
-					SaveData.SetString(text6, playerParameter._machineNameSub);
+					SaveData.SetString(nameKey, playerParameter._machineNameSub);
 				}
 				yield return null;
 			}
@@ -414,14 +414,14 @@ public partial class machineDesign : MonoBehaviour
 		{
 			this._buildUI.animationCheckNone();
 			yield return null;
-			string text3 = "slot_" + commonVariables._currentSelectedSaveSlot + "_machine";
+			string machineKey = "slot_" + commonVariables._currentSelectedSaveSlot + "_machine";
 			if (ModSaveData._isCustomData)
 			{
 				this._buildMachine._partsCode = ModLockedModules.BuildCodeHeadSwapper(ModSaveData.GetStringCustomMachine("slot_" + ModSaveData._customDataSlot + "_machine", string.Empty));
 			}
 			else
 			{
-				this._buildMachine._partsCode = ModLockedModules.BuildCodeHeadSwapper(SaveData.GetString(text3, string.Empty));
+				this._buildMachine._partsCode = ModLockedModules.BuildCodeHeadSwapper(SaveData.GetString(machineKey, string.Empty));
 			}
 			if (commonVariables._asmCurrentBuildingIsMain)
 			{
@@ -432,14 +432,14 @@ public partial class machineDesign : MonoBehaviour
 				playerParameter._partsCodeSub = this._buildMachine._partsCode;
 			}
 			yield return null;
-			string text4 = "slot_" + commonVariables._currentSelectedSaveSlot + "_color";
+			string colorKey = "slot_" + commonVariables._currentSelectedSaveSlot + "_color";
 			if (ModSaveData._isCustomData)
 			{
 				this._buildData._colorCode = ModSaveData.GetStringCustomMachine("slot_" + ModSaveData._customDataSlot + "_color", string.Empty);
 			}
 			else
 			{
-				this._buildData._colorCode = SaveData.GetString(text4, string.Empty);
+				this._buildData._colorCode = SaveData.GetString(colorKey, string.Empty);
 			}
 			if (commonVariables._asmCurrentBuildingIsMain)
 			{
@@ -451,51 +451,51 @@ public partial class machineDesign : MonoBehaviour
 			}
 			Debug.Log("ld: " + this._buildData._colorCode);
 			yield return null;
-			string stringCustomMachine = string.Empty;
+			string wepLCode = string.Empty;
 			if (ModSaveData._isCustomData)
 			{
-				stringCustomMachine = ModSaveData.GetStringCustomMachine("slot_" + ModSaveData._customDataSlot + "_Lwep", string.Empty);
+				wepLCode = ModSaveData.GetStringCustomMachine("slot_" + ModSaveData._customDataSlot + "_Lwep", string.Empty);
 			}
 			else
 			{
-				stringCustomMachine = SaveData.GetString("slot_" + commonVariables._currentSelectedSaveSlot + "_Lwep", string.Empty);
+				wepLCode = SaveData.GetString("slot_" + commonVariables._currentSelectedSaveSlot + "_Lwep", string.Empty);
 			}
-			if (stringCustomMachine != string.Empty)
+			if (wepLCode != string.Empty)
 			{
-				this._buildWepL._partsCode = stringCustomMachine;
+				this._buildWepL._partsCode = wepLCode;
 				if (commonVariables._asmCurrentBuildingIsMain)
 				{
-					playerParameter._wepLCodeMain = stringCustomMachine;
+					playerParameter._wepLCodeMain = wepLCode;
 				}
 				else
 				{
-					playerParameter._wepLCodeSub = stringCustomMachine;
+					playerParameter._wepLCodeSub = wepLCode;
 				}
 			}
 			yield return null;
-			string stringCustomMachine2 = string.Empty;
+			string wepRCode = string.Empty;
 			if (ModSaveData._isCustomData)
 			{
-				stringCustomMachine2 = ModSaveData.GetStringCustomMachine("slot_" + ModSaveData._customDataSlot + "_Rwep", string.Empty);
+				wepRCode = ModSaveData.GetStringCustomMachine("slot_" + ModSaveData._customDataSlot + "_Rwep", string.Empty);
 			}
 			else
 			{
-				stringCustomMachine2 = SaveData.GetString("slot_" + commonVariables._currentSelectedSaveSlot + "_Rwep", string.Empty);
+				wepRCode = SaveData.GetString("slot_" + commonVariables._currentSelectedSaveSlot + "_Rwep", string.Empty);
 			}
-			if (stringCustomMachine2 != string.Empty)
+			if (wepRCode != string.Empty)
 			{
-				this._buildWepR._partsCode = stringCustomMachine2;
+				this._buildWepR._partsCode = wepRCode;
 				if (commonVariables._asmCurrentBuildingIsMain)
 				{
-					playerParameter._wepRCodeMain = stringCustomMachine2;
+					playerParameter._wepRCodeMain = wepRCode;
 				}
 				else
 				{
-					playerParameter._wepRCodeSub = stringCustomMachine2;
+					playerParameter._wepRCodeSub = wepRCode;
 				}
 			}
 			yield return null;
-			string text5 = "slot_" + commonVariables._currentSelectedSaveSlot + "_name";
+			string nameKey = "slot_" + commonVariables._currentSelectedSaveSlot + "_name";
 			if (ModSaveData._isCustomData)
 			{
 				if (commonVariables._asmCurrentBuildingIsMain)
@@ -509,11 +509,11 @@ public partial class machineDesign : MonoBehaviour
 			}
 			else if (commonVariables._asmCurrentBuildingIsMain)
 			{
-				playerParameter._machineNameMain = SaveData.GetString(text5, string.Empty);
+				playerParameter._machineNameMain = SaveData.GetString(nameKey, string.Empty);
 			}
 			else
 			{
-				playerParameter._machineNameSub = SaveData.GetString(text5, string.Empty);
+				playerParameter._machineNameSub = SaveData.GetString(nameKey, string.Empty);
 			}
 			this._buildMachine._rebuildSw = true;
 			this._buildWepL._rebuildSw = true;
