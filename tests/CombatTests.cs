@@ -354,6 +354,10 @@ public class CombatTests : GameTest
 		behind._lockonRange = 400f;
 		Assert.True(EngineLoop.RunUntil(() => behind._lockTarget != null, 30));
 		Assert.Same(player.gameObject, behind._lockTarget);
+
+		player._isTurned = true;
+		Assert.True(EngineLoop.RunUntil(() => commonVariables._lockTarget == behind.gameObject, 40));
+		Assert.Same(near.gameObject, player._lockTargetBehind);
 	}
 
 	[Fact]
