@@ -200,45 +200,45 @@ public class autoCruise : MonoBehaviour
 				_nextPosition = new Vector3(_nextTarget.position.x, _nextTarget.position.y, _nextTarget.position.z);
 				_2nextPosition = new Vector3(_2nextTarget.position.x, _2nextTarget.position.y, _2nextTarget.position.z);
 			}
-			Vector3 vector = base.transform.TransformDirection(Vector3.forward);
-			Vector3 vector2 = base.transform.TransformDirection(Vector3.right);
-			Debug.DrawRay(_rayStart.transform.position, vector2 * 300f, Color.yellow);
-			Vector3 normalized = (_nextPosition - base.transform.position).normalized;
-			Debug.DrawRay(_rayStart.transform.position, normalized * 300f, Color.white);
-			float num = Vector3.Dot(vector2, normalized);
-			Vector3 normalized2 = (_2nextPosition - base.transform.position).normalized;
-			Debug.DrawRay(_rayStart.transform.position, normalized2 * 300f, Color.white);
-			float num2 = Vector3.Dot(vector2, normalized2);
-			float num3 = (num + num2) / 2f;
-			float[] array = new float[2];
-			RaycastHit[] array2 = new RaycastHit[2];
-			if (Physics.Raycast(_rayStart.transform.position, base.transform.TransformDirection(Vector3.left), out array2[0], 100f, _mask.value))
+			Vector3 forward = base.transform.TransformDirection(Vector3.forward);
+			Vector3 right = base.transform.TransformDirection(Vector3.right);
+			Debug.DrawRay(_rayStart.transform.position, right * 300f, Color.yellow);
+			Vector3 toNext = (_nextPosition - base.transform.position).normalized;
+			Debug.DrawRay(_rayStart.transform.position, toNext * 300f, Color.white);
+			float nextSide = Vector3.Dot(right, toNext);
+			Vector3 toSecondNext = (_2nextPosition - base.transform.position).normalized;
+			Debug.DrawRay(_rayStart.transform.position, toSecondNext * 300f, Color.white);
+			float secondNextSide = Vector3.Dot(right, toSecondNext);
+			float steerSide = (nextSide + secondNextSide) / 2f;
+			float[] wallDistances = new float[2];
+			RaycastHit[] wallHits = new RaycastHit[2];
+			if (Physics.Raycast(_rayStart.transform.position, base.transform.TransformDirection(Vector3.left), out wallHits[0], 100f, _mask.value))
 			{
-				array[0] = array2[0].distance;
+				wallDistances[0] = wallHits[0].distance;
 			}
 			else
 			{
-				array[0] = 100f;
+				wallDistances[0] = 100f;
 			}
-			if (Physics.Raycast(_rayStart.transform.position, base.transform.TransformDirection(-Vector3.left), out array2[1], 100f, _mask.value))
+			if (Physics.Raycast(_rayStart.transform.position, base.transform.TransformDirection(-Vector3.left), out wallHits[1], 100f, _mask.value))
 			{
-				array[1] = array2[1].distance;
+				wallDistances[1] = wallHits[1].distance;
 			}
 			else
 			{
-				array[1] = 100f;
+				wallDistances[1] = 100f;
 			}
-			_rayRatio = array[0] - array[1];
-			if (num3 < 0f)
+			_rayRatio = wallDistances[0] - wallDistances[1];
+			if (steerSide < 0f)
 			{
 				if (_rayRatio > -20f)
 				{
-					_xAxis = num3 * num3 * Mathf.Sign(num3) * 30f;
+					_xAxis = steerSide * steerSide * Mathf.Sign(steerSide) * 30f;
 				}
 			}
 			else if (_rayRatio < 20f)
 			{
-				_xAxis = num3 * num3 * Mathf.Sign(num3) * 30f;
+				_xAxis = steerSide * steerSide * Mathf.Sign(steerSide) * 30f;
 			}
 			if (_xAxis > 1f)
 			{
@@ -252,11 +252,11 @@ public class autoCruise : MonoBehaviour
 			{
 				if (_machineStatus._enabledOverride)
 				{
-					_movingPlayer._assistCruiseVal = num3;
+					_movingPlayer._assistCruiseVal = steerSide;
 				}
 				else
 				{
-					_movingPlayer._assistCruiseVal = num3 / 1.5f;
+					_movingPlayer._assistCruiseVal = steerSide / 1.5f;
 				}
 			}
 			else
@@ -266,17 +266,17 @@ public class autoCruise : MonoBehaviour
 			if (_enebledAutocruise)
 			{
 				RaycastHit hitInfo = default(RaycastHit);
-				Vector3 position;
+				Vector3 rayDirection;
 				if (_machineStatus._currentVelocity > 100f)
 				{
-					position = myRigid.velocity.normalized;
+					rayDirection = myRigid.velocity.normalized;
 				}
 				else
 				{
-					position = base.transform.TransformDirection(new Vector3(0f, 0.1f, 0.9f));
+					rayDirection = base.transform.TransformDirection(new Vector3(0f, 0.1f, 0.9f));
 				}
 				float distance;
-				if (Physics.Raycast(_rayStart.transform.position, position, out hitInfo, 800f, _mask.value))
+				if (Physics.Raycast(_rayStart.transform.position, rayDirection, out hitInfo, 800f, _mask.value))
 				{
 					distance = hitInfo.distance;
 					Debug.DrawRay(_rayStart.transform.position, base.transform.TransformDirection(new Vector3(0f, 0.1f, 0.9f)) * 800f, Color.yellow);
@@ -287,30 +287,30 @@ public class autoCruise : MonoBehaviour
 					Debug.DrawRay(_rayStart.transform.position, base.transform.TransformDirection(new Vector3(0f, 0.1f, 0.9f)) * 800f, Color.black);
 				}
 				float currentVelocity = _machineStatus._currentVelocity;
-				float num4 = (myRigid.mass * currentVelocity / 1000f + currentVelocity) / 1.3f;
+				float brakingDistance = (myRigid.mass * currentVelocity / 1000f + currentVelocity) / 1.3f;
 				_yAxis = 0f;
 				if (_savingSpdLevel == 2)
 				{
 					_yAxis = -1f;
 				}
-				if (distance * _levelValue < num4 * _pBrake)
+				if (distance * _levelValue < brakingDistance * _pBrake)
 				{
 					_yAxis = -1f;
 				}
-				if (Mathf.Abs(num3) > 0.52f * _pBrake * (2f - _cornering) && _machineStatus._currentVelocity > _pBrake * _cornering * 100f * _levelValue)
+				if (Mathf.Abs(steerSide) > 0.52f * _pBrake * (2f - _cornering) && _machineStatus._currentVelocity > _pBrake * _cornering * 100f * _levelValue)
 				{
 					_yAxis = -1f;
 				}
-				if (Mathf.Abs(num3) > 0.77f)
+				if (Mathf.Abs(steerSide) > 0.77f)
 				{
 					_yAxis = -1f;
 				}
-				float num5 = 200f - myRigid.mass * 0.1f;
-				if (num5 < 30f)
+				float minimumSpeed = 200f - myRigid.mass * 0.1f;
+				if (minimumSpeed < 30f)
 				{
-					num5 = 30f;
+					minimumSpeed = 30f;
 				}
-				if (currentVelocity < num5)
+				if (currentVelocity < minimumSpeed)
 				{
 					_yAxis = 0f;
 				}
@@ -325,7 +325,7 @@ public class autoCruise : MonoBehaviour
 				{
 					_machineStatus._currentEnergy += Time.deltaTime * _energyRecovery;
 				}
-				if (Mathf.Abs(num3) < 0.31f * _pBstPriority && _yAxis >= 0f && _savingSpdLevel == 0 && !_machineStatus._lockBst)
+				if (Mathf.Abs(steerSide) < 0.31f * _pBstPriority && _yAxis >= 0f && _savingSpdLevel == 0 && !_machineStatus._lockBst)
 				{
 					if (_isMine)
 					{
@@ -517,13 +517,13 @@ public class autoCruise : MonoBehaviour
 						_sideBoostBtn = false;
 					}
 				}
-				bool flag = false;
+				bool trapAhead = false;
 				RaycastHit hitInfo2 = default(RaycastHit);
 				if (Physics.Raycast(_rayStart.transform.position, base.transform.TransformDirection(new Vector3(0f, 0.1f, 0.9f)), out hitInfo2, 30f, _trapMask.value) && hitInfo2.rigidbody.mass > 25f)
 				{
-					flag = true;
+					trapAhead = true;
 				}
-				if (flag)
+				if (trapAhead)
 				{
 					if (_sideBstLockTimer < 0.2f)
 					{
@@ -673,23 +673,23 @@ public class autoCruise : MonoBehaviour
 					float currentVelocity = _machineStatus._currentVelocity;
 					if (_bstDelayTimer > 0.5f)
 					{
-						float num = 0f;
+						float lowBoostBonus = 0f;
 						if (_boostAcceleration < 20f)
 						{
-							num = 20f - _boostAcceleration;
+							lowBoostBonus = 20f - _boostAcceleration;
 						}
 						if (_maxSpeed < _machineStatus._currentVelocity)
 						{
-							float num2 = currentVelocity * (currentVelocity - _maxSpeed) * 0.003f;
-							if (num2 > _boostAcceleration * 0.9f)
+							float overSpeedDrag = currentVelocity * (currentVelocity - _maxSpeed) * 0.003f;
+							if (overSpeedDrag > _boostAcceleration * 0.9f)
 							{
-								num2 = _boostAcceleration * 0.9f;
+								overSpeedDrag = _boostAcceleration * 0.9f;
 							}
-							myRigid.AddForce(base.transform.TransformDirection(Vector3.forward) * (_boostAcceleration + num - num2) * myRigid.mass * adjustValue._adj_bstForce * _bstAccelTimer);
+							myRigid.AddForce(base.transform.TransformDirection(Vector3.forward) * (_boostAcceleration + lowBoostBonus - overSpeedDrag) * myRigid.mass * adjustValue._adj_bstForce * _bstAccelTimer);
 						}
 						else
 						{
-							myRigid.AddForce(base.transform.TransformDirection(Vector3.forward) * (_boostAcceleration + num) * myRigid.mass * adjustValue._adj_bstForce * _bstAccelTimer);
+							myRigid.AddForce(base.transform.TransformDirection(Vector3.forward) * (_boostAcceleration + lowBoostBonus) * myRigid.mass * adjustValue._adj_bstForce * _bstAccelTimer);
 						}
 					}
 					else if (_maxSpeed > _machineStatus._currentVelocity)
@@ -719,22 +719,22 @@ public class autoCruise : MonoBehaviour
 				_sideBoostBtn = false;
 				_sideBstLockTimer = 1f;
 			}
-			float num3 = 1f;
+			float overrideTurnCoe = 1f;
 			if (_machineStatus._enabledOverride)
 			{
-				num3 = 1.75f;
+				overrideTurnCoe = 1.75f;
 			}
-			myRigid.AddTorque(base.transform.TransformDirection(Vector3.up) * _cornering * myRigid.mass * _xAxis * adjustValue._adj_cornering * num3 * 1.45f);
+			myRigid.AddTorque(base.transform.TransformDirection(Vector3.up) * _cornering * myRigid.mass * _xAxis * adjustValue._adj_cornering * overrideTurnCoe * 1.45f);
 			if (_yAxis < -0.5f)
 			{
-				float num4 = 1f - (1f + _yAxis);
+				float brakePower = 1f - (1f + _yAxis);
 				if (_isMine)
 				{
-					myRigid.AddForce(-myRigid.velocity.normalized * 1600f * adjustValue._adf_brake * num4 * _machineStatus._brakingCoe);
+					myRigid.AddForce(-myRigid.velocity.normalized * 1600f * adjustValue._adf_brake * brakePower * _machineStatus._brakingCoe);
 				}
 				else
 				{
-					myRigid.AddForce(-myRigid.velocity.normalized * 1800f * adjustValue._adf_brake * num4 * _machineStatus._brakingCoe * _levelValue);
+					myRigid.AddForce(-myRigid.velocity.normalized * 1800f * adjustValue._adf_brake * brakePower * _machineStatus._brakingCoe * _levelValue);
 				}
 				if (!_machineStatus._animBrake)
 				{
@@ -755,8 +755,8 @@ public class autoCruise : MonoBehaviour
 			}
 			if (!_sideBstLock && _sideBstLockTimer <= 0f)
 			{
-				Vector3 vector = base.transform.InverseTransformDirection(myRigid.velocity);
-				myRigid.AddForce(base.transform.TransformDirection(Vector3.left) * vector.x * 400f, ForceMode.Impulse);
+				Vector3 localVelocity = base.transform.InverseTransformDirection(myRigid.velocity);
+				myRigid.AddForce(base.transform.TransformDirection(Vector3.left) * localVelocity.x * 400f, ForceMode.Impulse);
 			}
 			if (_machineStatus._enabledOverride)
 			{
@@ -789,20 +789,20 @@ public class autoCruise : MonoBehaviour
 		{
 			if (_pAiCharacter == 2)
 			{
-				float num = 9999f;
+				float targetDistance = 9999f;
 				if (_machineStatus._lockTarget != null)
 				{
-					num = Vector3.Distance(_machineStatus._lockTarget.transform.position, base.gameObject.transform.position);
+					targetDistance = Vector3.Distance(_machineStatus._lockTarget.transform.position, base.gameObject.transform.position);
 				}
 				if (_machineStatus._currentRank > 3)
 				{
 					_savingSpdLevel = 0;
 				}
-				else if (num < _machineStatus._lockonRange * 0.6f)
+				else if (targetDistance < _machineStatus._lockonRange * 0.6f)
 				{
 					_savingSpdLevel = 2;
 				}
-				else if (num < _machineStatus._lockonRange * 0.8f)
+				else if (targetDistance < _machineStatus._lockonRange * 0.8f)
 				{
 					_savingSpdLevel = 1;
 				}
@@ -897,14 +897,14 @@ public class autoCruise : MonoBehaviour
 		{
 			_levelValue = (_cpuLevel - 2f) * 0.4f + 1.1f + levelBonus * _cpuLevel;
 			float levelBonus2 = 0.5f + _levelValue / 2f;
-			float num = playerParameter._currentWeight + _machineStatus._wepLweight + _machineStatus._wepRweight;
-			float num2 = num / 10f;
-			if (num2 > 1100f)
+			float totalWeight = playerParameter._currentWeight + _machineStatus._wepLweight + _machineStatus._wepRweight;
+			float rigidMass = totalWeight / 10f;
+			if (rigidMass > 1100f)
 			{
-				num2 += (num2 - 1100f) * 1f;
+				rigidMass += (rigidMass - 1100f) * 1f;
 			}
-			myRigid.mass = num2;
-			_weightCoe = 2f - num / playerParameter._maxWeight;
+			myRigid.mass = rigidMass;
+			_weightCoe = 2f - totalWeight / playerParameter._maxWeight;
 			_energyRecovery = Mathf.Log10(_weightCoe) * 300f + Mathf.Log10((float)playerParameter._defaultGenerator / 19f) * 145f;
 			_energyRecovery *= levelBonus2;
 			if (_energyRecovery > 150f)
@@ -915,7 +915,7 @@ public class autoCruise : MonoBehaviour
 			{
 				_energyRecovery = 0f;
 			}
-			playerParameter._maxSpeed = Mathf.Log10(playerParameter._thrust * 0.3f / (num * 2f) * 1200f) * 250f;
+			playerParameter._maxSpeed = Mathf.Log10(playerParameter._thrust * 0.3f / (totalWeight * 2f) * 1200f) * 250f;
 			playerParameter._maxSpeed *= levelBonus2;
 			if (playerParameter._maxSpeed < 10f)
 			{
@@ -929,7 +929,7 @@ public class autoCruise : MonoBehaviour
 			{
 				playerParameter._maxSpeed = 250f + (playerParameter._maxSpeed - 250f) * 0.5f;
 			}
-			_acceleration = Mathf.Log10(playerParameter._thrust * 90f / num) * 200f / num * 9000f + Mathf.Log10(num) * 7f - num * 0.0007f;
+			_acceleration = Mathf.Log10(playerParameter._thrust * 90f / totalWeight) * 200f / totalWeight * 9000f + Mathf.Log10(totalWeight) * 7f - totalWeight * 0.0007f;
 			if (_acceleration < 20f)
 			{
 				_acceleration = 20f;
@@ -938,14 +938,14 @@ public class autoCruise : MonoBehaviour
 			{
 				_acceleration = 120f + (_acceleration - 120f) * 0.5f;
 			}
-			_cornering = Mathf.Log10(playerParameter._corneringForce * 0.1f / (num * 2f) * 1200f) * 2.15f;
+			_cornering = Mathf.Log10(playerParameter._corneringForce * 0.1f / (totalWeight * 2f) * 1200f) * 2.15f;
 			_cornering *= _levelValue;
 			if (_cornering < 0f)
 			{
 				_cornering = 0f;
 			}
-			float num3 = (float)_machineStatus._currentRank * 0.2f + 0.8f;
-			_boostAcceleration = (_boostAcceleration = (Mathf.Log10(playerParameter._boostForce * 0.15f * num3) - 1.4f) * 280f - num * 0.0027f);
+			float rankBoostCoe = (float)_machineStatus._currentRank * 0.2f + 0.8f;
+			_boostAcceleration = (_boostAcceleration = (Mathf.Log10(playerParameter._boostForce * 0.15f * rankBoostCoe) - 1.4f) * 280f - totalWeight * 0.0027f);
 			_boostAcceleration *= levelBonus2;
 			if (_boostAcceleration < 0f)
 			{
@@ -955,15 +955,15 @@ public class autoCruise : MonoBehaviour
 			{
 				_boostAcceleration = 200f + (_boostAcceleration - 200f) * 0.7f;
 			}
-			float num4 = 1.15f - 0.15f * (float)_machineStatus._currentRank;
-			_boostConsumption = (playerParameter._boostForce * 0.29f + 35f) * num4;
-			_sideBoostAcceleration = Mathf.Log10(playerParameter._sideBoostForce * 0.1f / (num * 3f) * 1500f) * 750f;
+			float rankBoostConsumeCoe = 1.15f - 0.15f * (float)_machineStatus._currentRank;
+			_boostConsumption = (playerParameter._boostForce * 0.29f + 35f) * rankBoostConsumeCoe;
+			_sideBoostAcceleration = Mathf.Log10(playerParameter._sideBoostForce * 0.1f / (totalWeight * 3f) * 1500f) * 750f;
 			if (_sideBoostAcceleration < 0f)
 			{
 				_sideBoostAcceleration = 0f;
 			}
-			float num5 = 1.05f - 0.05f * (float)_machineStatus._currentRank;
-			_sideBoostConsumption = playerParameter._sideBoostForce * 0.2f * num5;
+			float rankSideBoostConsumeCoe = 1.05f - 0.05f * (float)_machineStatus._currentRank;
+			_sideBoostConsumption = playerParameter._sideBoostForce * 0.2f * rankSideBoostConsumeCoe;
 			_maxSpeed = playerParameter._maxSpeed;
 			_boostForce = playerParameter._boostForce;
 			yield return new WaitForSeconds(Random.Range(0.2f, 0.6f));
@@ -1022,9 +1022,9 @@ public class autoCruise : MonoBehaviour
 		{
 			_levelValue = (_cpuLevel - 2f) * 0.39f + 1.09f + levelBonus * _cpuLevel;
 			float levelBonus2 = 0.5f + _levelValue / 2f;
-			float num = _machineStatus._currentWeight + _machineStatus._wepLweight + _machineStatus._wepRweight;
-			myRigid.mass = num / 10f;
-			_weightCoe = 2f - num / _machineStatus._maxWeight;
+			float totalWeight = _machineStatus._currentWeight + _machineStatus._wepLweight + _machineStatus._wepRweight;
+			myRigid.mass = totalWeight / 10f;
+			_weightCoe = 2f - totalWeight / _machineStatus._maxWeight;
 			_energyRecovery = Mathf.Log10(_weightCoe) * 300f + Mathf.Log10((float)_machineStatus._defaultGenerator / 19f) * 145f;
 			if (_energyRecovery > 150f)
 			{
@@ -1035,7 +1035,7 @@ public class autoCruise : MonoBehaviour
 				_energyRecovery = 0f;
 			}
 			_energyRecovery *= levelBonus2;
-			_machineStatus._maxSpeed = Mathf.Log10(_machineStatus._thrust * 0.3f / (num * 2f) * 1200f) * 250f;
+			_machineStatus._maxSpeed = Mathf.Log10(_machineStatus._thrust * 0.3f / (totalWeight * 2f) * 1200f) * 250f;
 			_machineStatus._maxSpeed *= levelBonus2;
 			if (_machineStatus._maxSpeed < 10f)
 			{
@@ -1049,7 +1049,7 @@ public class autoCruise : MonoBehaviour
 			{
 				_machineStatus._maxSpeed = 250f + (_machineStatus._maxSpeed - 250f) * 0.5f;
 			}
-			_acceleration = Mathf.Log10(_machineStatus._thrust * 90f / num) * 200f / num * 9000f + Mathf.Log10(num) * 7f - num * 0.0007f;
+			_acceleration = Mathf.Log10(_machineStatus._thrust * 90f / totalWeight) * 200f / totalWeight * 9000f + Mathf.Log10(totalWeight) * 7f - totalWeight * 0.0007f;
 			if (_acceleration < 20f)
 			{
 				_acceleration = 20f;
@@ -1058,7 +1058,7 @@ public class autoCruise : MonoBehaviour
 			{
 				_acceleration = 120f + (_acceleration - 120f) * 0.5f;
 			}
-			_cornering = Mathf.Log10(_machineStatus._corneringForce * 0.1f / (num * 2f) * 1200f) * 2.15f;
+			_cornering = Mathf.Log10(_machineStatus._corneringForce * 0.1f / (totalWeight * 2f) * 1200f) * 2.15f;
 			_cornering *= _levelValue;
 			if (_cornering < 0f)
 			{
@@ -1068,8 +1068,8 @@ public class autoCruise : MonoBehaviour
 			{
 				_cornering = 2.3f;
 			}
-			float num2 = (float)_machineStatus._currentRank * 0.2f + 0.8f;
-			_boostAcceleration = (Mathf.Log10(_machineStatus._boostForce * 0.15f * num2) - 1.4f) * 280f - num * 0.0027f;
+			float rankBoostCoe = (float)_machineStatus._currentRank * 0.2f + 0.8f;
+			_boostAcceleration = (Mathf.Log10(_machineStatus._boostForce * 0.15f * rankBoostCoe) - 1.4f) * 280f - totalWeight * 0.0027f;
 			_boostAcceleration *= _levelValue;
 			if (_boostAcceleration < 0f)
 			{
@@ -1079,15 +1079,15 @@ public class autoCruise : MonoBehaviour
 			{
 				_boostAcceleration = 200f + (_boostAcceleration - 200f) * 0.7f;
 			}
-			float num3 = 1.15f - 0.15f * (float)_machineStatus._currentRank;
-			_boostConsumption = (_machineStatus._boostForce * 0.29f + 35f) * num3;
-			_sideBoostAcceleration = Mathf.Log10(_machineStatus._sideBoostForce * 0.1f / (num * 3f) * 1500f) * 750f;
+			float rankBoostConsumeCoe = 1.15f - 0.15f * (float)_machineStatus._currentRank;
+			_boostConsumption = (_machineStatus._boostForce * 0.29f + 35f) * rankBoostConsumeCoe;
+			_sideBoostAcceleration = Mathf.Log10(_machineStatus._sideBoostForce * 0.1f / (totalWeight * 3f) * 1500f) * 750f;
 			if (_sideBoostAcceleration < 0f)
 			{
 				_sideBoostAcceleration = 0f;
 			}
-			float num4 = 1.09f - 0.09f * (float)_machineStatus._currentRank;
-			_sideBoostConsumption = _machineStatus._sideBoostForce * 0.2f * num4;
+			float rankSideBoostConsumeCoe = 1.09f - 0.09f * (float)_machineStatus._currentRank;
+			_sideBoostConsumption = _machineStatus._sideBoostForce * 0.2f * rankSideBoostConsumeCoe;
 			_maxSpeed = _machineStatus._maxSpeed * _levelValue;
 			_boostForce = _machineStatus._boostForce * _levelValue;
 			yield return new WaitForSeconds(Random.Range(0.2f, 0.6f));
