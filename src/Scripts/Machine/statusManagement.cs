@@ -254,39 +254,39 @@ public class statusManagement : MonoBehaviour
 					if (_shockVec.sqrMagnitude < 1000f)
 					{
 						Debug.Log("#Hit trap");
-						float num = _shockWeight * 0.01f + 0.1f;
-						if (num > 0.9f)
+						float speedLoss = _shockWeight * 0.01f + 0.1f;
+						if (speedLoss > 0.9f)
 						{
-							num = 0.9f;
+							speedLoss = 0.9f;
 						}
-						_myRigid.velocity *= 1f - num;
+						_myRigid.velocity *= 1f - speedLoss;
 					}
 					else if (_shockInvalidTimer <= 0f)
 					{
-						float num2 = 1f / (_myRigid.mass / 1300f) / 2f + 0.5f;
-						Vector3 force = _shockVec * _shockWeight * num2 * 15f;
+						float shockCoe = 1f / (_myRigid.mass / 1300f) / 2f + 0.5f;
+						Vector3 force = _shockVec * _shockWeight * shockCoe * 15f;
 						_myRigid.AddForce(force, ForceMode.VelocityChange);
 						_shockInvalidTimer = 1f;
 						StartCoroutine(anglerVelocityReduce());
 					}
 					_shockVec = Vector3.zero;
-					float num3 = (float)_damageValue / (float)playerParameter._maxHealth;
+					float damageRatio = (float)_damageValue / (float)playerParameter._maxHealth;
 					camFlash._flashSw = true;
-					if (num3 >= 0.3f)
+					if (damageRatio >= 0.3f)
 					{
 						camFlash._shakeSw = true;
 						camFlash._shakePos = new Vector3(0.3f, 0.3f, 0.3f);
 						camFlash._shakeMagnitude = 1.5f;
 						camFlash._noiseSw = true;
 					}
-					else if (num3 >= 0.1f)
+					else if (damageRatio >= 0.1f)
 					{
 						camFlash._shakeSw = true;
 						camFlash._shakePos = new Vector3(0.1f, 0.1f, 0.1f);
 						camFlash._shakeMagnitude = 1f;
 					}
 					_prc._damage = (float)_damageValue * 0.5f;
-					if (num3 >= 0.3f)
+					if (damageRatio >= 0.3f)
 					{
 						_sound._damageLarge.Play();
 						_sender._pv.RPC("sendSe", PhotonTargets.Others, new object[]
@@ -350,18 +350,18 @@ public class statusManagement : MonoBehaviour
 					if (_shockVec.sqrMagnitude < 1000f)
 					{
 						Debug.Log("#Hit trap");
-						float num4 = _shockWeight * 0.01f + 0.05f;
-						if (num4 > 0.9f)
+						float speedLoss = _shockWeight * 0.01f + 0.05f;
+						if (speedLoss > 0.9f)
 						{
-							num4 = 0.9f;
+							speedLoss = 0.9f;
 						}
-						_myRigid.velocity *= 1f - num4;
+						_myRigid.velocity *= 1f - speedLoss;
 					}
 					else if (_shockInvalidTimer <= 0f)
 					{
-						float num5 = 1f / (_myRigid.mass / 1300f) / 2f + 0.5f;
-						Vector3 force2 = _shockVec * _shockWeight * num5 * 15f;
-						_myRigid.AddForce(force2, ForceMode.VelocityChange);
+						float shockCoe = 1f / (_myRigid.mass / 1300f) / 2f + 0.5f;
+						Vector3 force = _shockVec * _shockWeight * shockCoe * 15f;
+						_myRigid.AddForce(force, ForceMode.VelocityChange);
 						_shockInvalidTimer = 1f;
 						StartCoroutine(anglerVelocityReduce());
 					}
@@ -613,46 +613,46 @@ private void OnCollisionEnter(Collision col){
 		if (col.gameObject.name.Substring(5) != name.Substring(1)){
 			if (col.gameObject.GetComponent<bulletSystem>() != null)
 			{
-				bulletSystem component = col.gameObject.GetComponent<bulletSystem>();
-				_bltType = component._wepType;
-				if (component._isGrenade)
+				bulletSystem bullet = col.gameObject.GetComponent<bulletSystem>();
+				_bltType = bullet._wepType;
+				if (bullet._isGrenade)
 				{
 					_bltAtk = 10;
 				}
 				else
 				{
-					_bltAtk = component._wepPow;
+					_bltAtk = bullet._wepPow;
 				}
-				_bltOwner = component._owner;
-				_bltMine = component._myBullet;
-				_bltWeight = component._mass;
-				_bltVec = component._startVec;
+				_bltOwner = bullet._owner;
+				_bltMine = bullet._myBullet;
+				_bltWeight = bullet._mass;
+				_bltVec = bullet._startVec;
 				_bltObj = col.gameObject;
 				if (_sender._pv.owner == PhotonNetwork.player || PhotonNetwork.offlineMode)
 				{
 					if (_noDamageTimer <= 0f)
 					{
-						float num = 750f / _machineStatus._processingSpeed;
-						bool flag = false;
-						if (component._errBst && _errBstTimer == 0f)
+						float errorTime = 750f / _machineStatus._processingSpeed;
+						bool errorHit = false;
+						if (bullet._errBst && _errBstTimer == 0f)
 						{
-							_errBstTimer += num;
+							_errBstTimer += errorTime;
 							ModPlayerParameter._systemErrorMax = 750f / _machineStatus._processingSpeed;
-							flag = true;
+							errorHit = true;
 						}
-						if (component._errDam && _errDamTimer == 0f)
+						if (bullet._errDam && _errDamTimer == 0f)
 						{
-							_errDamTimer += num;
+							_errDamTimer += errorTime;
 							ModPlayerParameter._systemErrorMax = 750f / _machineStatus._processingSpeed;
-							flag = true;
+							errorHit = true;
 						}
-						if (component._errOr && _errOrTimer == 0f)
+						if (bullet._errOr && _errOrTimer == 0f)
 						{
-							_errOrTimer += num;
+							_errOrTimer += errorTime;
 							ModPlayerParameter._systemErrorMax = 750f / _machineStatus._processingSpeed;
-							flag = true;
+							errorHit = true;
 						}
-						if (flag && _isMine)
+						if (errorHit && _isMine)
 						{
 							SoundManager.Instance.PlayVoice(config._voiceType, 14);
 						}
@@ -726,21 +726,21 @@ private void OnCollisionEnter(Collision col){
 	{
 		_sound._breakSnd.Play();
 		_currentFormIsMain = !_currentFormIsMain;
-		float num = (float)_machineStatus._currentHealth / (float)_machineStatus._maxHealth;
-		Debug.Log("Ratio: " + num);
+		float healthRatio = (float)_machineStatus._currentHealth / (float)_machineStatus._maxHealth;
+		Debug.Log("Ratio: " + healthRatio);
 		int maxHealth = _machineStatus._maxHealth;
 		_machineStatus._maxHealth = _machineStatus._maxHealthSub;
 		_machineStatus._maxHealthSub = maxHealth;
-		_machineStatus._currentHealth = Mathf.RoundToInt((float)_machineStatus._maxHealth * num);
-		float num2 = _machineStatus._currentEnergy / _machineStatus._maxEnergy;
-		Debug.Log("E-Ratio: " + num2);
+		_machineStatus._currentHealth = Mathf.RoundToInt((float)_machineStatus._maxHealth * healthRatio);
+		float energyRatio = _machineStatus._currentEnergy / _machineStatus._maxEnergy;
+		Debug.Log("E-Ratio: " + energyRatio);
 		if (_currentFormIsMain)
 		{
-			_machineStatus._currentEnergy = num2 * _machineStatus._rsParamBackupMain[5];
+			_machineStatus._currentEnergy = energyRatio * _machineStatus._rsParamBackupMain[5];
 		}
 		else
 		{
-			_machineStatus._currentEnergy = num2 * _machineStatus._rsParamBackupSub[5];
+			_machineStatus._currentEnergy = energyRatio * _machineStatus._rsParamBackupSub[5];
 		}
 		_machineStatus.getBackupStatus(_currentFormIsMain);
 		if (_isMine)
