@@ -75,7 +75,7 @@ public partial class machineDesign : MonoBehaviour {
             if (playerParameter._wAddHomingSp < 0) playerParameter._wAddHomingSp = 0;
 			if(_data._wType > 0) playerParameter._wType += _data._wType * _inv;
 		}else{
-			playerParameter._addCurrentWeight += Mathf.RoundToInt((_data._armor + _data._energyCapcity + _data._generation + _data._energyCapcity + _data._processing + _data._lockRange + _data._maxSpeed + _data._maxWeight + _data._corneringForce + _data._bstForce + _data._sbstForce + _data._etc) * config._pbWeight * _inv);
+			playerParameter._addCurrentWeight += Mathf.RoundToInt((_data._armor + _data._energyCapcity + _data._generation + _data._processing + _data._lockRange + _data._maxSpeed + _data._maxWeight + _data._corneringForce + _data._bstForce + _data._sbstForce + _data._etc) * config._pbWeight * _inv);
 			playerParameter._addMaxWeight += config._pbMaxWeight * _data._maxWeight * _inv;
 			playerParameter._addMaxHealth += config._pbArmor * _data._armor * _inv;
 			playerParameter._addMaxEnergy += config._pbEnergyCapcity * _data._energyCapcity * _inv;

@@ -526,12 +526,13 @@ public class GarageTests : GameTest
 		Assert.False(g.UI._alertLockBtns[0].isEnabled);
 
 		Garage.Prefab("models/parts/main/J14_01")._etc = 400;
+		Garage.Prefab("models/parts/main/J14_01")._energyCapcity = 100;
 		g.Machine._partsCode = Garage.Machine1;
 		g.Design.initBuild();
 		Assert.True(g.Rebuilt());
 		EngineLoop.Step();
 
-		Assert.Equal(14600f, g.Status._currentWeight);
+		Assert.Equal(16100f, g.Status._currentWeight);
 		Assert.Equal("[Data Load exceeds maximum limit]\n", g.UI._alertLabel.text);
 		Assert.True(g.UI._mDesignExitBtn.isEnabled);
 		Assert.False(g.UI._alertLockBtns[0].isEnabled);

@@ -588,7 +588,7 @@ public class RaceTests : GameTest
 		float early = ModPlayerParameter._manualSpeedBonus;
 		Assert.InRange(early, -12.5f, -12f);
 		EngineLoop.RunFor(0.6f);
-		Assert.Equal(status._calcCruise + ModEngine.GearMultiplier[2] + 30f + early, status._maxSpeed, 3);
+		Assert.Equal(status._calcCruise + ModEngine.GearMultiplier[2] + 30f + early, status._maxSpeed, 0.001f);
 
 		Input.PressKey(KeyCode.CapsLock);
 		EngineLoop.RunFor(0.6f);

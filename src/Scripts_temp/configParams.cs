@@ -22,7 +22,7 @@ public class configParams : MonoBehaviour {
 		partsData[] _datas = GetComponentsInChildren<partsData> ();
 		for (int i = 0; i < _datas.Length; i++) {
 			partsData _d = _datas[i];
-			_mass += (_d._armor + _d._energyCapcity + _d._generation + _d._energyCapcity + _d._processing + _d._lockRange + _d._maxSpeed + _d._maxWeight + _d._corneringForce + _d._bstForce + _d._sbstForce + _d._etc) * config._pbWeight;
+			_mass += (_d._armor + _d._energyCapcity + _d._generation + _d._processing + _d._lockRange + _d._maxSpeed + _d._maxWeight + _d._corneringForce + _d._bstForce + _d._sbstForce + _d._etc) * config._pbWeight;
 		}
 	}
 

@@ -372,7 +372,7 @@ public class buildMachine : MonoBehaviour{
 			partsData partsDataTmp = _loadObj.GetComponent<partsData>();
 
 			if(!_statusCalcLock){
-				_status._currentWeight += (partsDataTmp._armor + partsDataTmp._energyCapcity + partsDataTmp._generation + partsDataTmp._energyCapcity + partsDataTmp._processing + partsDataTmp._lockRange + partsDataTmp._maxSpeed + partsDataTmp._maxWeight + partsDataTmp._corneringForce + partsDataTmp._bstForce + partsDataTmp._sbstForce + partsDataTmp._etc) * config._pbWeight;
+				_status._currentWeight += (partsDataTmp._armor + partsDataTmp._energyCapcity + partsDataTmp._generation + partsDataTmp._processing + partsDataTmp._lockRange + partsDataTmp._maxSpeed + partsDataTmp._maxWeight + partsDataTmp._corneringForce + partsDataTmp._bstForce + partsDataTmp._sbstForce + partsDataTmp._etc) * config._pbWeight;
 				_status._maxWeight += config._pbMaxWeight * partsDataTmp._maxWeight;
 				_status._maxHealth += config._pbArmor * partsDataTmp._armor;
 				_status._maxEnergy += config._pbEnergyCapcity * partsDataTmp._energyCapcity;
@@ -585,7 +585,7 @@ public class buildMachine : MonoBehaviour{
 			}
 
 			if(!_statusCalcLock){
-				_status._currentWeight += (partsDataTmp._armor + partsDataTmp._energyCapcity + partsDataTmp._generation + partsDataTmp._energyCapcity + partsDataTmp._processing + partsDataTmp._lockRange + partsDataTmp._maxSpeed + partsDataTmp._maxWeight + partsDataTmp._corneringForce + partsDataTmp._bstForce + partsDataTmp._sbstForce + partsDataTmp._etc) * config._pbWeight;
+				_status._currentWeight += (partsDataTmp._armor + partsDataTmp._energyCapcity + partsDataTmp._generation + partsDataTmp._processing + partsDataTmp._lockRange + partsDataTmp._maxSpeed + partsDataTmp._maxWeight + partsDataTmp._corneringForce + partsDataTmp._bstForce + partsDataTmp._sbstForce + partsDataTmp._etc) * config._pbWeight;
 				_status._maxWeight += config._pbMaxWeight * partsDataTmp._maxWeight;
 				_status._maxHealth += config._pbArmor * partsDataTmp._armor;
 				_status._maxEnergy += config._pbEnergyCapcity * partsDataTmp._energyCapcity;
