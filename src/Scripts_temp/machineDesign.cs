@@ -757,10 +757,10 @@ public partial class machineDesign : MonoBehaviour {
 
 
 					} else {
-						ModSaveData.SetStringCustomWeapon ("wepSlot_" + commonVariables._currentSelectedSaveSlot + "_name", SaveData.GetString ("machineNameInput", "noname"));
-						ModSaveData.SetStringCustomWeapon ("wepSlot_" + commonVariables._currentSelectedSaveSlot + "_machine", SaveData.GetString ("machineNameInput", "noname") + "kai1");
-						ModSaveData.SetStringCustomWeapon ("wepSlot_" + commonVariables._currentSelectedSaveSlot + "_machine_format", SaveData.GetString ("machineNameInput", "noname") + "kai1");
-						ModSaveData.SetStringCustomWeapon ("wepSlot_" + commonVariables._currentSelectedSaveSlot + "_machineTransform", JsonUtility.ToJson (_buildUI.partsDataMachinePushWep ()));
+						SaveData.SetString ("wepSlot_" + commonVariables._currentSelectedSaveSlot + "_name", SaveData.GetString ("machineNameInput", "noname"));
+						SaveData.SetString ("wepSlot_" + commonVariables._currentSelectedSaveSlot + "_machine", SaveData.GetString ("machineNameInput", "noname") + "kai1");
+						SaveData.SetString ("wepSlot_" + commonVariables._currentSelectedSaveSlot + "_machine_format", SaveData.GetString ("machineNameInput", "noname") + "kai1");
+						SaveData.SetString ("wepSlot_" + commonVariables._currentSelectedSaveSlot + "_machineTransform", JsonUtility.ToJson (_buildUI.partsDataMachinePushWep ()));
 					}
 					configParams confParams = exTransform2.gameObject.AddComponent<configParams> ();
 					confParams.outPutJsonMachine ();
