@@ -885,7 +885,9 @@ public partial class colorChanger : MonoBehaviour {
 						} else {
 							_renderer2.materials = _defaultMaterials;
 						}
-						_renderer2.materials = _defaultMaterials;
+						if (_renderer2 != null) {
+							_renderer2.materials = _defaultMaterials;
+						}
 					}
 				}
 				if (_buildingData._rotatorCode == 2 || _buildingData._rotatorCode == 3) {
@@ -897,7 +899,9 @@ public partial class colorChanger : MonoBehaviour {
 						} else {
 							_renderer2.materials = _defaultMaterials;
 						}
-						_renderer2.materials = _defaultMaterials;
+						if (_renderer2 != null) {
+							_renderer2.materials = _defaultMaterials;
+						}
 					}
 				
 			
@@ -937,7 +941,9 @@ public partial class colorChanger : MonoBehaviour {
 						} else {
 							_renderer2.materials = _defaultMaterials;
 						}
-						_renderer2.materials = _defaultMaterials;
+						if (_renderer2 != null) {
+							_renderer2.materials = _defaultMaterials;
+						}
 					}
 
 
@@ -966,7 +972,9 @@ public partial class colorChanger : MonoBehaviour {
 						} else {
 							_renderer2.materials = _defaultMaterials;
 						}
-						_renderer2.materials = _defaultMaterials;
+						if (_renderer2 != null) {
+							_renderer2.materials = _defaultMaterials;
+						}
 					}
 
 
@@ -981,7 +989,9 @@ public partial class colorChanger : MonoBehaviour {
 						} else {
 							_renderer2.materials = _defaultMaterials;
 						}
-						_renderer2.materials = _defaultMaterials;
+						if (_renderer2 != null) {
+							_renderer2.materials = _defaultMaterials;
+						}
 					}
 			
 
@@ -1002,7 +1012,9 @@ public partial class colorChanger : MonoBehaviour {
 						} else {
 							_renderer2.materials = _defaultMaterials;
 						}
-						_renderer2.materials = _defaultMaterials;
+						if (_renderer2 != null) {
+							_renderer2.materials = _defaultMaterials;
+						}
 					}
 
 				}
@@ -1040,7 +1052,9 @@ public partial class colorChanger : MonoBehaviour {
 						} else {
 							_renderer2.materials = _defaultMaterials;
 						}
-						_renderer2.materials = _defaultMaterials;
+						if (_renderer2 != null) {
+							_renderer2.materials = _defaultMaterials;
+						}
 					}
 
 
@@ -1057,7 +1071,9 @@ public partial class colorChanger : MonoBehaviour {
 						} else {
 							_renderer2.materials = _defaultMaterials;
 						}
-						_renderer2.materials = _defaultMaterials;
+						if (_renderer2 != null) {
+							_renderer2.materials = _defaultMaterials;
+						}
 					}
 				}
 				if (_buildingData._rotatorCode == 7) {
@@ -1082,7 +1098,9 @@ public partial class colorChanger : MonoBehaviour {
 						} else {
 							_renderer2.materials = _defaultMaterials;
 						}
-						_renderer2.materials = _defaultMaterials;
+						if (_renderer2 != null) {
+							_renderer2.materials = _defaultMaterials;
+						}
 					}
 				}
 				if (_buildingData._rotatorCode == 8) {
@@ -1101,7 +1119,9 @@ public partial class colorChanger : MonoBehaviour {
 						} else {
 							_renderer2.materials = _defaultMaterials;
 						}
-						_renderer2.materials = _defaultMaterials;
+						if (_renderer2 != null) {
+							_renderer2.materials = _defaultMaterials;
+						}
 					}
 				}
 			}else{
